@@ -1,0 +1,9 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class NotEverLogined : MonoBehaviour
+{
+	void Start () {
+	}
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public static class ObjectExt
+{
+    /// <summary>
+    /// Casts source through object and returns that same value.
+    /// </summary>
+    public static T Instantiate<T>(T source)
+    {
+        object target = source;
+        return (T)target;
+    }
+}

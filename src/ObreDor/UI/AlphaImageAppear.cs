@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+namespace ObreDor.UI
+{
+    [RequireComponent(typeof(Image))]
+    public class AlphaImageAppear : BaseUIEffect {
+		Image img;
+		public float from;
+		public float to = 1;
+		Color initialColor;
+
+		public override void OnEnable ()
+		{
+			img = gameObject.GetComponent<Image>();
+			// Only alpha is animated. The RGB values come from the color captured here on each
+			// enable.
+			initialColor = img.color;
+			base.OnEnable ();
+		}
+
+		public override void Play ()
+		{
+
+			Color color1 = initialColor;
+			color1.a = from;
+
+			Color color2 = initialColor;
+			color2.a = to;
+
+			img.color = color1;
+
+
+
+			DOTween.To (()=> img.color, x => img.color = x, color2, duration)
+				.SetDelay (delay)
+				.SetEase (easing)
+				.SetUpdate(true).OnComplete (OnClomplete);
+		}
+    }
+}

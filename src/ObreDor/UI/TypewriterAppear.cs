@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+using DG.Tweening;
+using TMPro;
+
+namespace ObreDor.UI
+{
+	[RequireComponent(typeof(Text))]
+	public class TypewriterAppear : BaseUIEffect
+	{
+		TextMeshProUGUI mText;
+		string initialText;
+		public override void OnEnable()
+		{
+			mText = gameObject.GetComponent<TextMeshProUGUI>();
+
+			initialText = "0";
+
+			base.OnEnable();
+		}
+
+		public void Play(string prefix, string postfix, int toValue)
+		{
+			mText.text = string.Empty;
+			// Counts the text from 0 up to toValue; it stays empty until the delay ends. realTime
+			// true ignores timeScale.
+			DOTween.To(() => {return 0;}, delegate (int x) {
+				mText.text = x.ToString();
+
+			}, toValue, duration).SetDelay(delay).SetUpdate(realTime);
+
+		}
+	}
+
+}

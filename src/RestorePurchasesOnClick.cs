@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class RestorePurchasesOnClick : MonoBehaviour
+{
+
+    public void OnClick()
+    {
+        MoneyManager.RestorePurchases();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SetScrollAreaOnClick : MonoBehaviour {
+    public void SetScroollArea(CenteringScroll scrollarea)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using ObreDor;
+
+public class StaticBatchingIgnore : MonoBehaviour
+{
+}

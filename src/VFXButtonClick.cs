@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class VFXButtonClick : MonoBehaviour 
+{
+	public ParticleSystem effect;
+
+    void OnPress(bool press)
+    {
+        // do nothing	
+        if (press)
+        {
+        }
+    }
+
+}
