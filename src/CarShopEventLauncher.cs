@@ -9,7 +9,7 @@ public class CarShopEventLauncher : MonoBehaviour
     public Button carsButton;
 
     /// <summary>
-    /// Static so the values survive the load into the CarShop scene.
+    /// Static so the values survive the load into the carShop scene.
     /// </summary>
     public static int power;
     public static bool show = false;
@@ -18,7 +18,7 @@ public class CarShopEventLauncher : MonoBehaviour
     {
         CarShopEventLauncher.power = power;
         show = true;
-        Loading.LoadScene("CarShop");
+        Loading.LoadScene("carShop");
     }
 
     void Start()

@@ -56,15 +56,15 @@ public static class GameObjectExt
 		SetParentAndReset(go, parent);
 	}
 	#region MonoBehaviour Extensions
-	public static void SetParentAndReset(this MonoBehaviour mb, Transform parent, MonoBehaviourExt.ParentType parentType = MonoBehaviourExt.ParentType.Normal)
+	public static void SetParentAndReset(this MonoBehaviour mb, Transform parent, MonoBehaviourExt.ParentType parentType = MonoBehaviourExt.ParentType.Default)
 	{
 		mb.transform.parent = parent;
-		// Normal always resets all three; otherwise each set No* flag skips that reset.
-		if (parentType == MonoBehaviourExt.ParentType.Normal || (parentType & MonoBehaviourExt.ParentType.NoPosition) == 0)
+		// Default always resets all three; otherwise each set No* flag skips that reset.
+		if (parentType == MonoBehaviourExt.ParentType.Default || (parentType & MonoBehaviourExt.ParentType.NoPosition) == 0)
 			mb.transform.localPosition = Vector3.zero;
-		if (parentType == MonoBehaviourExt.ParentType.Normal || (parentType & MonoBehaviourExt.ParentType.NoRotation) == 0)
+		if (parentType == MonoBehaviourExt.ParentType.Default || (parentType & MonoBehaviourExt.ParentType.NoRotation) == 0)
 			mb.transform.localRotation = Quaternion.identity;
-		if (parentType == MonoBehaviourExt.ParentType.Normal || (parentType & MonoBehaviourExt.ParentType.NoScale) == 0)
+		if (parentType == MonoBehaviourExt.ParentType.Default || (parentType & MonoBehaviourExt.ParentType.NoScale) == 0)
 			mb.transform.localScale = Vector3.one;
 	}
 	#endregion

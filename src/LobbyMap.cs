@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using System;
 using TMPro;
-using units;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class LobbyMap : InstanceBehaviour

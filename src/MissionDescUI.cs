@@ -2,7 +2,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using units;
 
 public class MissionDescUI : MonoBehaviour
 {
@@ -38,6 +37,6 @@ public class MissionDescUI : MonoBehaviour
     public void GoToGarage()
     {
         GameAnalyticsEvents.GoToGarage(map.currentPick.missionData.index);
-        units.CarShopEventLauncher.ShowCarWithPower(neededPower);
+        CarShopEventLauncher.ShowCarWithPower(neededPower);
     }
 }

@@ -38,14 +38,14 @@ public class MobCar : MonoBehaviour
 	private BaseSpline.SplineIterator m_iter;
 
 	/// <summary>
-	/// Starts from everything on, then switches off by weather. SUNNY and SUN_RAIN lose all flares
+	/// Starts from everything on, then switches off by weather. SUN_DRY and SUN_RAIN lose all flares
 	/// and the beam, and reflectionLOD stays only in SUN_RAIN. Other weather keeps front lights
 	/// when reversed and back lights otherwise.
 	/// </summary>
 	public void setupVisuals(GamePlayManager.EnvironmentSitation env, bool reversed)
 	{
 		ResetVisuals ();
-		if ((env == GamePlayManager.EnvironmentSitation.SUNNY || env == GamePlayManager.EnvironmentSitation.SUN_RAIN))
+		if ((env == GamePlayManager.EnvironmentSitation.SUN_DRY || env == GamePlayManager.EnvironmentSitation.SUN_RAIN))
 		{
 			for (int i=0; i<visuals.backFlares.Length; i++)
 			{
@@ -69,7 +69,7 @@ public class MobCar : MonoBehaviour
 
 			visuals.lightBeam.SetActive(false);
 
-			if(env == GamePlayManager.EnvironmentSitation.SUNNY)
+			if(env == GamePlayManager.EnvironmentSitation.SUN_DRY)
 			{
 				visuals.reflectionLOD.SetActive(false);
 			}

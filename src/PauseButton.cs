@@ -1,5 +1,4 @@
 using UnityEngine;
-using PauseManagement;
 using ObreDor;
 
 public class PauseButton : MonoBehaviour 

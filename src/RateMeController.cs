@@ -64,7 +64,7 @@ public class RateMeController : InstanceBehaviour
         // mail to support instead.
         TwoButtonWindow.Show(string.Empty, Localization.Get("RateQuestion"), Localization.Get("YesKey"), Localization.Get("NoKey"), () =>
         {
-            var playerInfo = InstancePool.Get<PlayerInfo>();
+            var playerInfo = DataModel.PlayerInfo;
             playerInfo.Gold += 30;
             // Both rating and cancelling set the cancelled flag, because OpenURL also calls
             // Decline.

@@ -57,7 +57,7 @@ public class UI_BuyableItem : MonoBehaviour
     {
         lastSelectedItem = this;
         // Only race cars get a preview before the panel opens.
-        if (itemView.BuyableItem.itemType == BuyableItem.ItemType.RaceCar)
+        if (itemView.BuyableItem.itemType == BuyableItemType.Car)
         {
             itemView.Preview(GarageCarController.Instance.CarResources);
         }

@@ -11,7 +11,7 @@ public class Unpause : MonoBehaviour
     {
         if (updateValue)
         {
-            PauseManagement.PauseManager.setPause(pause);
+            PauseManager.setPause(pause);
         }
 
         DataModel.RaceManager.PauseRace(pause);

@@ -8,7 +8,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using CodeStage.AntiCheat.Storage;
 using VoxelBusters.NativePlugins;
 using VoxelBusters.NativePlugins.Utility;
-using BuildSystem;
 
 /// <summary>
 /// Sends video and rewarded-video requests to the first provider, in the order added in Start, that

@@ -530,7 +530,7 @@ public class DataModel : SaveableMonobehaviour
     /// <summary>
     /// Saves only when the app is paused, not when it resumes.
     /// </summary>
-    protected void OnPause(bool pause)
+    protected void OnApplicationPause(bool pause)
     {
         if (pause)
         {

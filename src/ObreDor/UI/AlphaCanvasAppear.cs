@@ -88,7 +88,7 @@ namespace ObreDor.UI
 			
 			if(onEffectComplete != null)
 			{
-				onEffectComplete ();
+				onEffectComplete.Invoke ();
 			}
 		}
 

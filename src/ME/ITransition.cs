@@ -1,0 +1,7 @@
+namespace ME.Tweener
+{
+    public interface ITransition
+    {
+        float interpolate(float start, float distance, float elapsedTime, float duration);
+    }
+}

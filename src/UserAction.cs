@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// A goal for the level: reach amount in one category within a race.
+/// </summary>
+[Serializable]
+public class UserAction
+{
+	public UserActionCategory category;
+	public float amount;
+	public float amountPerLevel;
+
+	public bool IsReached(UserActionsManager manager)
+	{
+		return manager.GetCount(category) >= amount;
+	}
+}
+
+/// <summary>
+/// Level goals. GetActionFromPool picks one by the level (the same level always gets the same
+/// goal) and raises its amount by amountPerLevel for each level above 1.
+/// </summary>
+[Serializable]
+public class RandomUserActionsPool
+{
+	public List<UserAction> actions = new List<UserAction>
+	{
+		new UserAction { category = UserActionCategory.Distance, amount = 2, amountPerLevel = 1 },
+		new UserAction { category = UserActionCategory.Points, amount = 300, amountPerLevel = 200 },
+		new UserAction { category = UserActionCategory.NearMiss, amount = 3, amountPerLevel = 2 },
+		new UserAction { category = UserActionCategory.Combo, amount = 2, amountPerLevel = 1 },
+	};
+
+	public UserAction GetActionFromPool(int level)
+	{
+		if (actions == null || actions.Count == 0)
+			return null;
+		var pick = actions[new Random(level).Next(actions.Count)];
+		return new UserAction
+		{
+			category = pick.category,
+			amount = pick.amount + pick.amountPerLevel * (Math.Max(1, level) - 1),
+			amountPerLevel = pick.amountPerLevel
+		};
+	}
+}

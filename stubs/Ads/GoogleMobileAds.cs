@@ -1,0 +1,150 @@
+// Stand-in for Google Mobile Ads (AdMob): banners and interstitials that load, show and close without a network.
+using System;
+using System.Collections.Generic;
+using StandIns;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public enum AdPosition { Top, Bottom }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize(320, 50);
+
+        public int Width { get; private set; }
+        public int Height { get; private set; }
+
+        public AdSize(int width, int height)
+        {
+            Width = width;
+            Height = height;
+        }
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class BannerView
+    {
+        // Banners loaded and on screen now (stand-in only, for a run to read).
+        public static readonly List<BannerView> Visible = new List<BannerView>();
+
+        public string AdUnitId { get; private set; }
+        public AdSize Size { get; private set; }
+        public AdPosition Position { get; private set; }
+        bool loaded, destroyed;
+
+        static BannerView()
+        {
+            Host.Resetting += Visible.Clear;
+        }
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            AdUnitId = adUnitId;
+            Size = adSize;
+            Position = position;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            if (destroyed)
+                return;
+            loaded = true;
+            Show();
+        }
+
+        public void Show()
+        {
+            if (loaded && !destroyed && !Visible.Contains(this))
+                Visible.Add(this);
+        }
+
+        public void Hide()
+        {
+            Visible.Remove(this);
+        }
+
+        public void Destroy()
+        {
+            destroyed = true;
+            Hide();
+        }
+    }
+
+    public class InterstitialAd
+    {
+        // Interstitials shown since the last Host.Reset (stand-in only).
+        public static int ShowCount;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        readonly string adUnitId;
+        bool loaded, destroyed;
+
+        static InterstitialAd()
+        {
+            Host.Resetting += () => ShowCount = 0;
+        }
+
+        public InterstitialAd(string adUnitId)
+        {
+            this.adUnitId = adUnitId;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            NextFrame.Run(() =>
+            {
+                if (destroyed)
+                    return;
+                if (string.IsNullOrEmpty(adUnitId))
+                {
+                    if (OnAdFailedToLoad != null)
+                        OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No ad unit id" });
+                    return;
+                }
+                loaded = true;
+                if (OnAdLoaded != null)
+                    OnAdLoaded(this, EventArgs.Empty);
+            });
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        public void Show()
+        {
+            if (!loaded || destroyed)
+                return;
+            loaded = false;
+            ShowCount++;
+            if (OnAdClosed != null)
+                OnAdClosed(this, EventArgs.Empty);
+        }
+
+        public void Destroy()
+        {
+            destroyed = true;
+            loaded = false;
+        }
+    }
+}

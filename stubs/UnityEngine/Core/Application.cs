@@ -1,0 +1,146 @@
+// Stand-in for Unity's engine: Application, scene loading (SceneManager) and AsyncOperation.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+	public static class Application
+	{
+		public static List<string> levelNames = new List<string>();
+		public static string LastOpenedUrl;
+		static string _persistentDataPath;
+
+		public static string loadedLevelName { get; private set; } = "";
+		public static int loadedLevel { get; private set; }
+		public static int levelCount { get { return levelNames.Count; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static bool isPlaying { get { return true; } }
+		public static bool isEditor { get { return false; } }
+		public static bool isMobilePlatform { get { return true; } }
+		public static int targetFrameRate = -1;
+		public static bool runInBackground;
+		public static string dataPath { get { return AppContext.BaseDirectory; } }
+		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
+		public static string persistentDataPath
+		{
+			get
+			{
+				if (_persistentDataPath == null)
+				{
+					var env = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+					_persistentDataPath = string.IsNullOrEmpty(env) ? Path.Combine(Path.GetTempPath(), "racing-game-data") : env;
+					Directory.CreateDirectory(_persistentDataPath);
+				}
+				return _persistentDataPath;
+			}
+			set { _persistentDataPath = value; }
+		}
+
+		public static void OpenURL(string url) { LastOpenedUrl = url; Console.WriteLine("OpenURL: " + url); }
+
+		public static void Quit() { Host.SendAll("OnApplicationQuit", null, false); }
+		public static void SendPause(bool paused) { Host.SendAll("OnApplicationPause", paused, true); }
+		public static void SendFocus(bool focused) { Host.SendAll("OnApplicationFocus", focused, true); }
+
+		public static void LoadLevel(string name) { Load(name, false); }
+		public static void LoadLevel(int index) { Load(NameOf(index), false); }
+		public static void LoadLevelAdditive(string name) { Load(name, true); }
+		public static AsyncOperation LoadLevelAsync(string name) { return AsyncOperation.Later(() => Load(name, false)); }
+		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(NameOf(index)); }
+
+		internal static string NameOf(int index) { return index >= 0 && index < levelNames.Count ? levelNames[index] : index.ToString(); }
+
+		internal static void Load(string name, bool additive)
+		{
+			int index = levelNames.IndexOf(name);
+			if (index < 0) { levelNames.Add(name); index = levelNames.Count - 1; }
+			loadedLevelName = name;
+			loadedLevel = index;
+			if (!additive)
+				foreach (var go in Host.objects.ToArray())
+					if (!go.destroyed && go._transform._parent == null && !go.dontDestroy) Host.DestroyNow(go);
+			Time.timeSinceLevelLoad = 0;
+			SceneManager.Raise(new Scene(name, index), additive ? LoadSceneMode.Additive : LoadSceneMode.Single);
+			Host.SendAll("OnLevelWasLoaded", index, true);
+		}
+
+		internal static void ResetState()
+		{
+			loadedLevelName = "";
+			loadedLevel = 0;
+			LastOpenedUrl = null;
+			targetFrameRate = -1;
+		}
+	}
+
+	public class AsyncOperation : CustomYieldInstruction
+	{
+		Action action;
+		bool done;
+		public bool allowSceneActivation = true;
+		public int priority;
+		public event Action<AsyncOperation> completed;
+		public bool isDone { get { return done; } }
+		public float progress { get; private set; }
+		public override bool keepWaiting { get { return !done; } }
+
+		internal static AsyncOperation Completed() { return new AsyncOperation { done = true, progress = 1f }; }
+		internal static AsyncOperation Later(Action action)
+		{
+			var op = new AsyncOperation { action = action };
+			Host.pendingLoads.Add(op);
+			return op;
+		}
+		internal void Advance()
+		{
+			if (!allowSceneActivation) { progress = 0.9f; return; }
+			Host.pendingLoads.Remove(this);
+			try { action?.Invoke(); }
+			catch (Exception ex) { Host.LogException(ex); }
+			done = true;
+			progress = 1f;
+			completed?.Invoke(this);
+		}
+	}
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+	public struct Scene
+	{
+		readonly string _name;
+		readonly int _index;
+		internal Scene(string name, int index) { _name = name; _index = index; }
+		public string name { get { return _name; } }
+		public int buildIndex { get { return _index; } }
+		public bool isLoaded { get { return _name != null; } }
+		public bool IsValid() { return _name != null; }
+	}
+
+	public static class SceneManager
+	{
+		public static event Action<Scene, LoadSceneMode> sceneLoaded;
+
+		public static int sceneCountInBuildSettings { get { return Application.levelNames.Count; } }
+		public static Scene GetActiveScene() { return new Scene(Application.loadedLevelName, Application.loadedLevel); }
+		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { Application.Load(sceneName, mode == LoadSceneMode.Additive); }
+		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { LoadScene(Application.NameOf(sceneBuildIndex), mode); }
+		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+		{
+			return AsyncOperation.Later(() => Application.Load(sceneName, mode == LoadSceneMode.Additive));
+		}
+		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return LoadSceneAsync(Application.NameOf(sceneBuildIndex), mode); }
+
+		internal static void Raise(Scene scene, LoadSceneMode mode)
+		{
+			if (sceneLoaded == null) return;
+			try { sceneLoaded(scene, mode); }
+			catch (Exception ex) { Host.LogException(ex); }
+		}
+	}
+}

@@ -1,0 +1,238 @@
+// Stand-in for Unity's engine: GameObject (components, activation, tags, layers, messages, Find).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal List<Component> components = new List<Component>();
+		internal Transform _transform;
+		internal bool _active = true;
+		internal bool inScene;
+		internal bool dontDestroy;
+		int _layer;
+		public string tag = "Untagged";
+		public bool isStatic;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, false) { }
+		public GameObject(string name, params Type[] components) : this(name, components != null && Array.IndexOf(components, typeof(RectTransform)) >= 0)
+		{
+			foreach (var t in components)
+				if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
+		}
+		internal GameObject(string name, bool rect)
+		{
+			this.name = name;
+			_transform = rect ? new RectTransform() : new Transform();
+			_transform.gameObject = this;
+			components.Add(_transform);
+			if (!Host.buildingTemplate) { inScene = true; Host.objects.Add(this); }
+		}
+
+		public Transform transform { get { return _transform; } }
+		public GameObject gameObject { get { return this; } }
+		public int layer { get { return _layer; } set { _layer = value; } }
+		public bool activeSelf { get { return _active; } }
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				for (var t = _transform; t != null; t = t._parent)
+					if (!t.gameObject._active) return false;
+				return true;
+			}
+		}
+
+		public void SetActive(bool value)
+		{
+			if (_active == value) return;
+			bool before = activeInHierarchy;
+			_active = value;
+			bool after = activeInHierarchy;
+			if (before != after) Host.ActiveChanged(this, after);
+		}
+
+		public bool CompareTag(string tag) { return this.tag == tag; }
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(Type type) { return AddComponent(type, true); }
+		internal Component AddComponent(Type type, bool require)
+		{
+			if (type == typeof(Transform)) return _transform;
+			if (type == typeof(RectTransform))
+			{
+				if (_transform is RectTransform) return _transform;
+				var rt = new RectTransform();
+				rt.CopyFrom(_transform);
+				components[components.IndexOf(_transform)] = rt;
+				_transform = rt;
+				return rt;
+			}
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (var rtp in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+					if (rtp != null && (require || rtp == typeof(RectTransform)) && !rtp.IsAbstract && GetComponent(rtp) == null) AddComponent(rtp);
+			var c = (Component)Activator.CreateInstance(type, true);
+			c.gameObject = this;
+			components.Add(c);
+			Cloner.FillDefaults(c);
+			if (inScene && activeInHierarchy) Host.Awaken(c);
+			return c;
+		}
+
+		public T GetComponent<T>()
+		{
+			foreach (var c in components)
+				if (c is T t && !c.destroyed) return t;
+			return default(T);
+		}
+		public Component GetComponent(Type type)
+		{
+			foreach (var c in components)
+				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			return null;
+		}
+		public Component GetComponent(string type)
+		{
+			foreach (var c in components)
+				if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+			return null;
+		}
+		public T[] GetComponents<T>()
+		{
+			var r = new List<T>();
+			GetComponents(r);
+			return r.ToArray();
+		}
+		public void GetComponents<T>(List<T> results)
+		{
+			results.Clear();
+			foreach (var c in components)
+				if (c is T t && !c.destroyed) results.Add(t);
+		}
+		public Component[] GetComponents(Type type)
+		{
+			var r = new List<Component>();
+			foreach (var c in components)
+				if (type.IsInstanceOfType(c) && !c.destroyed) r.Add(c);
+			return r.ToArray();
+		}
+
+		internal void Collect<T>(List<T> r, Type type, bool includeInactive, bool children, bool first)
+		{
+			for (var go = this; go != null; go = go._transform._parent == null ? null : go._transform._parent.gameObject)
+			{
+				if (children) { go.CollectDown(r, type, includeInactive, first); return; }
+				if (includeInactive || go.activeInHierarchy)
+					foreach (var c in go.components)
+						if (!c.destroyed && type.IsInstanceOfType(c)) { r.Add((T)(object)c); if (first) return; }
+			}
+		}
+		void CollectDown<T>(List<T> r, Type type, bool includeInactive, bool first)
+		{
+			if (!includeInactive && !activeInHierarchy) return;
+			foreach (var c in components)
+				if (!c.destroyed && type.IsInstanceOfType(c)) { r.Add((T)(object)c); if (first) return; }
+			foreach (var ch in _transform.children.ToArray())
+			{
+				if (first && r.Count > 0) return;
+				ch.gameObject.CollectDown(r, type, includeInactive, first);
+			}
+		}
+		T One<T>(Type type, bool includeInactive, bool children)
+		{
+			var r = new List<T>();
+			Collect(r, type, includeInactive, children, true);
+			return r.Count > 0 ? r[0] : default(T);
+		}
+
+		public T GetComponentInChildren<T>() { return One<T>(typeof(T), false, true); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return One<T>(typeof(T), includeInactive, true); }
+		public Component GetComponentInChildren(Type type) { return One<Component>(type, false, true); }
+		public Component GetComponentInChildren(Type type, bool includeInactive) { return One<Component>(type, includeInactive, true); }
+		public T GetComponentInParent<T>() { return One<T>(typeof(T), false, false); }
+		public T GetComponentInParent<T>(bool includeInactive) { return One<T>(typeof(T), includeInactive, false); }
+		public Component GetComponentInParent(Type type) { return One<Component>(type, false, false); }
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			var r = new List<T>();
+			Collect(r, typeof(T), includeInactive, true, false);
+			return r.ToArray();
+		}
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
+		{
+			result.Clear();
+			Collect(result, typeof(T), includeInactive, true, false);
+		}
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+		{
+			var r = new List<Component>();
+			Collect(r, type, includeInactive, true, false);
+			return r.ToArray();
+		}
+		public T[] GetComponentsInParent<T>(bool includeInactive = false)
+		{
+			var r = new List<T>();
+			Collect(r, typeof(T), includeInactive, false, false);
+			return r.ToArray();
+		}
+
+		public void SendMessage(string methodName) { Host.Send(this, methodName, null, false); }
+		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, value, true); }
+		public void SendMessage(string methodName, SendMessageOptions options) { Host.Send(this, methodName, null, false); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Host.Send(this, methodName, value, true); }
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			for (var t = _transform; t != null; t = t._parent) Host.Send(t.gameObject, methodName, value, value != null);
+		}
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			Host.Send(this, methodName, parameter, parameter != null);
+			foreach (var ch in _transform.children.ToArray()) ch.gameObject.BroadcastMessage(methodName, parameter, options);
+		}
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+
+		public static GameObject Find(string name)
+		{
+			if (name == null) return null;
+			string first = name.TrimStart('/'), rest = null;
+			int slash = first.IndexOf('/');
+			if (slash >= 0) { rest = first.Substring(slash + 1); first = first.Substring(0, slash); }
+			foreach (var go in Host.objects.ToArray())
+			{
+				if (go.destroyed || go.name != first || !go.activeInHierarchy) continue;
+				if (rest == null) return go;
+				if (go._transform._parent != null) continue;
+				var t = go._transform.Find(rest);
+				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+			}
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			var all = FindGameObjectsWithTag(tag);
+			return all.Length > 0 ? all[0] : null;
+		}
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			var r = new List<GameObject>();
+			foreach (var go in Host.objects.ToArray())
+				if (!go.destroyed && go.tag == tag && go.activeInHierarchy) r.Add(go);
+			return r.ToArray();
+		}
+
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Light light { get { return GetComponent<Light>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+	}
+}

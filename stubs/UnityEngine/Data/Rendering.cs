@@ -1,0 +1,292 @@
+// Stand-in for Unity's engine: Shader, Material (properties kept in dictionaries), Renderer, MeshRenderer, SkinnedMeshRenderer, MeshFilter, TextMesh, Light, LensFlare, Gizmos, Graphics.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class Shader : Object
+	{
+		static readonly List<string> ids = new List<string>();
+		internal static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
+		public int maximumLOD = 600;
+		public static int globalMaximumLOD = 600;
+
+		public Shader() { }
+		public bool isSupported { get { return true; } }
+
+		public static Shader Find(string name) { var s = new Shader(); s.name = name; return s; }
+		public static int PropertyToID(string name)
+		{
+			int i = ids.IndexOf(name);
+			if (i < 0) { ids.Add(name); i = ids.Count - 1; }
+			return i + 1;
+		}
+		internal static string NameOf(int id) { return id > 0 && id <= ids.Count ? ids[id - 1] : "#" + id; }
+
+		public static void SetGlobalFloat(string name, float value) { globals[name] = value; }
+		public static void SetGlobalFloat(int id, float value) { globals[NameOf(id)] = value; }
+		public static void SetGlobalInt(string name, int value) { globals[name] = (float)value; }
+		public static void SetGlobalColor(string name, Color value) { globals[name] = value; }
+		public static void SetGlobalVector(string name, Vector4 value) { globals[name] = value; }
+		public static void SetGlobalMatrix(string name, Matrix4x4 value) { globals[name] = value; }
+		public static void SetGlobalTexture(string name, Texture value) { globals[name] = value; }
+		public static float GetGlobalFloat(string name) { object v; return globals.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
+		public static Color GetGlobalColor(string name) { object v; return globals.TryGetValue(name, out v) && v is Color ? (Color)v : default(Color); }
+		public static Vector4 GetGlobalVector(string name) { object v; return globals.TryGetValue(name, out v) && v is Vector4 ? (Vector4)v : default(Vector4); }
+		public static Matrix4x4 GetGlobalMatrix(string name) { object v; return globals.TryGetValue(name, out v) && v is Matrix4x4 ? (Matrix4x4)v : Matrix4x4.identity; }
+		public static Texture GetGlobalTexture(string name) { object v; return globals.TryGetValue(name, out v) ? v as Texture : null; }
+		public static void EnableKeyword(string keyword) { globals["keyword:" + keyword] = true; }
+		public static void DisableKeyword(string keyword) { globals.Remove("keyword:" + keyword); }
+		public static bool IsKeywordEnabled(string keyword) { return globals.ContainsKey("keyword:" + keyword); }
+	}
+
+	public class Material : Object
+	{
+		Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		Dictionary<string, float> floats = new Dictionary<string, float>();
+		Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
+		Dictionary<string, Matrix4x4> matrices = new Dictionary<string, Matrix4x4>();
+		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+		Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
+		HashSet<string> keywords = new HashSet<string>();
+
+		public Shader shader;
+		public int renderQueue = 2000;
+		public bool enableInstancing;
+
+		public Material() { shader = Shader.Find("Standard"); name = "Material"; }
+		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : "Material"; }
+		public Material(Material source) { name = source.name; CopyPropertiesFromMaterial(source); shader = source.shader; renderQueue = source.renderQueue; }
+
+		public void CopyPropertiesFromMaterial(Material m)
+		{
+			colors = new Dictionary<string, Color>(m.colors);
+			floats = new Dictionary<string, float>(m.floats);
+			vectors = new Dictionary<string, Vector4>(m.vectors);
+			matrices = new Dictionary<string, Matrix4x4>(m.matrices);
+			textures = new Dictionary<string, Texture>(m.textures);
+			offsets = new Dictionary<string, Vector2>(m.offsets);
+			scales = new Dictionary<string, Vector2>(m.scales);
+			keywords = new HashSet<string>(m.keywords);
+		}
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
+		public string[] shaderKeywords { get { return new List<string>(keywords).ToArray(); } set { keywords = new HashSet<string>(value ?? new string[0]); } }
+		public int passCount { get { return 1; } }
+
+		public bool HasProperty(string name)
+		{
+			return name == "_Color" || name == "_MainTex" || colors.ContainsKey(name) || floats.ContainsKey(name) || vectors.ContainsKey(name)
+				|| matrices.ContainsKey(name) || textures.ContainsKey(name) || offsets.ContainsKey(name) || scales.ContainsKey(name);
+		}
+		public bool HasProperty(int id) { return HasProperty(Shader.NameOf(id)); }
+
+		public void SetColor(string name, Color value) { colors[name] = value; }
+		public void SetColor(int id, Color value) { SetColor(Shader.NameOf(id), value); }
+		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : name == "_Color" ? Color.white : default(Color); }
+		public Color GetColor(int id) { return GetColor(Shader.NameOf(id)); }
+		public void SetFloat(string name, float value) { floats[name] = value; }
+		public void SetFloat(int id, float value) { SetFloat(Shader.NameOf(id), value); }
+		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
+		public float GetFloat(int id) { return GetFloat(Shader.NameOf(id)); }
+		public void SetInt(string name, int value) { floats[name] = value; }
+		public int GetInt(string name) { return (int)GetFloat(name); }
+		public void SetVector(string name, Vector4 value) { vectors[name] = value; }
+		public void SetVector(int id, Vector4 value) { SetVector(Shader.NameOf(id), value); }
+		public Vector4 GetVector(string name) { Vector4 v; return vectors.TryGetValue(name, out v) ? v : default(Vector4); }
+		public void SetMatrix(string name, Matrix4x4 value) { matrices[name] = value; }
+		public void SetMatrix(int id, Matrix4x4 value) { SetMatrix(Shader.NameOf(id), value); }
+		public Matrix4x4 GetMatrix(string name) { Matrix4x4 m; return matrices.TryGetValue(name, out m) ? m : Matrix4x4.identity; }
+		public void SetTexture(string name, Texture value) { textures[name] = value; }
+		public void SetTexture(int id, Texture value) { SetTexture(Shader.NameOf(id), value); }
+		public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
+		public Texture GetTexture(int id) { return GetTexture(Shader.NameOf(id)); }
+		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
+		public Vector2 GetTextureOffset(string name) { Vector2 v; return offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
+		public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
+		public Vector2 GetTextureScale(string name) { Vector2 v; return scales.TryGetValue(name, out v) ? v : Vector2.one; }
+		public void EnableKeyword(string keyword) { keywords.Add(keyword); }
+		public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
+		public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
+		public bool SetPass(int pass) { return true; }
+		public void Lerp(Material start, Material end, float t)
+		{
+			foreach (var k in start.colors.Keys) if (end.colors.ContainsKey(k)) colors[k] = Color.Lerp(start.colors[k], end.colors[k], t);
+			foreach (var k in start.floats.Keys) if (end.floats.ContainsKey(k)) floats[k] = Mathf.Lerp(start.floats[k], end.floats[k], t);
+		}
+	}
+
+	public class Renderer : Component
+	{
+		Material[] m_Materials = new Material[0];
+		bool instanced;
+		public bool enabled = true;
+		public int lightmapIndex = -1;
+		public Vector4 lightmapScaleOffset = new Vector4(1, 1, 0, 0);
+		public bool receiveShadows = true;
+		public bool castShadows = true;
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+		public int sortingLayerID;
+		public bool useLightProbes;
+
+		public Material sharedMaterial
+		{
+			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
+			set { if (m_Materials.Length == 0) m_Materials = new Material[1]; else m_Materials = (Material[])m_Materials.Clone(); m_Materials[0] = value; instanced = false; }
+		}
+		public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); instanced = false; } }
+
+		// As in Unity, reading material(s) gives this renderer its own copies of the shared materials.
+		public Material material { get { Instance(); return sharedMaterial; } set { sharedMaterial = value; instanced = true; } }
+		public Material[] materials { get { Instance(); return (Material[])m_Materials.Clone(); } set { sharedMaterials = value; instanced = true; } }
+		void Instance()
+		{
+			if (instanced) return;
+			m_Materials = (Material[])m_Materials.Clone();
+			for (int i = 0; i < m_Materials.Length; i++)
+				if ((object)m_Materials[i] != null) { var m = new Material(m_Materials[i]); m.name = m_Materials[i].name + " (Instance)"; m_Materials[i] = m; }
+			if (m_Materials.Length == 0) m_Materials = new[] { new Material() };
+			instanced = true;
+		}
+
+		protected virtual Mesh BoundsMesh { get { var f = GetComponent<MeshFilter>(); return f == null ? null : f.sharedMesh; } }
+
+		// World box around the mesh (from its MeshFilter), or a point at the transform.
+		public Bounds bounds
+		{
+			get
+			{
+				var mesh = BoundsMesh;
+				if (mesh == null) return new Bounds(transform.position, Vector3.zero);
+				return Mesh.TransformBounds(mesh.bounds, transform.localToWorldMatrix);
+			}
+		}
+		public bool isVisible
+		{
+			get
+			{
+				if (!enabled || gameObject == null || !gameObject.activeInHierarchy) return false;
+				var b = bounds;
+				foreach (var cam in Camera.allCameras)
+					if (GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(cam), b)) return true;
+				return false;
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh;
+		public Transform[] bones = new Transform[0];
+		public Transform rootBone;
+		public bool updateWhenOffscreen;
+		protected override Mesh BoundsMesh { get { return sharedMesh; } }
+		public void BakeMesh(Mesh mesh) { if (sharedMesh != null) mesh.CopyFrom(sharedMesh); }
+	}
+
+	public class MeshFilter : Component
+	{
+		Mesh m_Mesh;
+		bool owned;
+		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; owned = false; } }
+		// As in Unity, reading mesh gives this filter its own copy of the shared mesh.
+		public Mesh mesh
+		{
+			get
+			{
+				if (!owned)
+				{
+					var m = new Mesh();
+					if (m_Mesh != null) { m.CopyFrom(m_Mesh); m.name = m_Mesh.name + " Instance"; }
+					m_Mesh = m; owned = true;
+				}
+				return m_Mesh;
+			}
+			set { m_Mesh = value; owned = true; }
+		}
+	}
+
+	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
+	public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
+
+	public class TextMesh : Component
+	{
+		public string text = "Hello World";
+		public Font font;
+		public int fontSize;
+		public FontStyle fontStyle;
+		public float characterSize = 1f;
+		public float lineSpacing = 1f;
+		public float offsetZ;
+		public float tabSize = 4f;
+		public bool richText = true;
+		public TextAnchor anchor = TextAnchor.UpperLeft;
+		public TextAlignment alignment = TextAlignment.Left;
+		public Color color = Color.white;
+	}
+	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+
+	public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
+	public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
+
+	public class Light : Behaviour
+	{
+		public LightType type = LightType.Point;
+		public Color color = Color.white;
+		public float intensity = 1f;
+		public float range = 10f;
+		public float spotAngle = 30f;
+		public float shadowStrength = 1f;
+		public LightShadows shadows;
+		public int cullingMask = -1;
+		public float bounceIntensity = 1f;
+		public Texture cookie;
+	}
+
+	public class Flare : Object { }
+
+	public class LensFlare : Behaviour
+	{
+		public Flare flare;
+		public Color color = Color.white;
+		public float brightness = 1f;
+		public float fadeSpeed = 3f;
+	}
+
+	public static class Gizmos
+	{
+		public static Color color = Color.white;
+		public static Matrix4x4 matrix = Matrix4x4.identity;
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawRay(Vector3 from, Vector3 direction) { }
+		public static void DrawRay(Ray r) { }
+		public static void DrawSphere(Vector3 center, float radius) { }
+		public static void DrawWireSphere(Vector3 center, float radius) { }
+		public static void DrawCube(Vector3 center, Vector3 size) { }
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation) { }
+		public static void DrawIcon(Vector3 center, string name) { }
+		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
+		public static void DrawFrustum(Vector3 center, float fov, float maxRange, float minRange, float aspect) { }
+		public static void DrawGUITexture(Rect screenRect, Texture texture) { }
+	}
+
+	public static class Graphics
+	{
+		public static void Blit(Texture source, RenderTexture dest) { }
+		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
+		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
+		public static void Blit(Texture source, Material mat) { }
+		public static void BlitMultiTap(Texture source, RenderTexture dest, Material mat, params Vector2[] offsets) { }
+		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Material material, int layer) { }
+		public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
+		public static void DrawTexture(Rect screenRect, Texture texture) { }
+	}
+}

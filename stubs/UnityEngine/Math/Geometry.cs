@@ -1,0 +1,198 @@
+// Stand-in for Unity's engine: Rect, Bounds, Plane, Ray and GeometryUtility (frustum tests).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Rect : IEquatable<Rect>
+	{
+		public float x;
+		public float y;
+		public float width;
+		public float height;
+
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
+		public Rect(Rect source) : this(source.x, source.y, source.width, source.height) { }
+
+		public static Rect zero { get { return new Rect(0, 0, 0, 0); } }
+		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
+
+		public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
+		public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
+		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } set { x = value.x - width / 2f; y = value.y - height / 2f; } }
+		public Vector2 min { get { return new Vector2(xMin, yMin); } set { xMin = value.x; yMin = value.y; } }
+		public Vector2 max { get { return new Vector2(xMax, yMax); } set { xMax = value.x; yMax = value.y; } }
+		public float xMin { get { return x; } set { float m = xMax; x = value; width = m - x; } }
+		public float yMin { get { return y; } set { float m = yMax; y = value; height = m - y; } }
+		public float xMax { get { return x + width; } set { width = value - x; } }
+		public float yMax { get { return y + height; } set { height = value - y; } }
+
+		public void Set(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
+		public bool Contains(Vector3 p) { return Contains((Vector2)p); }
+		public bool Overlaps(Rect o) { return o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax; }
+		public static Vector2 NormalizedToPoint(Rect r, Vector2 n) { return new Vector2(Mathf.Lerp(r.x, r.xMax, n.x), Mathf.Lerp(r.y, r.yMax, n.y)); }
+		public static Vector2 PointToNormalized(Rect r, Vector2 p) { return new Vector2(Mathf.InverseLerp(r.x, r.xMax, p.x), Mathf.InverseLerp(r.y, r.yMax, p.y)); }
+
+		public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
+		public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
+		public bool Equals(Rect o) { return x == o.x && y == o.y && width == o.width && height == o.height; }
+		public override bool Equals(object o) { return o is Rect && Equals((Rect)o); }
+		public override int GetHashCode() { return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1); }
+		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
+	}
+
+	[Serializable]
+	public struct Bounds : IEquatable<Bounds>
+	{
+		Vector3 m_Center;
+		Vector3 m_Extents;
+
+		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
+
+		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
+		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
+		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
+		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
+
+		public void SetMinMax(Vector3 min, Vector3 max) { m_Extents = (max - min) * 0.5f; m_Center = min + m_Extents; }
+		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
+		public void Encapsulate(Bounds b) { Encapsulate(b.center - b.extents); Encapsulate(b.center + b.extents); }
+		public void Expand(float amount) { m_Extents += new Vector3(amount, amount, amount) * 0.5f; }
+		public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
+		public bool Contains(Vector3 p)
+		{
+			Vector3 a = min, b = max;
+			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
+		}
+		public bool Intersects(Bounds o)
+		{
+			Vector3 a = min, b = max, c = o.min, d = o.max;
+			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
+		}
+		public Vector3 ClosestPoint(Vector3 p) { return Vector3.Max(min, Vector3.Min(max, p)); }
+		public float SqrDistance(Vector3 p) { return (ClosestPoint(p) - p).sqrMagnitude; }
+		public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
+		public bool IntersectRay(Ray ray, out float distance)
+		{
+			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
+			Vector3 lo = min, hi = max;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = ray.origin[i], dir = ray.direction[i];
+				if (Math.Abs(dir) < 1e-12f)
+				{
+					if (o < lo[i] || o > hi[i]) { distance = 0f; return false; }
+					continue;
+				}
+				float t1 = (lo[i] - o) / dir, t2 = (hi[i] - o) / dir;
+				if (t1 > t2) { var t = t1; t1 = t2; t2 = t; }
+				tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
+			}
+			if (tmax < Math.Max(tmin, 0f)) { distance = 0f; return false; }
+			distance = Math.Max(tmin, 0f);
+			return true;
+		}
+
+		public static bool operator ==(Bounds a, Bounds b) { return a.center == b.center && a.extents == b.extents; }
+		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
+		public bool Equals(Bounds o) { return m_Center.Equals(o.m_Center) && m_Extents.Equals(o.m_Extents); }
+		public override bool Equals(object o) { return o is Bounds && Equals((Bounds)o); }
+		public override int GetHashCode() { return m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2); }
+		public override string ToString() { return string.Format("Center: {0}, Extents: {1}", m_Center, m_Extents); }
+	}
+
+	public struct Ray
+	{
+		Vector3 m_Origin;
+		Vector3 m_Direction;
+
+		public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
+		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
+		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
+		public override string ToString() { return string.Format("Origin: {0}, Dir: {1}", m_Origin, m_Direction); }
+	}
+
+	public struct Plane
+	{
+		Vector3 m_Normal;
+		float m_Distance;
+
+		public Plane(Vector3 inNormal, Vector3 inPoint) { m_Normal = inNormal.normalized; m_Distance = -Vector3.Dot(m_Normal, inPoint); }
+		public Plane(Vector3 inNormal, float d) { m_Normal = inNormal.normalized; m_Distance = d; }
+		public Plane(Vector3 a, Vector3 b, Vector3 c) { m_Normal = Vector3.Cross(b - a, c - a).normalized; m_Distance = -Vector3.Dot(m_Normal, a); }
+
+		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
+		public float distance { get { return m_Distance; } set { m_Distance = value; } }
+		public Plane flipped { get { return new Plane(-m_Normal, -m_Distance); } }
+
+		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint) { this = new Plane(inNormal, inPoint); }
+		public void Set3Points(Vector3 a, Vector3 b, Vector3 c) { this = new Plane(a, b, c); }
+		public float GetDistanceToPoint(Vector3 p) { return Vector3.Dot(m_Normal, p) + m_Distance; }
+		public bool GetSide(Vector3 p) { return GetDistanceToPoint(p) > 0f; }
+		public bool SameSide(Vector3 a, Vector3 b) { return GetSide(a) == GetSide(b); }
+		public Vector3 ClosestPointOnPlane(Vector3 p) { return p - m_Normal * GetDistanceToPoint(p); }
+		public bool Raycast(Ray ray, out float enter)
+		{
+			float vdot = Vector3.Dot(ray.direction, m_Normal);
+			float ndot = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
+			if (Mathf.Approximately(vdot, 0f)) { enter = 0f; return false; }
+			enter = ndot / vdot;
+			return enter > 0f;
+		}
+		public override string ToString() { return string.Format("(normal:{0}, distance:{1})", m_Normal, m_Distance); }
+	}
+
+	public static class GeometryUtility
+	{
+		public static Plane[] CalculateFrustumPlanes(Camera camera)
+		{
+			return CalculateFrustumPlanes(camera.projectionMatrix * camera.worldToCameraMatrix);
+		}
+
+		// Planes (left, right, bottom, top, near, far) with normals pointing inside.
+		public static Plane[] CalculateFrustumPlanes(Matrix4x4 worldToProjection)
+		{
+			var planes = new Plane[6];
+			CalculateFrustumPlanes(worldToProjection, planes);
+			return planes;
+		}
+		public static void CalculateFrustumPlanes(Matrix4x4 m, Plane[] planes)
+		{
+			Vector4 r0 = m.GetRow(0), r1 = m.GetRow(1), r2 = m.GetRow(2), r3 = m.GetRow(3);
+			planes[0] = Make(r3 + r0);
+			planes[1] = Make(r3 - r0);
+			planes[2] = Make(r3 + r1);
+			planes[3] = Make(r3 - r1);
+			planes[4] = Make(r3 + r2);
+			planes[5] = Make(r3 - r2);
+		}
+		public static void CalculateFrustumPlanes(Camera camera, Plane[] planes)
+		{
+			CalculateFrustumPlanes(camera.projectionMatrix * camera.worldToCameraMatrix, planes);
+		}
+		static Plane Make(Vector4 v)
+		{
+			var n = new Vector3(v.x, v.y, v.z);
+			float len = n.magnitude;
+			return len > 0f ? new Plane(n / len, v.w / len) : new Plane(n, v.w);
+		}
+
+		// False when the box lies wholly behind any plane.
+		public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)
+		{
+			Vector3 c = bounds.center, e = bounds.extents;
+			foreach (var p in planes)
+			{
+				var n = p.normal;
+				float r = e.x * Math.Abs(n.x) + e.y * Math.Abs(n.y) + e.z * Math.Abs(n.z);
+				if (Vector3.Dot(n, c) + p.distance + r < 0f) return false;
+			}
+			return true;
+		}
+	}
+}
