@@ -1,5 +1,4 @@
 using ObreDor.UI;
-using ObreDor.UI.PlayerDataKeeping;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

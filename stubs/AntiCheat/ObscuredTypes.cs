@@ -50,6 +50,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static float GetFloat(string key, float defaultValue = 0f) { return PlayerPrefs.GetFloat(key, defaultValue); }
         public static void SetFloat(string key, float value) { PlayerPrefs.SetFloat(key, value); }
         public static void SetBool(string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
+        public static bool GetBool(string key, bool defaultValue = false) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0; }
         public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
     }
 }

@@ -1,0 +1,149 @@
+// Stand-in for Unity's engine: WWW (a real HTTP request through HttpClient, which honours HTTP_PROXY) and WWWForm.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWWForm
+	{
+		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+		readonly List<Tuple<string, byte[], string, string>> files = new List<Tuple<string, byte[], string, string>>();
+		readonly string boundary = "standin" + Guid.NewGuid().ToString("N").Substring(0, 16);
+
+		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
+		public void AddField(string fieldName, string value, Encoding e) { AddField(fieldName, value); }
+		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+		public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream"); }
+		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, "application/octet-stream"); }
+		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { files.Add(Tuple.Create(fieldName, contents ?? new byte[0], fileName, mimeType)); }
+
+		public Dictionary<string, string> headers
+		{
+			get
+			{
+				var h = new Dictionary<string, string>();
+				h["Content-Type"] = files.Count == 0 ? "application/x-www-form-urlencoded" : "multipart/form-data; boundary=\"" + boundary + "\"";
+				return h;
+			}
+		}
+
+		public byte[] data
+		{
+			get
+			{
+				if (files.Count == 0)
+				{
+					var sb = new StringBuilder();
+					foreach (var f in fields)
+					{
+						if (sb.Length > 0) sb.Append('&');
+						sb.Append(WWW.EscapeURL(f.Key)).Append('=').Append(WWW.EscapeURL(f.Value));
+					}
+					return Encoding.UTF8.GetBytes(sb.ToString());
+				}
+				var o = new MemoryStream();
+				Action<string> w = s => { var b = Encoding.UTF8.GetBytes(s); o.Write(b, 0, b.Length); };
+				foreach (var f in fields)
+					w("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\nContent-Type: text/plain; charset=\"utf-8\"\r\n\r\n" + f.Value + "\r\n");
+				foreach (var f in files)
+				{
+					w("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Item1 + "\"; filename=\"" + f.Item3 + "\"\r\nContent-Type: " + f.Item4 + "\r\n\r\n");
+					o.Write(f.Item2, 0, f.Item2.Length);
+					w("\r\n");
+				}
+				w("--" + boundary + "--\r\n");
+				return o.ToArray();
+			}
+		}
+	}
+
+	// The request starts in the constructor; yield it in a coroutine to wait until it is done.
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		static readonly HttpClient client = new HttpClient();
+
+		readonly Task task;
+		byte[] m_Bytes = new byte[0];
+		string m_Error;
+		Texture2D m_Texture;
+		public string url { get; private set; }
+		public Dictionary<string, string> responseHeaders { get; private set; }
+
+		public WWW(string url) : this(url, (byte[])null, null) { }
+		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			this.url = url;
+			responseHeaders = new Dictionary<string, string>();
+			task = Run(url, postData, headers);
+		}
+
+		async Task Run(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			try
+			{
+				var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+				string type = null;
+				if (postData != null) req.Content = new ByteArrayContent(postData);
+				if (headers != null)
+					foreach (var h in headers)
+					{
+						if (h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase)) { type = h.Value; continue; }
+						req.Headers.TryAddWithoutValidation(h.Key, h.Value);
+					}
+				if (req.Content != null) req.Content.Headers.TryAddWithoutValidation("Content-Type", type ?? "application/x-www-form-urlencoded");
+				using (var resp = await client.SendAsync(req).ConfigureAwait(false))
+				{
+					m_Bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+					var rh = new Dictionary<string, string>();
+					rh["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
+					foreach (var h in resp.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+					foreach (var h in resp.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+					responseHeaders = rh;
+					if (!resp.IsSuccessStatusCode) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
+				}
+			}
+			catch (Exception e)
+			{
+				m_Error = e.InnerException != null ? e.InnerException.Message : e.Message;
+			}
+		}
+
+		public bool isDone { get { return task.IsCompleted; } }
+		public override bool keepWaiting { get { return !isDone; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public float uploadProgress { get { return isDone ? 1f : 0f; } }
+		public int bytesDownloaded { get { return isDone ? m_Bytes.Length : 0; } }
+		public string error { get { return isDone ? m_Error : null; } }
+		public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
+		public string text { get { return isDone ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
+		// A PNG body loads; anything else leaves a blank 8x8 texture.
+		public Texture2D texture
+		{
+			get
+			{
+				if (!isDone) return new Texture2D(8, 8);
+				if (m_Texture == null)
+				{
+					m_Texture = new Texture2D(8, 8);
+					m_Texture.LoadImage(m_Bytes);
+				}
+				return m_Texture;
+			}
+		}
+		public Texture2D textureNonReadable { get { return texture; } }
+		public void LoadImageIntoTexture(Texture2D tex) { if (isDone) tex.LoadImage(m_Bytes); }
+		public void Dispose() { }
+
+		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+		public static string EscapeURL(string s, Encoding e) { return WebUtility.UrlEncode(s); }
+		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
+		public static string UnEscapeURL(string s, Encoding e) { return WebUtility.UrlDecode(s); }
+	}
+}
