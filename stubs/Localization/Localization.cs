@@ -14,7 +14,7 @@ public static class Localization
     {
         if (table != null) return;
         table = new Dictionary<string, string[]>();
-        languages = new[] { "KEY", "English" };
+        languages = new[] { "KEY", "en" };
         string path = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization.txt");
         if (!File.Exists(path)) return;
         bool header = true;

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
-	public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
 
 	public class Camera : Behaviour
 	{
@@ -22,11 +20,7 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public RenderTexture targetTexture;
-		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
-		public DepthTextureMode depthTextureMode;
-		public bool useOcclusionCulling = true;
 		public bool hdr;
-		public float[] layerCullDistances = new float[32];
 		float m_Aspect = -1f;
 		Matrix4x4? m_Projection, m_WorldToCamera;
 
@@ -93,7 +87,6 @@ namespace UnityEngine
 			}
 			set { m_WorldToCamera = value; }
 		}
-		public void ResetWorldToCameraMatrix() { m_WorldToCamera = null; }
 		public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
 
 		public Vector3 WorldToViewportPoint(Vector3 position)
@@ -136,15 +129,5 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(ScreenToViewportPoint(p)); }
 
 		public void Render() { }
-		public void RenderWithShader(Shader shader, string replacementTag) { }
-		public void SetReplacementShader(Shader shader, string replacementTag) { }
-		public void ResetReplacementShader() { }
-		public void CopyFrom(Camera other)
-		{
-			fieldOfView = other.fieldOfView; orthographic = other.orthographic; orthographicSize = other.orthographicSize;
-			nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane; rect = other.rect; depth = other.depth;
-			cullingMask = other.cullingMask; clearFlags = other.clearFlags; backgroundColor = other.backgroundColor; targetTexture = other.targetTexture;
-			transform.position = other.transform.position; transform.rotation = other.transform.rotation;
-		}
 	}
 }

@@ -10,37 +10,24 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static bool isDebugBuild = true;
-		public static bool developerConsoleVisible;
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 		public static void Log(object message) { Console.WriteLine(Text(message)); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogFormat(Object context, string format, params object[] args) { LogFormat(format, args); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-		public static void LogWarningFormat(Object context, string format, params object[] args) { LogWarningFormat(format, args); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + Text(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-		public static void LogErrorFormat(Object context, string format, params object[] args) { LogErrorFormat(format, args); }
 		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
 		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) LogError("Assertion failed: " + Text(message)); }
-		public static void Assert(bool condition, string message) { if (!condition) LogError("Assertion failed: " + message); }
-		public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) LogError("Assertion failed: " + string.Format(format, args)); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
 		public static void Break() { }
-		public static void ClearDeveloperConsole() { }
 	}
 
 	public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
@@ -68,21 +55,12 @@ namespace UnityEngine
 		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
 		public static int graphicsMemorySize = 1024;
 		public static string graphicsDeviceName = "Stand-in GPU";
-		public static string graphicsDeviceVendor = "Stand-in";
-		public static string graphicsDeviceVersion = "OpenGL ES 3.0 (stand-in)";
-		public static int graphicsShaderLevel = 30;
 		public static int processorCount { get { return Environment.ProcessorCount; } }
 		public static string processorType = "ARMv7 VFPv3 NEON";
-		public static int processorFrequency = 2000;
-		public static int maxTextureSize = 4096;
 		public static bool supportsImageEffects = true;
 		public static bool supportsRenderTextures = true;
-		public static bool supportsShadows = true;
-		public static bool supportsGyroscope;
 		public static bool supportsAccelerometer = true;
 		public static bool supportsVibration = true;
-		public static bool supportsLocationService;
-		public static bool SupportsRenderTextureFormat(RenderTextureFormat format) { return true; }
 	}
 
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
@@ -97,21 +75,15 @@ namespace UnityEngine
 		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
-		public float pressure { get; set; }
-		public float radius { get; set; }
 	}
 
 	public enum KeyCode
 	{
 		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Quote = 39, Comma = 44, Minus = 45, Period = 46, Slash = 47,
 		Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-		Semicolon = 59, Equals = 61, LeftBracket = 91, Backslash = 92, RightBracket = 93, BackQuote = 96,
 		A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
 		N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
 		Delete = 127,
-		Keypad0 = 256, Keypad1 = 257, Keypad2 = 258, Keypad3 = 259, Keypad4 = 260, Keypad5 = 261, Keypad6 = 262, Keypad7 = 263, Keypad8 = 264, Keypad9 = 265,
-		KeypadEnter = 271,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Insert = 277, Home = 278, End = 279, PageUp = 280, PageDown = 281,
 		F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287, F7 = 288, F8 = 289, F9 = 290, F10 = 291, F11 = 292, F12 = 293,
 		RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308, Menu = 319,
@@ -122,8 +94,7 @@ namespace UnityEngine
 	{
 		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
 		WindowsEditor = 7, IPhonePlayer = 8, PS3 = 9, XBOX360 = 10, Android = 11, LinuxPlayer = 13, LinuxEditor = 16,
-		WebGLPlayer = 17, WP8Player = 18, MetroPlayerX86 = 19, WSAPlayerX86 = 19, MetroPlayerX64 = 20, WSAPlayerX64 = 20,
-		MetroPlayerARM = 21, WSAPlayerARM = 21, TizenPlayer = 23
+		WebGLPlayer = 17, WP8Player = 18, WSAPlayerX86 = 19, WSAPlayerX64 = 20, WSAPlayerARM = 21
 	}
 
 	public enum NetworkStateSynchronization { Off = 0, ReliableDeltaCompressed = 1, Unreliable = 2 }
@@ -134,6 +105,5 @@ namespace UnityEngine
 		public NetworkStateSynchronization stateSynchronization = NetworkStateSynchronization.ReliableDeltaCompressed;
 		public int group;
 		public bool isMine { get { return true; } }
-		public void RPC(string name, int mode, params object[] args) { }
 	}
 }

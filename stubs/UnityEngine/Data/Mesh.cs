@@ -26,7 +26,7 @@ namespace UnityEngine
 		Vector3[] m_Vertices = new Vector3[0];
 		Vector3[] m_Normals = new Vector3[0];
 		Vector4[] m_Tangents = new Vector4[0];
-		Vector2[] m_UV = new Vector2[0], m_UV2 = new Vector2[0], m_UV3 = new Vector2[0], m_UV4 = new Vector2[0];
+		Vector2[] m_UV = new Vector2[0], m_UV2 = new Vector2[0];
 		Color[] m_Colors = new Color[0];
 		BoneWeight[] m_BoneWeights = new BoneWeight[0];
 		Matrix4x4[] m_Bindposes = new Matrix4x4[0];
@@ -42,8 +42,6 @@ namespace UnityEngine
 		public Vector4[] tangents { get { return m_Tangents; } set { m_Tangents = value ?? new Vector4[0]; } }
 		public Vector2[] uv { get { return m_UV; } set { m_UV = value ?? new Vector2[0]; } }
 		public Vector2[] uv2 { get { return m_UV2; } set { m_UV2 = value ?? new Vector2[0]; } }
-		public Vector2[] uv3 { get { return m_UV3; } set { m_UV3 = value ?? new Vector2[0]; } }
-		public Vector2[] uv4 { get { return m_UV4; } set { m_UV4 = value ?? new Vector2[0]; } }
 		public Color[] colors { get { return m_Colors; } set { m_Colors = value ?? new Color[0]; } }
 		public Color32[] colors32
 		{
@@ -70,32 +68,24 @@ namespace UnityEngine
 			set { m_SubMeshes = new List<int[]> { value ?? new int[0] }; RecalculateBounds(); }
 		}
 		public int[] GetTriangles(int submesh) { return m_SubMeshes[submesh]; }
-		public int[] GetIndices(int submesh) { return m_SubMeshes[submesh]; }
 		public void SetTriangles(int[] triangles, int submesh)
 		{
 			if (submesh >= m_SubMeshes.Count) subMeshCount = submesh + 1;
 			m_SubMeshes[submesh] = triangles ?? new int[0];
 			RecalculateBounds();
 		}
-		public void SetTriangles(List<int> triangles, int submesh) { SetTriangles(triangles.ToArray(), submesh); }
-		public void SetVertices(List<Vector3> v) { vertices = v.ToArray(); }
-		public void SetNormals(List<Vector3> v) { normals = v.ToArray(); }
-		public void SetUVs(int channel, List<Vector2> v) { if (channel == 0) uv = v.ToArray(); else if (channel == 1) uv2 = v.ToArray(); else if (channel == 2) uv3 = v.ToArray(); else uv4 = v.ToArray(); }
-		public void SetColors(List<Color> v) { colors = v.ToArray(); }
 
 		public void Clear() { Clear(true); }
 		public void Clear(bool keepVertexLayout)
 		{
 			m_Vertices = new Vector3[0]; m_Normals = new Vector3[0]; m_Tangents = new Vector4[0];
-			m_UV = new Vector2[0]; m_UV2 = new Vector2[0]; m_UV3 = new Vector2[0]; m_UV4 = new Vector2[0];
+			m_UV = new Vector2[0]; m_UV2 = new Vector2[0];
 			m_Colors = new Color[0]; m_BoneWeights = new BoneWeight[0];
 			m_SubMeshes = new List<int[]> { new int[0] };
 			bounds = new Bounds();
 		}
 		public void MarkDynamic() { }
 		public void UploadMeshData(bool markNoLongerReadable) { if (markNoLongerReadable) isReadable = false; }
-		public void Optimize() { }
-		public void RecalculateTangents() { }
 
 		public void RecalculateBounds()
 		{
@@ -125,7 +115,7 @@ namespace UnityEngine
 		internal void CopyFrom(Mesh m)
 		{
 			m_Vertices = (Vector3[])m.m_Vertices.Clone(); m_Normals = (Vector3[])m.m_Normals.Clone(); m_Tangents = (Vector4[])m.m_Tangents.Clone();
-			m_UV = (Vector2[])m.m_UV.Clone(); m_UV2 = (Vector2[])m.m_UV2.Clone(); m_UV3 = (Vector2[])m.m_UV3.Clone(); m_UV4 = (Vector2[])m.m_UV4.Clone();
+			m_UV = (Vector2[])m.m_UV.Clone(); m_UV2 = (Vector2[])m.m_UV2.Clone();
 			m_Colors = (Color[])m.m_Colors.Clone(); m_BoneWeights = (BoneWeight[])m.m_BoneWeights.Clone(); m_Bindposes = (Matrix4x4[])m.m_Bindposes.Clone();
 			m_SubMeshes = new List<int[]>();
 			foreach (var s in m.m_SubMeshes) m_SubMeshes.Add((int[])s.Clone());

@@ -7,8 +7,6 @@ namespace UnityEngine
 	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
-	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
-	public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
 
 	public class Rigidbody : Component
 	{
@@ -20,14 +18,9 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool isKinematic;
 		public bool freezeRotation;
-		public bool detectCollisions = true;
-		public float maxAngularVelocity = 7f;
-		public float sleepThreshold = 0.005f;
 		public RigidbodyConstraints constraints;
 		public RigidbodyInterpolation interpolation;
-		public CollisionDetectionMode collisionDetectionMode;
 		public Vector3 centerOfMass;
-		public Vector3 inertiaTensor = Vector3.one;
 		bool sleeping;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -46,11 +39,6 @@ namespace UnityEngine
 		public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
-		public void AddExplosionForce(float force, Vector3 position, float radius)
-		{
-			var d = worldCenterOfMass - position;
-			if (d.magnitude <= radius) AddForce(d.normalized * force * (1f - d.magnitude / radius), ForceMode.Impulse);
-		}
 		Vector3 Change(Vector3 f, ForceMode mode)
 		{
 			switch (mode)
@@ -66,17 +54,7 @@ namespace UnityEngine
 		public void Sleep() { sleeping = true; velocity = angularVelocity = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
 		public bool IsSleeping() { return sleeping; }
-		public void SetDensity(float density) { }
-		public void ResetCenterOfMass() { centerOfMass = Vector3.zero; }
 		public Vector3 GetPointVelocity(Vector3 worldPoint) { return velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass); }
-		public Vector3 GetRelativePointVelocity(Vector3 relativePoint) { return GetPointVelocity(transform.TransformPoint(relativePoint)); }
-	}
-
-	public class PhysicMaterial : Object
-	{
-		public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness;
-		public PhysicMaterial() { }
-		public PhysicMaterial(string name) { this.name = name; }
 	}
 
 	public struct RaycastHit
@@ -93,23 +71,12 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public float contactOffset = 0.01f;
-		public PhysicMaterial material;
-		public PhysicMaterial sharedMaterial;
 
 		public Rigidbody attachedRigidbody { get { return gameObject == null ? null : gameObject.GetComponentInParent<Rigidbody>(); } }
 		// The collider's local box (centre, size) in world space.
 		public Bounds bounds { get { var b = LocalBounds; return Mesh.TransformBounds(b, transform.localToWorldMatrix); } }
 		internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.zero); } }
 		public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			hitInfo = new RaycastHit();
-			float d;
-			if (!enabled || !bounds.IntersectRay(ray, out d) || d > maxDistance) return false;
-			hitInfo.point = ray.GetPoint(d); hitInfo.distance = d; hitInfo.collider = this; hitInfo.normal = -ray.direction;
-			return true;
-		}
 	}
 
 	public class BoxCollider : Collider
@@ -147,18 +114,6 @@ namespace UnityEngine
 
 	[Serializable]
 	public struct JointSpring { public float spring; public float damper; public float targetPosition; }
-	[Serializable]
-	public struct JointLimits { public float min; public float max; public float bounciness; }
-	[Serializable]
-	public struct JointMotor { public float targetVelocity; public float force; public bool freeSpin; }
-	[Serializable]
-	public struct WheelFrictionCurve { public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness; }
-	public struct WheelHit
-	{
-		public Vector3 point, normal, forwardDir, sidewaysDir;
-		public float force, forwardSlip, sidewaysSlip;
-		public Collider collider;
-	}
 
 	public class WheelCollider : Collider
 	{
@@ -166,11 +121,8 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		public float suspensionDistance = 0.3f;
 		public JointSpring suspensionSpring = new JointSpring { spring = 35000f, damper = 4500f, targetPosition = 0.5f };
-		public WheelFrictionCurve forwardFriction = new WheelFrictionCurve { extremumSlip = 0.4f, extremumValue = 1f, asymptoteSlip = 0.8f, asymptoteValue = 0.5f, stiffness = 1f };
-		public WheelFrictionCurve sidewaysFriction = new WheelFrictionCurve { extremumSlip = 0.2f, extremumValue = 1f, asymptoteSlip = 0.5f, asymptoteValue = 0.75f, stiffness = 1f };
 		public float mass = 20f;
 		public float wheelDampingRate = 0.25f;
-		public float forceAppPointDistance;
 		public float motorTorque;
 		public float brakeTorque;
 		public float steerAngle;
@@ -184,8 +136,6 @@ namespace UnityEngine
 			pos = transform.TransformPoint(center) - transform.up * suspensionDistance;
 			quat = transform.rotation * Quaternion.Euler(0f, steerAngle, 0f);
 		}
-		public bool GetGroundHit(out WheelHit hit) { hit = new WheelHit(); return false; }
-		public void ConfigureVehicleSubsteps(float speedThreshold, int stepsBelowThreshold, int stepsAboveThreshold) { }
 	}
 
 	public class Joint : Component
@@ -194,7 +144,6 @@ namespace UnityEngine
 		public Vector3 anchor;
 		public Vector3 axis = Vector3.right;
 		public Vector3 connectedAnchor;
-		public bool autoConfigureConnectedAnchor = true;
 		public float breakForce = float.PositiveInfinity;
 		public float breakTorque = float.PositiveInfinity;
 		public bool enableCollision;
@@ -202,16 +151,10 @@ namespace UnityEngine
 
 	public class HingeJoint : Joint
 	{
-		public bool useSpring, useMotor, useLimits;
+		public bool useSpring;
 		public JointSpring spring;
-		public JointMotor motor;
-		public JointLimits limits;
 		public float angle;
-		public float velocity;
 	}
-
-	public class FixedJoint : Joint { }
-	public class SpringJoint : Joint { public float spring = 10f, damper = 0.2f, minDistance, maxDistance; }
 
 	public struct ContactPoint
 	{
@@ -246,30 +189,16 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = -5;
 		public const int IgnoreRaycastLayer = 4;
 		public const int AllLayers = -1;
-		public static float bounceThreshold = 2f;
-		public static bool queriesHitTriggers = true;
 		static readonly HashSet<int> ignored = new HashSet<int>();
+		static Physics() { Host.Resetting += () => { ignored.Clear(); gravity = new Vector3(0f, -9.81f, 0f); }; }
 
 		// No physics world: casts hit nothing.
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray) { return false; }
-		public static bool Raycast(Ray ray, float maxDistance) { return false; }
-		public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-		public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
-		public static bool Linecast(Vector3 start, Vector3 end) { return false; }
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return false; }
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
-		public static bool CheckSphere(Vector3 position, float radius) { return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { hitInfo = new RaycastHit(); return false; }
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return new RaycastHit[0]; }
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) { return new Collider[0]; }
 
 		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)

@@ -8,9 +8,8 @@ namespace UnityEngine
 	{
 		static readonly List<string> ids = new List<string>();
 		internal static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
-		public int maximumLOD = 600;
-		public static int globalMaximumLOD = 600;
 
+		static Shader() { Host.Resetting += () => globals.Clear(); }
 		public Shader() { }
 		public bool isSupported { get { return true; } }
 
@@ -24,20 +23,12 @@ namespace UnityEngine
 		internal static string NameOf(int id) { return id > 0 && id <= ids.Count ? ids[id - 1] : "#" + id; }
 
 		public static void SetGlobalFloat(string name, float value) { globals[name] = value; }
-		public static void SetGlobalFloat(int id, float value) { globals[NameOf(id)] = value; }
-		public static void SetGlobalInt(string name, int value) { globals[name] = (float)value; }
 		public static void SetGlobalColor(string name, Color value) { globals[name] = value; }
 		public static void SetGlobalVector(string name, Vector4 value) { globals[name] = value; }
 		public static void SetGlobalMatrix(string name, Matrix4x4 value) { globals[name] = value; }
 		public static void SetGlobalTexture(string name, Texture value) { globals[name] = value; }
 		public static float GetGlobalFloat(string name) { object v; return globals.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 		public static Color GetGlobalColor(string name) { object v; return globals.TryGetValue(name, out v) && v is Color ? (Color)v : default(Color); }
-		public static Vector4 GetGlobalVector(string name) { object v; return globals.TryGetValue(name, out v) && v is Vector4 ? (Vector4)v : default(Vector4); }
-		public static Matrix4x4 GetGlobalMatrix(string name) { object v; return globals.TryGetValue(name, out v) && v is Matrix4x4 ? (Matrix4x4)v : Matrix4x4.identity; }
-		public static Texture GetGlobalTexture(string name) { object v; return globals.TryGetValue(name, out v) ? v as Texture : null; }
-		public static void EnableKeyword(string keyword) { globals["keyword:" + keyword] = true; }
-		public static void DisableKeyword(string keyword) { globals.Remove("keyword:" + keyword); }
-		public static bool IsKeywordEnabled(string keyword) { return globals.ContainsKey("keyword:" + keyword); }
 	}
 
 	public class Material : Object
@@ -53,7 +44,6 @@ namespace UnityEngine
 
 		public Shader shader;
 		public int renderQueue = 2000;
-		public bool enableInstancing;
 
 		public Material() { shader = Shader.Find("Standard"); name = "Material"; }
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : "Material"; }
@@ -76,7 +66,6 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 		public string[] shaderKeywords { get { return new List<string>(keywords).ToArray(); } set { keywords = new HashSet<string>(value ?? new string[0]); } }
-		public int passCount { get { return 1; } }
 
 		public bool HasProperty(string name)
 		{
@@ -86,25 +75,17 @@ namespace UnityEngine
 		public bool HasProperty(int id) { return HasProperty(Shader.NameOf(id)); }
 
 		public void SetColor(string name, Color value) { colors[name] = value; }
-		public void SetColor(int id, Color value) { SetColor(Shader.NameOf(id), value); }
 		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : name == "_Color" ? Color.white : default(Color); }
-		public Color GetColor(int id) { return GetColor(Shader.NameOf(id)); }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public void SetFloat(int id, float value) { SetFloat(Shader.NameOf(id), value); }
 		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
-		public float GetFloat(int id) { return GetFloat(Shader.NameOf(id)); }
 		public void SetInt(string name, int value) { floats[name] = value; }
-		public int GetInt(string name) { return (int)GetFloat(name); }
 		public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-		public void SetVector(int id, Vector4 value) { SetVector(Shader.NameOf(id), value); }
 		public Vector4 GetVector(string name) { Vector4 v; return vectors.TryGetValue(name, out v) ? v : default(Vector4); }
 		public void SetMatrix(string name, Matrix4x4 value) { matrices[name] = value; }
-		public void SetMatrix(int id, Matrix4x4 value) { SetMatrix(Shader.NameOf(id), value); }
 		public Matrix4x4 GetMatrix(string name) { Matrix4x4 m; return matrices.TryGetValue(name, out m) ? m : Matrix4x4.identity; }
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
-		public void SetTexture(int id, Texture value) { SetTexture(Shader.NameOf(id), value); }
 		public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
-		public Texture GetTexture(int id) { return GetTexture(Shader.NameOf(id)); }
 		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
 		public Vector2 GetTextureOffset(string name) { Vector2 v; return offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
 		public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
@@ -112,17 +93,11 @@ namespace UnityEngine
 		public void EnableKeyword(string keyword) { keywords.Add(keyword); }
 		public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
 		public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
-		public bool SetPass(int pass) { return true; }
-		public void Lerp(Material start, Material end, float t)
-		{
-			foreach (var k in start.colors.Keys) if (end.colors.ContainsKey(k)) colors[k] = Color.Lerp(start.colors[k], end.colors[k], t);
-			foreach (var k in start.floats.Keys) if (end.floats.ContainsKey(k)) floats[k] = Mathf.Lerp(start.floats[k], end.floats[k], t);
-		}
 	}
 
 	public class Renderer : Component
 	{
-		Material[] m_Materials = new Material[0];
+		[SerializeField] Material[] m_Materials = new Material[0];
 		bool instanced;
 		public bool enabled = true;
 		public int lightmapIndex = -1;
@@ -131,8 +106,6 @@ namespace UnityEngine
 		public bool castShadows = true;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public int sortingLayerID;
-		public bool useLightProbes;
 
 		public Material sharedMaterial
 		{
@@ -185,15 +158,12 @@ namespace UnityEngine
 	{
 		public Mesh sharedMesh;
 		public Transform[] bones = new Transform[0];
-		public Transform rootBone;
-		public bool updateWhenOffscreen;
 		protected override Mesh BoundsMesh { get { return sharedMesh; } }
-		public void BakeMesh(Mesh mesh) { if (sharedMesh != null) mesh.CopyFrom(sharedMesh); }
 	}
 
 	public class MeshFilter : Component
 	{
-		Mesh m_Mesh;
+		[SerializeField] Mesh m_Mesh;
 		bool owned;
 		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; owned = false; } }
 		// As in Unity, reading mesh gives this filter its own copy of the shared mesh.
@@ -224,8 +194,6 @@ namespace UnityEngine
 		public FontStyle fontStyle;
 		public float characterSize = 1f;
 		public float lineSpacing = 1f;
-		public float offsetZ;
-		public float tabSize = 4f;
 		public bool richText = true;
 		public TextAnchor anchor = TextAnchor.UpperLeft;
 		public TextAlignment alignment = TextAlignment.Left;
@@ -243,11 +211,8 @@ namespace UnityEngine
 		public float intensity = 1f;
 		public float range = 10f;
 		public float spotAngle = 30f;
-		public float shadowStrength = 1f;
 		public LightShadows shadows;
 		public int cullingMask = -1;
-		public float bounceIntensity = 1f;
-		public Texture cookie;
 	}
 
 	public class Flare : Object { }
@@ -271,11 +236,7 @@ namespace UnityEngine
 		public static void DrawWireSphere(Vector3 center, float radius) { }
 		public static void DrawCube(Vector3 center, Vector3 size) { }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation) { }
 		public static void DrawIcon(Vector3 center, string name) { }
-		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
-		public static void DrawFrustum(Vector3 center, float fov, float maxRange, float minRange, float aspect) { }
-		public static void DrawGUITexture(Rect screenRect, Texture texture) { }
 	}
 
 	public static class Graphics
@@ -283,10 +244,6 @@ namespace UnityEngine
 		public static void Blit(Texture source, RenderTexture dest) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
-		public static void Blit(Texture source, Material mat) { }
 		public static void BlitMultiTap(Texture source, RenderTexture dest, Material mat, params Vector2[] offsets) { }
-		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Material material, int layer) { }
-		public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
-		public static void DrawTexture(Rect screenRect, Texture texture) { }
 	}
 }

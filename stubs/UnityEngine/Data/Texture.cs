@@ -8,8 +8,8 @@ namespace UnityEngine
 {
 	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
 	public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14, RGBAHalf = 17, RGBAFloat = 20, DXT1 = 10, DXT5 = 12, ETC_RGB4 = 34 }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Shadowmap = 3, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7, DefaultHDR = 9, RGHalf = 13, RHalf = 15 }
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
 
 	public class Texture : Object
 	{
@@ -18,17 +18,12 @@ namespace UnityEngine
 		public virtual int height { get { return m_Height; } set { m_Height = value; } }
 		public FilterMode filterMode = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode;
-		public int anisoLevel = 1;
-		public float mipMapBias;
-		public Vector2 texelSize { get { return new Vector2(1f / width, 1f / height); } }
-		public IntPtr GetNativeTexturePtr() { return IntPtr.Zero; }
 	}
 
 	public class Texture2D : Texture
 	{
 		Color[] pixels;
 		public TextureFormat format = TextureFormat.RGBA32;
-		public int mipmapCount = 1;
 
 		public Texture2D() : this(2, 2) { }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
@@ -40,10 +35,6 @@ namespace UnityEngine
 			pixels = new Color[m_Width * m_Height];
 		}
 
-		public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.Fill(Color.white); return t; } }
-		public static Texture2D blackTexture { get { var t = new Texture2D(4, 4); t.Fill(Color.black); return t; } }
-		void Fill(Color c) { for (int i = 0; i < pixels.Length; i++) pixels[i] = c; }
-
 		int Index(int x, int y)
 		{
 			if (wrapMode == TextureWrapMode.Repeat) { x = ((x % m_Width) + m_Width) % m_Width; y = ((y % m_Height) + m_Height) % m_Height; }
@@ -51,18 +42,8 @@ namespace UnityEngine
 			return y * m_Width + x;
 		}
 		public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
-		public Color GetPixelBilinear(float u, float v)
-		{
-			float fx = u * m_Width - 0.5f, fy = v * m_Height - 0.5f;
-			int x = Mathf.FloorToInt(fx), y = Mathf.FloorToInt(fy);
-			float tx = fx - x, ty = fy - y;
-			var a = Color.LerpUnclamped(GetPixel(x, y), GetPixel(x + 1, y), tx);
-			var b = Color.LerpUnclamped(GetPixel(x, y + 1), GetPixel(x + 1, y + 1), tx);
-			return Color.LerpUnclamped(a, b, ty);
-		}
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) pixels[y * m_Width + x] = c; }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public Color[] GetPixels(int miplevel) { return GetPixels(); }
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
 		{
 			var r = new Color[blockWidth * blockHeight];
@@ -70,7 +51,6 @@ namespace UnityEngine
 			return r;
 		}
 		public void SetPixels(Color[] colors) { SetPixels(0, 0, m_Width, m_Height, colors); }
-		public void SetPixels(Color[] colors, int miplevel) { SetPixels(colors); }
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
 		{
 			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
@@ -91,7 +71,6 @@ namespace UnityEngine
 			pixels = new Color[m_Width * m_Height];
 			return true;
 		}
-		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { this.format = format; return Resize(width, height); }
 		// The stand-in screen shows nothing: read pixels are opaque black.
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
@@ -124,8 +103,6 @@ namespace UnityEngine
 			Chunk(o, "IEND", new byte[0]);
 			return o.ToArray();
 		}
-		public byte[] EncodeToJPG() { return EncodeToPNG(); }
-		public byte[] EncodeToJPG(int quality) { return EncodeToPNG(); }
 
 		// Reads 8-bit, non-interlaced PNG (grey, RGB, grey+alpha, RGBA); other data gives false.
 		public bool LoadImage(byte[] data) { return LoadImage(data, false); }
@@ -221,22 +198,17 @@ namespace UnityEngine
 		public static RenderTexture active;
 		public int depth;
 		public RenderTextureFormat format;
-		public bool useMipMap;
-		public int antiAliasing = 1;
 		bool created;
 
 		public RenderTexture() : this(256, 256, 24) { }
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { m_Width = width; m_Height = height; this.depth = depth; this.format = format; }
 
-		public static RenderTexture GetTemporary(int width, int height) { return GetTemporary(width, height, 0, RenderTextureFormat.Default); }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default); }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
+		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default) { return new RenderTexture(width, height, depthBuffer, format); }
 		public static void ReleaseTemporary(RenderTexture temp) { if ((object)temp != null) temp.Release(); }
 		public bool Create() { created = true; return true; }
 		public void Release() { created = false; }
 		public bool IsCreated() { return created; }
-		public void DiscardContents() { }
 	}
 
 	public class Sprite : Object
@@ -245,7 +217,6 @@ namespace UnityEngine
 		public Rect rect;
 		public Vector2 pivot;
 		public float pixelsPerUnit = 100f;
-		public Vector4 border;
 
 		// A blank placeholder: 2x2 texture, pivot in the middle.
 		public Sprite() : this(new Texture2D(2, 2), new Rect(0, 0, 2, 2)) { pivot = new Vector2(1, 1); }
@@ -260,25 +231,13 @@ namespace UnityEngine
 			return s;
 		}
 		public Rect textureRect { get { return rect; } }
-		public Bounds bounds
-		{
-			get
-			{
-				var size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f);
-				var c = new Vector3((rect.width / 2f - pivot.x) / pixelsPerUnit, (rect.height / 2f - pivot.y) / pixelsPerUnit, 0f);
-				return new Bounds(c, size);
-			}
-		}
 	}
 
 	public class Font : Object
 	{
 		public Material material;
 		public int fontSize = 16;
-		public bool dynamic = true;
-		public int lineHeight = 16;
 		public Font() { }
 		public Font(string name) { this.name = name; }
-		public bool HasCharacter(char c) { return true; }
 	}
 }

@@ -12,22 +12,16 @@ namespace UnityEngine
 	public class WWWForm
 	{
 		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-		readonly List<Tuple<string, byte[], string, string>> files = new List<Tuple<string, byte[], string, string>>();
-		readonly string boundary = "standin" + Guid.NewGuid().ToString("N").Substring(0, 16);
 
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, string value, Encoding e) { AddField(fieldName, value); }
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream"); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, "application/octet-stream"); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { files.Add(Tuple.Create(fieldName, contents ?? new byte[0], fileName, mimeType)); }
 
 		public Dictionary<string, string> headers
 		{
 			get
 			{
 				var h = new Dictionary<string, string>();
-				h["Content-Type"] = files.Count == 0 ? "application/x-www-form-urlencoded" : "multipart/form-data; boundary=\"" + boundary + "\"";
+				h["Content-Type"] = "application/x-www-form-urlencoded";
 				return h;
 			}
 		}
@@ -36,28 +30,13 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (files.Count == 0)
-				{
-					var sb = new StringBuilder();
-					foreach (var f in fields)
-					{
-						if (sb.Length > 0) sb.Append('&');
-						sb.Append(WWW.EscapeURL(f.Key)).Append('=').Append(WWW.EscapeURL(f.Value));
-					}
-					return Encoding.UTF8.GetBytes(sb.ToString());
-				}
-				var o = new MemoryStream();
-				Action<string> w = s => { var b = Encoding.UTF8.GetBytes(s); o.Write(b, 0, b.Length); };
+				var sb = new StringBuilder();
 				foreach (var f in fields)
-					w("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\nContent-Type: text/plain; charset=\"utf-8\"\r\n\r\n" + f.Value + "\r\n");
-				foreach (var f in files)
 				{
-					w("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Item1 + "\"; filename=\"" + f.Item3 + "\"\r\nContent-Type: " + f.Item4 + "\r\n\r\n");
-					o.Write(f.Item2, 0, f.Item2.Length);
-					w("\r\n");
+					if (sb.Length > 0) sb.Append('&');
+					sb.Append(WWW.EscapeURL(f.Key)).Append('=').Append(WWW.EscapeURL(f.Value));
 				}
-				w("--" + boundary + "--\r\n");
-				return o.ToArray();
+				return Encoding.UTF8.GetBytes(sb.ToString());
 			}
 		}
 	}
@@ -118,8 +97,6 @@ namespace UnityEngine
 		public bool isDone { get { return task.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return isDone ? 1f : 0f; } }
-		public int bytesDownloaded { get { return isDone ? m_Bytes.Length : 0; } }
 		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
 		public string text { get { return isDone ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
@@ -137,13 +114,9 @@ namespace UnityEngine
 				return m_Texture;
 			}
 		}
-		public Texture2D textureNonReadable { get { return texture; } }
-		public void LoadImageIntoTexture(Texture2D tex) { if (isDone) tex.LoadImage(m_Bytes); }
 		public void Dispose() { }
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-		public static string EscapeURL(string s, Encoding e) { return WebUtility.UrlEncode(s); }
 		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
-		public static string UnEscapeURL(string s, Encoding e) { return WebUtility.UrlDecode(s); }
 	}
 }

@@ -41,13 +41,6 @@ namespace UnityEngine
 			Sort();
 			return Array.FindIndex(keys, k => k.time == key.time);
 		}
-		public int MoveKey(int index, Keyframe key) { RemoveKey(index); return AddKey(key); }
-		public void RemoveKey(int index)
-		{
-			var list = new System.Collections.Generic.List<Keyframe>(keys);
-			list.RemoveAt(index);
-			keys = list.ToArray();
-		}
 		void Sort() { Array.Sort(keys, (a, b) => a.time.CompareTo(b.time)); }
 
 		public float Evaluate(float time)
@@ -77,15 +70,11 @@ namespace UnityEngine
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			float tan = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tan), new Keyframe(timeEnd, valueEnd, tan, 0f));
+			return new AnimationCurve(new Keyframe(timeStart, valueStart, tan, tan), new Keyframe(timeEnd, valueEnd, tan, tan));
 		}
 		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-		}
-		public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
 		}
 	}
 }

@@ -15,12 +15,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
-		public float this[int i]
-		{
-			get { return i == 0 ? r : i == 1 ? g : i == 2 ? b : i == 3 ? a : throw new IndexOutOfRangeException(); }
-			set { if (i == 0) r = value; else if (i == 1) g = value; else if (i == 2) b = value; else if (i == 3) a = value; else throw new IndexOutOfRangeException(); }
-		}
-
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
@@ -40,35 +34,6 @@ namespace UnityEngine
 		public static Color LerpUnclamped(Color x, Color y, float t)
 		{
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
-
-		public static Color HSVToRGB(float h, float s, float v)
-		{
-			if (s == 0f) return new Color(v, v, v, 1f);
-			h = (h - (float)Math.Floor(h)) * 6f;
-			int i = (int)h;
-			float f = h - i, p = v * (1f - s), q = v * (1f - s * f), t = v * (1f - s * (1f - f));
-			switch (i % 6)
-			{
-				case 0: return new Color(v, t, p);
-				case 1: return new Color(q, v, p);
-				case 2: return new Color(p, v, t);
-				case 3: return new Color(p, q, v);
-				case 4: return new Color(t, p, v);
-				default: return new Color(v, p, q);
-			}
-		}
-		public static void RGBToHSV(Color c, out float h, out float s, out float v)
-		{
-			float max = c.maxColorComponent, min = Math.Min(Math.Min(c.r, c.g), c.b), d = max - min;
-			v = max;
-			s = max > 0f ? d / max : 0f;
-			if (d <= 0f) { h = 0f; return; }
-			if (max == c.r) h = (c.g - c.b) / d;
-			else if (max == c.g) h = 2f + (c.b - c.r) / d;
-			else h = 4f + (c.r - c.g) / d;
-			h /= 6f;
-			if (h < 0f) h += 1f;
 		}
 
 		public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
@@ -101,11 +66,6 @@ namespace UnityEngine
 		static byte B(float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255f); }
 		public static implicit operator Color32(Color c) { return new Color32(B(c.r), B(c.g), B(c.b), B(c.a)); }
 		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-		public static Color32 Lerp(Color32 x, Color32 y, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color32((byte)(x.r + (y.r - x.r) * t), (byte)(x.g + (y.g - x.g) * t), (byte)(x.b + (y.b - x.b) * t), (byte)(x.a + (y.a - x.a) * t));
-		}
 		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
 	}
 }

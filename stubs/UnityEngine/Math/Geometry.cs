@@ -33,8 +33,6 @@ namespace UnityEngine
 		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
 		public bool Contains(Vector3 p) { return Contains((Vector2)p); }
 		public bool Overlaps(Rect o) { return o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax; }
-		public static Vector2 NormalizedToPoint(Rect r, Vector2 n) { return new Vector2(Mathf.Lerp(r.x, r.xMax, n.x), Mathf.Lerp(r.y, r.yMax, n.y)); }
-		public static Vector2 PointToNormalized(Rect r, Vector2 p) { return new Vector2(Mathf.InverseLerp(r.x, r.xMax, p.x), Mathf.InverseLerp(r.y, r.yMax, p.y)); }
 
 		public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
 		public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
@@ -47,8 +45,8 @@ namespace UnityEngine
 	[Serializable]
 	public struct Bounds : IEquatable<Bounds>
 	{
-		Vector3 m_Center;
-		Vector3 m_Extents;
+		[SerializeField] Vector3 m_Center;
+		[SerializeField] Vector3 m_Extents;
 
 		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
 
@@ -74,28 +72,6 @@ namespace UnityEngine
 			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
 		}
 		public Vector3 ClosestPoint(Vector3 p) { return Vector3.Max(min, Vector3.Min(max, p)); }
-		public float SqrDistance(Vector3 p) { return (ClosestPoint(p) - p).sqrMagnitude; }
-		public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			Vector3 lo = min, hi = max;
-			for (int i = 0; i < 3; i++)
-			{
-				float o = ray.origin[i], dir = ray.direction[i];
-				if (Math.Abs(dir) < 1e-12f)
-				{
-					if (o < lo[i] || o > hi[i]) { distance = 0f; return false; }
-					continue;
-				}
-				float t1 = (lo[i] - o) / dir, t2 = (hi[i] - o) / dir;
-				if (t1 > t2) { var t = t1; t1 = t2; t2 = t; }
-				tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
-			}
-			if (tmax < Math.Max(tmin, 0f)) { distance = 0f; return false; }
-			distance = Math.Max(tmin, 0f);
-			return true;
-		}
 
 		public static bool operator ==(Bounds a, Bounds b) { return a.center == b.center && a.extents == b.extents; }
 		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
@@ -128,10 +104,7 @@ namespace UnityEngine
 
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-		public Plane flipped { get { return new Plane(-m_Normal, -m_Distance); } }
-
 		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint) { this = new Plane(inNormal, inPoint); }
-		public void Set3Points(Vector3 a, Vector3 b, Vector3 c) { this = new Plane(a, b, c); }
 		public float GetDistanceToPoint(Vector3 p) { return Vector3.Dot(m_Normal, p) + m_Distance; }
 		public bool GetSide(Vector3 p) { return GetDistanceToPoint(p) > 0f; }
 		public bool SameSide(Vector3 a, Vector3 b) { return GetSide(a) == GetSide(b); }
@@ -170,10 +143,6 @@ namespace UnityEngine
 			planes[3] = Make(r3 - r1);
 			planes[4] = Make(r3 + r2);
 			planes[5] = Make(r3 - r2);
-		}
-		public static void CalculateFrustumPlanes(Camera camera, Plane[] planes)
-		{
-			CalculateFrustumPlanes(camera.projectionMatrix * camera.worldToCameraMatrix, planes);
 		}
 		static Plane Make(Vector4 v)
 		{

@@ -34,7 +34,6 @@ namespace UnityEngine
 		public static float Exp(float p) { return (float)Math.Exp(p); }
 		public static float Log(float f) { return (float)Math.Log(f); }
 		public static float Log(float f, float p) { return (float)Math.Log(f, p); }
-		public static float Log10(float f) { return (float)Math.Log10(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
@@ -115,25 +114,6 @@ namespace UnityEngine
 			float d = Repeat(target - current, 360f);
 			if (d > 180f) d -= 360f;
 			return d;
-		}
-		public static bool IsPowerOfTwo(int value) { return value > 0 && (value & (value - 1)) == 0; }
-		public static int NextPowerOfTwo(int value) { int p = 1; while (p < value) p <<= 1; return p; }
-
-		// Smooth value noise in [0,1]: the same input gives the same output.
-		public static float PerlinNoise(float x, float y)
-		{
-			int xi = FloorToInt(x), yi = FloorToInt(y);
-			float xf = x - xi, yf = y - yi;
-			float u = xf * xf * (3 - 2 * xf), v = yf * yf * (3 - 2 * yf);
-			float a = LerpUnclamped(Hash(xi, yi), Hash(xi + 1, yi), u);
-			float b = LerpUnclamped(Hash(xi, yi + 1), Hash(xi + 1, yi + 1), u);
-			return LerpUnclamped(a, b, v);
-		}
-		static float Hash(int x, int y)
-		{
-			uint h = (uint)(x * 374761393 + y * 668265263);
-			h = (h ^ (h >> 13)) * 1274126177u;
-			return ((h ^ (h >> 16)) & 0xFFFF) / 65535f;
 		}
 	}
 }

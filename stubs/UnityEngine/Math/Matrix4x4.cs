@@ -116,11 +116,6 @@ namespace UnityEngine
 		public float determinant { get { float det; Invert(this, out det); return det; } }
 		public Matrix4x4 inverse { get { float det; return Invert(this, out det); } }
 		public static Matrix4x4 Inverse(Matrix4x4 m) { return m.inverse; }
-		public Vector3 lossyScale { get { return new Vector3(((Vector3)GetColumn(0)).magnitude, ((Vector3)GetColumn(1)).magnitude, ((Vector3)GetColumn(2)).magnitude); } }
-		public Quaternion rotation
-		{
-			get { return Quaternion.LookRotation((Vector3)GetColumn(2), (Vector3)GetColumn(1)); }
-		}
 
 		// Gauss-Jordan elimination with partial pivoting; a singular matrix gives zero.
 		static Matrix4x4 Invert(Matrix4x4 src, out float det)

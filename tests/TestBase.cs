@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test gets its own prefs folder and a fresh stand-in scene.
+/// </summary>
+public abstract class TestBase : IDisposable
+{
+    protected readonly string dataPath;
+
+    protected TestBase()
+    {
+        dataPath = Path.Combine(Path.GetTempPath(), "racing-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dataPath);
+        Host.Reset(dataPath);
+    }
+
+    protected static void Frames(float seconds, float frame = 1f / 30f)
+    {
+        for (float t = 0; t < seconds; t += frame)
+            Host.Step(frame);
+    }
+
+    public virtual void Dispose()
+    {
+        Host.Reset();
+        try { Directory.Delete(dataPath, true); } catch (IOException) { }
+    }
+}
