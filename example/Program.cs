@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ObreDor;
-using TMPro;
 using UnityEngine;
 
 /// <summary>
@@ -17,7 +16,8 @@ public static class Program
 		string item = Arg(args, "--item", "ColorRed");
 		var revive = Arg(args, "--revive", "gold") == "video" ? ReviveReason.Video : ReviveReason.Gold;
 
-		GameHost.Boot(Arg(args, "--data", null));
+		// The device's own save folder (UNITY_PERSISTENT_DATA_PATH or the default) unless --data names another.
+		GameHost.Boot(Arg(args, "--data", Application.persistentDataPath));
 		Console.WriteLine("Save folder: " + Application.persistentDataPath);
 		Console.WriteLine("Scene: " + Application.loadedLevelName + ", car " + DataModel.Inventory.CurrentCar.id
 			+ ", gold " + (int)DataModel.PlayerInfo.Gold + ", level " + LevelManager.Instance.Level);
