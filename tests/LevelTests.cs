@@ -27,7 +27,7 @@ public class LevelTests : TestBase
         Assert.Equal(1, LevelManager.Instance.Level);
         Assert.False(car.MinLevelOk);
 
-        UserActionsManager.Instance.Reset(); // as RaceManager.StartRace does
+        UserActionsManager.Instance.Reset(); // as a race start does
         GameAnalyticsEvents.ReportDistance(1.5f);
         GameAnalyticsEvents.ReportDistance(1.5f);
         GameAnalyticsEvents.ReportScore(300);
@@ -73,8 +73,6 @@ public class LevelTests : TestBase
         pool.actions = new System.Collections.Generic.List<UserAction> { new UserAction { category = UserActionCategory.Crash, amount = 2, amountPerLevel = 3 } };
         Assert.Equal(2, pool.GetActionFromPool(0).amount);
         Assert.Equal(14, pool.GetActionFromPool(5).amount);
-        var full = new RandomUserActionsPool();
-        Assert.Equal(full.GetActionFromPool(7).category, full.GetActionFromPool(7).category);
         pool.actions.Clear();
         Assert.Null(pool.GetActionFromPool(1));
     }

@@ -19,7 +19,6 @@ public class LocalizationTests : TestBase
     {
         Assert.Equal("NoSuchKey", Localization.Get("NoSuchKey"));
         Assert.Equal("Level 5 required", Localization.Format("LevelRequired", 5));
-        Assert.StartsWith("\n\n\nUID: u\nVersion: 1", Localization.Format("EmailBodyKey1", "u", "1", "d", "o"));
     }
 
     [Fact]

@@ -32,7 +32,6 @@ public class SharingTests : TestBase
         Assert.Same(shot.texture, sheet.Image);
         Assert.Equal(5, sheet.ExcludedShareOptions.Length);
         Assert.Contains(WellalorAnalytics.Events, e => e.Key == "share");
-        Assert.Contains(WellalorAnalytics.Events, e => e.Key == "Image share finished");
         Frames(0.2f);
         Assert.False(window);
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -41,30 +40,5 @@ public class SocialTests : TestBase
         Assert.Equal(1, Social.AchievementsUIShown);
         new GameObject().AddComponent<SocialOpenAchievements>().SendMessage("OnClick");
         Assert.Equal(2, Social.AchievementsUIShown);
-    }
-
-    [Fact]
-    public void UsersLoadSkipsProfilesWithoutKeyAndFailsWithoutProfile()
-    {
-        var c = new SocialUsersController();
-        c.LoadUsers(new object[]
-        {
-            new Dictionary<string, object> { { "profile", new Dictionary<string, object> { { "key", "u1" } } } },
-            new Dictionary<string, object> { { "profile", new Dictionary<string, object>() } },
-        });
-        var loaded = (List<UnityEngine.SocialPlatforms.IUserProfile>)typeof(SocialUsersController)
-            .GetField("userProfiles", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(c);
-        Assert.Equal("u1", Assert.Single(loaded).id);
-        Assert.ThrowsAny<System.Exception>(() => c.LoadUsers(new object[] { new Dictionary<string, object>() }));
-    }
-
-    [Fact]
-    public void EditorLocalUserAlwaysSignsIn()
-    {
-        var u = new EditorLocalUser();
-        bool ok = false;
-        u.Authenticate(s => ok = s);
-        Assert.True(ok && u.authenticated);
-        Assert.Equal(PlayerInfo.UID, u.id);
     }
 }

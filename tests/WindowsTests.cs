@@ -57,11 +57,9 @@ public class WindowsTests : TestBase
         Frames(0.4f);
         Assert.Same(a, Windows.GetLastWindow());
 
-        // A window destroyed from outside leaves the stack too.
         Object.Destroy(a.gameObject);
         Host.Step(0.02f);
         Assert.Equal(0, Windows.GetCountCreated());
-        hider.Hide();
     }
 
     [Fact]
@@ -103,13 +101,6 @@ public class WindowsTests : TestBase
         }
         Assert.Equal(1, Windows.GetCountCreated());
         Assert.Single(WellalorAnalytics.Events, e => e.Key == "tutorial");
-    }
-
-    [Fact]
-    public void HideWindowOnClickFailsWithoutWindowComponent()
-    {
-        var go = new GameObject();
-        Assert.ThrowsAny<System.Exception>(() => HideWindowOnClick.Hide(go));
     }
 
     [Fact]

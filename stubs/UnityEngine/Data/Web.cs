@@ -44,7 +44,13 @@ namespace UnityEngine
 	// The request starts in the constructor; yield it in a coroutine to wait until it is done.
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		static readonly HttpClient client = new HttpClient();
+		// HTTP_PROXY is read for each request, so a run can point it at a local server at any time.
+		static HttpClient Client()
+		{
+			var proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
+			if (string.IsNullOrEmpty(proxy)) return new HttpClient();
+			return new HttpClient(new HttpClientHandler { Proxy = new System.Net.WebProxy(proxy), UseProxy = true });
+		}
 
 		readonly Task task;
 		byte[] m_Bytes = new byte[0];
@@ -77,7 +83,8 @@ namespace UnityEngine
 						req.Headers.TryAddWithoutValidation(h.Key, h.Value);
 					}
 				if (req.Content != null) req.Content.Headers.TryAddWithoutValidation("Content-Type", type ?? "application/x-www-form-urlencoded");
-				using (var resp = await client.SendAsync(req).ConfigureAwait(false))
+				using (var http = Client())
+				using (var resp = await http.SendAsync(req).ConfigureAwait(false))
 				{
 					m_Bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					var rh = new Dictionary<string, string>();

@@ -1,0 +1,65 @@
+using ObreDor;
+using UnityEngine;
+using Xunit;
+
+public class PauseTests : TestBase
+{
+    static void Escape()
+    {
+        Input.SetKey(KeyCode.Escape, true);
+        Host.Step(0.02f);
+        Input.SetKey(KeyCode.Escape, false);
+        Host.Step(0.02f);
+    }
+
+    [Fact]
+    public void EscapePausesTheRaceAndTimeAndResumeGoesOn()
+    {
+        Play.Boot(dataPath);
+        var race = Play.StartRace();
+        GameHost.Run(1f);
+        Escape();
+        Assert.Equal(RaceState.Paused, race.Status);
+        Assert.True(PauseManager.isPaused());
+        Assert.Equal(0f, Time.timeScale);
+        var window = Windows.GetLastWindow();
+        Assert.Equal(WindowType.PauseGame, window.type);
+        float distance = race.Distance;
+        GameHost.Run(1f);
+        Assert.Equal(distance, (float)race.Distance);
+
+        GameHost.Press(window.GetComponentInChildren<Unpause>());
+        Assert.Equal(RaceState.Playing, race.Status);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(Windows.GetLastWindow());
+        GameHost.Run(1f);
+        Assert.True(race.Distance > distance);
+    }
+
+    [Fact]
+    public void FocusLossPausesOnlyARunningRaceAndASceneLoadClearsPause()
+    {
+        Play.Boot(dataPath);
+        var race = Play.StartRace();
+        Application.SendFocus(false);
+        Assert.Equal(RaceState.Paused, race.Status);
+        Escape();
+        Assert.Equal(RaceState.Playing, race.Status);
+        Assert.Null(Windows.GetLastWindow());
+
+        Play.CrashUntilOver();
+        Escape();
+        Assert.Equal(RaceState.Killed, race.Status);
+        Assert.False(PauseManager.isPaused());
+
+        Time.timeScale = 0.5f;
+        PauseManager.setPause(true);
+        PauseManager.setPause(false);
+        Assert.Equal(0.5f, Time.timeScale);
+        PauseManager.setPause(true);
+        Loading.LoadScene(Constants.Scenes.LOBBY);
+        GameHost.Run(0.1f);
+        Assert.False(PauseManager.isPaused());
+        Assert.Equal(1f, Time.timeScale);
+    }
+}

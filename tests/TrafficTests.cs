@@ -1,0 +1,58 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class TrafficTests : TestBase
+{
+    static ComboVisual Combo()
+    {
+        var go = new GameObject("Combo");
+        go.SetActive(false);
+        var combo = go.AddComponent<ComboVisual>();
+        combo.slider = go.AddComponent<Slider>();
+        combo.label = go.AddComponent<TextMeshProUGUI>();
+        combo.canvas = go.AddComponent<CanvasGroup>();
+        go.SetActive(true);
+        return combo;
+    }
+
+    [Fact]
+    public void TrafficSpawnsOnTheRoadAndPassingCloseScoresANearMiss()
+    {
+        Play.Boot(dataPath);
+        var race = Play.StartRace();
+        var combo = Combo();
+        var traffic = InstancePool.Get<TrafficGenerator>();
+        Assert.True(GameHost.RunUntil(() => race.nearMissCombos > 0, 20f));
+        Assert.NotEmpty(traffic.carList);
+        Assert.True(race.NearMissMoney >= 5);
+        Assert.StartsWith(Localization.Get("ComboKey").ToUpper() + " x", combo.label.text);
+        Assert.Equal(1f, combo.canvas.alpha);
+    }
+
+    [Fact]
+    public void NearMissChainRaisesTheRewardUntilTheComboRunsOut()
+    {
+        Play.Boot(dataPath);
+        Race.raceCombos = new RaceCombos();
+        var race = DataModel.RaceManager.StartRace();
+        var combo = Combo();
+        var chain = ComboManager.getInstance();
+        chain.breakNearMissCombo();
+        GameHost.Run(0.1f);
+
+        chain.AddNearMissCombo();
+        chain.AddNearMissCombo();
+        Assert.Equal(3, chain.AddNearMissCombo());
+        Assert.Equal(5 + 9 + 11, (int)race.NearMissMoney);
+        Assert.Equal(3, (int)race.maxCombo);
+        Assert.EndsWith(" x3!", combo.label.text);
+
+        GameHost.Run(0.3f);
+        Assert.Equal(0f, combo.canvas.alpha);
+        Assert.Equal(0, chain.breakNearMissCombo());
+        Assert.Equal(1, chain.AddNearMissCombo());
+        Assert.Equal(3, (int)race.maxCombo);
+    }
+}
