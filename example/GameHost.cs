@@ -162,6 +162,11 @@ public static class GameHost
 		scores.scoresLabel = Label("Scores", hud.transform);
 		scores.distanceLabel = Label("Distance", hud.transform);
 		scores.healthSlider = Ui("Health", hud.transform).AddComponent<Slider>();
+		var comboGo = Ui("Combo", hud.transform);
+		var combo = comboGo.AddComponent<ComboVisual>();
+		combo.slider = comboGo.AddComponent<Slider>();
+		combo.label = Label("ComboLabel", comboGo.transform);
+		combo.canvas = comboGo.AddComponent<CanvasGroup>();
 		hud.AddComponent<guiEffectsManager>();
 		hud.AddComponent<PauseButton>();
 
@@ -189,7 +194,9 @@ public static class GameHost
 		var reviveGo = Ui("Revive", canvas);
 		reviveGo.SetActive(false);
 		var revive = reviveGo.AddComponent<ReviveManager>();
-		revive.reviveFreeGO = Offer("ReviveVideo", reviveGo.transform, play, "ReviveCar", ReviveReason.Video.ToString());
+		revive.reviveFreeGO = Offer("ReviveVideo", reviveGo.transform, null, null);
+		Call(revive.reviveFreeGO.GetComponent<Button>().onClick, revive.reviveFreeGO.gameObject.AddComponent<ShowVideoOnClick>(), "OnClick");
+		Call(revive.reviveFreeGO.GetComponent<Button>().onClick, play, "ReviveCar", ReviveReason.Video.ToString());
 		revive.reviveGoldGO = Offer("ReviveGold", reviveGo.transform, play, "ReviveCar", ReviveReason.Gold.ToString());
 		revive.finishGO = Offer("Finish", reviveGo.transform, null, null);
 		revive.finishGO.gameObject.AddComponent<FinishGameButton>();

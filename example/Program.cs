@@ -14,7 +14,7 @@ public static class Program
 		int mission = int.Parse(Arg(args, "--mission", "0"));
 		float seconds = float.Parse(Arg(args, "--seconds", "15"), System.Globalization.CultureInfo.InvariantCulture);
 		string item = Arg(args, "--item", "ColorRed");
-		var revive = Arg(args, "--revive", "gold") == "video" ? ReviveReason.Video : ReviveReason.Gold;
+		var revive = Arg(args, "--revive", "video") == "gold" ? ReviveReason.Gold : ReviveReason.Video;
 
 		// The device's own save folder (UNITY_PERSISTENT_DATA_PATH or the default) unless --data names another.
 		GameHost.Boot(Arg(args, "--data", Application.persistentDataPath));

@@ -4,6 +4,13 @@ using Xunit;
 
 public class MissionTests : TestBase
 {
+    public override void Dispose()
+    {
+        // The car shop's own launcher clears this once it has shown the car; the host's shop holds none.
+        CarShopEventLauncher.show = false;
+        base.Dispose();
+    }
+
     [Fact]
     public void LobbyMapShowsDoneCurrentAndLockedMissionsAndSendsToTheGarage()
     {

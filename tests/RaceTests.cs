@@ -25,7 +25,7 @@ public static class Play
         return DataModel.RaceManager.CurrentRace;
     }
 
-    /// <summary>Contacts with the nearest body until the race is over, as the physics engine reports them.</summary>
+    /// <summary>Contacts between the car and a body until the race is over, as the physics engine reports them.</summary>
     public static void CrashUntilOver()
     {
         var manager = GamePlayManager.instance;

@@ -13,6 +13,7 @@ public class ReviveTests : TestBase
         Play.CrashUntilOver();
         var revive = ReviveManager.Instance;
         Assert.Equal(RaceState.Killed, race.Status);
+        Assert.True(Time.timeScale < 1f);
         Assert.True(revive.reviveGoldGO.gameObject.activeSelf);
         Assert.True(revive.reviveFreeGO.gameObject.activeSelf);
 
@@ -22,6 +23,7 @@ public class ReviveTests : TestBase
         Assert.Equal(race.StartingHealth, race.Health);
         Assert.True(PlayerControl.instance.isActive);
         GameHost.Run(1f);
+        Assert.Equal(1f, Time.timeScale, 2);
 
         Play.CrashUntilOver();
         GameHost.Press(revive.reviveGoldGO);

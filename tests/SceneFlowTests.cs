@@ -4,6 +4,13 @@ using Xunit;
 
 public class SceneFlowTests : TestBase
 {
+    public override void Dispose()
+    {
+        StartRaceButton.missionData = null;
+        GamePlayManager.tutorialScene = false;
+        base.Dispose();
+    }
+
     [Fact]
     public void LoadButtonGoesThroughTheLoadingSceneToItsTarget()
     {

@@ -17,6 +17,7 @@ public abstract class TestBase : IDisposable
         dataPath = Path.Combine(Path.GetTempPath(), "racing-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataPath);
         Host.Reset(dataPath);
+        UnityEngine.Random.seed = 1;
     }
 
     protected static void Frames(float seconds, float frame = 1f / 30f)
