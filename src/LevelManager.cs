@@ -9,7 +9,6 @@ public class LevelManager
 	const string LEVEL_KEY = "playerLevel";
 
 	static LevelManager instance;
-	static readonly RandomUserActionsPool defaultActions = new RandomUserActionsPool();
 
 	public static LevelManager Instance
 	{
@@ -23,15 +22,15 @@ public class LevelManager
 
 	/// <summary>
 	/// Raises the level by one when the actions counted in this race reach the goal generated for
-	/// the current level (the scene's TimeTrialSettings, or the default goals without one). The
-	/// counters then start again, so one race gives one level at most.
+	/// the current level by the scene's TimeTrialSettings. The counters then start again, so one race
+	/// gives one level at most.
 	/// </summary>
 	public void ForceLevelCheck()
 	{
 		var settings = TimeTrialSettings.Instance;
-		var action = settings != null && settings.randomActions != null
-			? settings.GenerateAction()
-			: defaultActions.GetActionFromPool(Level);
+		if (settings == null)
+			return;
+		var action = settings.GenerateAction();
 		if (action == null || !action.IsReached(UserActionsManager.Instance))
 			return;
 

@@ -24,13 +24,7 @@ public class UserAction
 [Serializable]
 public class RandomUserActionsPool
 {
-	public List<UserAction> actions = new List<UserAction>
-	{
-		new UserAction { category = UserActionCategory.Distance, amount = 2, amountPerLevel = 1 },
-		new UserAction { category = UserActionCategory.Points, amount = 300, amountPerLevel = 200 },
-		new UserAction { category = UserActionCategory.NearMiss, amount = 3, amountPerLevel = 2 },
-		new UserAction { category = UserActionCategory.Combo, amount = 2, amountPerLevel = 1 },
-	};
+	public List<UserAction> actions;
 
 	public UserAction GetActionFromPool(int level)
 	{
