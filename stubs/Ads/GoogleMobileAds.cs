@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdSize
     {
@@ -124,11 +124,6 @@ namespace GoogleMobileAds.Api
                 if (OnAdLoaded != null)
                     OnAdLoaded(this, EventArgs.Empty);
             });
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
         }
 
         public void Show()

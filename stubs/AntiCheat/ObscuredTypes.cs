@@ -21,7 +21,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }
         public override int GetHashCode() { return hiddenValue.GetHashCode(); }
         public override string ToString() { return hiddenValue.ToString(); }
-        public string ToString(string format) { return hiddenValue.ToString(format); }
         public string ToString(string format, IFormatProvider provider) { return hiddenValue.ToString(format, provider); }
     }
 

@@ -9,9 +9,9 @@ namespace VoxelBusters.NativePlugins
     public delegate void RegisterForRemoteNotificationCompletion(string deviceToken, string error);
 
     [Flags]
-    public enum NotificationType { None = 0, Badge = 1, Sound = 2, Alert = 4 }
+    public enum NotificationType { Badge = 1, Sound = 2, Alert = 4 }
 
-    public enum eNotificationRepeatInterval { NONE, MINUTE, HOUR, DAY, WEEK, MONTH, YEAR }
+    public enum eNotificationRepeatInterval { NONE }
 
     public class CrossPlatformNotification
     {
@@ -71,11 +71,6 @@ namespace VoxelBusters.NativePlugins
             notification.Identifier = (++lastId).ToString();
             ScheduledNotifications.Add(notification);
             return notification.Identifier;
-        }
-
-        public void CancelLocalNotification(string id)
-        {
-            ScheduledNotifications.RemoveAll(n => n.Identifier == id);
         }
 
         public void CancelAllLocalNotification()
