@@ -14,16 +14,9 @@ namespace UnityEngine
 
 		public static string loadedLevelName { get; private set; } = "";
 		public static int loadedLevel { get; private set; }
-		public static int levelCount { get { return levelNames.Count; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return true; } }
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
 		public static string persistentDataPath
 		{
 			get
@@ -46,12 +39,7 @@ namespace UnityEngine
 		public static void SendFocus(bool focused) { Host.SendAll("OnApplicationFocus", focused, true); }
 
 		public static void LoadLevel(string name) { Load(name, false); }
-		public static void LoadLevel(int index) { Load(NameOf(index), false); }
-		public static void LoadLevelAdditive(string name) { Load(name, true); }
 		public static AsyncOperation LoadLevelAsync(string name) { return AsyncOperation.Later(() => Load(name, false)); }
-		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(NameOf(index)); }
-
-		internal static string NameOf(int index) { return index >= 0 && index < levelNames.Count ? levelNames[index] : index.ToString(); }
 
 		internal static void Load(string name, bool additive)
 		{
@@ -117,24 +105,11 @@ namespace UnityEngine.SceneManagement
 		readonly int _index;
 		internal Scene(string name, int index) { _name = name; _index = index; }
 		public string name { get { return _name; } }
-		public int buildIndex { get { return _index; } }
-		public bool isLoaded { get { return _name != null; } }
-		public bool IsValid() { return _name != null; }
 	}
 
 	public static class SceneManager
 	{
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-		public static int sceneCountInBuildSettings { get { return Application.levelNames.Count; } }
-		public static Scene GetActiveScene() { return new Scene(Application.loadedLevelName, Application.loadedLevel); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { Application.Load(sceneName, mode == LoadSceneMode.Additive); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { LoadScene(Application.NameOf(sceneBuildIndex), mode); }
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-		{
-			return AsyncOperation.Later(() => Application.Load(sceneName, mode == LoadSceneMode.Additive));
-		}
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return LoadSceneAsync(Application.NameOf(sceneBuildIndex), mode); }
 
 		internal static void Raise(Scene scene, LoadSceneMode mode)
 		{

@@ -55,8 +55,6 @@ namespace UnityEngine
 			if (before != after) Host.ActiveChanged(this, after);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type) { return AddComponent(type, true); }
 		internal Component AddComponent(Type type, bool require)
@@ -151,9 +149,7 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return One<T>(typeof(T), false, true); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return One<T>(typeof(T), includeInactive, true); }
 		public Component GetComponentInChildren(Type type) { return One<Component>(type, false, true); }
-		public Component GetComponentInChildren(Type type, bool includeInactive) { return One<Component>(type, includeInactive, true); }
 		public T GetComponentInParent<T>() { return One<T>(typeof(T), false, false); }
-		public T GetComponentInParent<T>(bool includeInactive) { return One<T>(typeof(T), includeInactive, false); }
 		public Component GetComponentInParent(Type type) { return One<Component>(type, false, false); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -188,51 +184,15 @@ namespace UnityEngine
 		{
 			for (var t = _transform; t != null; t = t._parent) Host.Send(t.gameObject, methodName, value, value != null);
 		}
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			Host.Send(this, methodName, parameter, parameter != null);
 			foreach (var ch in _transform.children.ToArray()) ch.gameObject.BroadcastMessage(methodName, parameter, options);
-		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public static GameObject Find(string name)
-		{
-			if (name == null) return null;
-			string first = name.TrimStart('/'), rest = null;
-			int slash = first.IndexOf('/');
-			if (slash >= 0) { rest = first.Substring(slash + 1); first = first.Substring(0, slash); }
-			foreach (var go in Host.objects.ToArray())
-			{
-				if (go.destroyed || go.name != first || !go.activeInHierarchy) continue;
-				if (rest == null) return go;
-				if (go._transform._parent != null) continue;
-				var t = go._transform.Find(rest);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
-			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			var all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var r = new List<GameObject>();
-			foreach (var go in Host.objects.ToArray())
-				if (!go.destroyed && go.tag == tag && go.activeInHierarchy) r.Add(go);
-			return r.ToArray();
 		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 }

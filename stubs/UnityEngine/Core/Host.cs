@@ -211,13 +211,6 @@ namespace UnityEngine
 			if (c is MonoBehaviour m) { StopRoutines(m); invokes.RemoveAll(i => i.target == m); }
 		}
 
-		internal static int RootIndex(Transform t)
-		{
-			int i = 0;
-			foreach (var go in objects) { if (go._transform == t) return i; if (go._transform._parent == null) i++; }
-			return 0;
-		}
-
 		// messages
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		internal static MethodInfo Find(Type type, string name, bool withArg)
@@ -277,11 +270,6 @@ namespace UnityEngine
 				if (!b.destroyed && b is MonoBehaviour && b.gameObject.activeInHierarchy) Call(b, name, arg, hasArg);
 		}
 
-		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
-		{
-			invokes.Add(new InvokeEntry { target = target, method = method, due = Time.time + time, repeat = repeat });
-		}
-
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, Coroutine parent)
 		{
 			var co = new Coroutine { owner = owner, root = routine };
@@ -298,7 +286,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator root;
-		internal string methodName;
 		internal bool done, endOfFrame;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		object wait;
@@ -354,7 +341,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -367,7 +353,6 @@ namespace UnityEngine
 	{
 		internal float seconds;
 		float until = -1;
-		public WaitForSecondsRealtime(float time) { seconds = time; }
 		public override bool keepWaiting
 		{
 			get { if (until < 0) until = Time.realtimeSinceStartup + seconds; return Time.realtimeSinceStartup < until; }
@@ -376,14 +361,7 @@ namespace UnityEngine
 	public sealed class WaitUntil : CustomYieldInstruction
 	{
 		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
 		public override bool keepWaiting { get { return !predicate(); } }
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
 	}
 
 	public static class Time
@@ -396,7 +374,6 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime = 0.02f;
 		public static float maximumDeltaTime = 1f / 3f;
 		static float _timeScale = 1f;

@@ -7,24 +7,17 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static Touch[] _touches = new Touch[0];
-		static bool mouse0, mouseDown, mouseUp;
 
 		public static bool multiTouchEnabled = true;
 		public static Vector3 mousePosition { get; private set; }
 		public static Vector3 acceleration { get; private set; }
 		public static int touchCount { get { return _touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
-		public static bool touchSupported { get { return true; } }
-		public static bool anyKey { get { return held.Count > 0 || mouse0; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
 
 		public static Touch GetTouch(int index) { return _touches[index]; }
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && mouse0; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
 		// host only
 		public static void SetKey(KeyCode key, bool isDown)
@@ -33,21 +26,12 @@ namespace UnityEngine
 			else if (!isDown && held.Remove(key)) up.Add(key);
 		}
 		public static void SetTouches(params Touch[] touches) { _touches = touches ?? new Touch[0]; }
-		public static void SetMouse(Vector3 position, bool button0)
-		{
-			mousePosition = position;
-			if (button0 && !mouse0) mouseDown = true;
-			if (!button0 && mouse0) mouseUp = true;
-			mouse0 = button0;
-		}
-		public static void SetAcceleration(Vector3 value) { acceleration = value; }
 
-		internal static void EndFrame() { down.Clear(); up.Clear(); mouseDown = mouseUp = false; }
+		internal static void EndFrame() { down.Clear(); up.Clear(); }
 		internal static void Reset()
 		{
 			held.Clear(); EndFrame();
 			_touches = new Touch[0];
-			mouse0 = false;
 			mousePosition = new Vector3(0, 0, 0);
 			acceleration = new Vector3(0, 0, 0);
 			multiTouchEnabled = true;
@@ -60,7 +44,6 @@ namespace UnityEngine
 		public static int height { get; private set; } = 720;
 		public static float dpi = 320f;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static bool fullScreen = true;
 
 		// host only
 		public static void SetSize(int w, int h) { width = w; height = h; }

@@ -41,8 +41,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) { return S.floats.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return S.strings.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { Remove(key); Save(); }
-		public static void DeleteAll() { store = new Store(); Save(); }
 		static void Remove(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
 
 		public static void Save()
@@ -62,7 +60,6 @@ namespace UnityEngine
 		static Dictionary<string, int> layers;
 
 		public int value { get { return m_Mask; } set { m_Mask = value; } }
-		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
 
 		static Dictionary<string, int> Layers
@@ -84,11 +81,6 @@ namespace UnityEngine
 		}
 
 		public static int NameToLayer(string layerName) { return layerName != null && Layers.TryGetValue(layerName, out var l) ? l : -1; }
-		public static string LayerToName(int layer)
-		{
-			foreach (var p in Layers) if (p.Value == layer) return p.Key;
-			return "";
-		}
 		public static int GetMask(params string[] layerNames)
 		{
 			int m = 0;

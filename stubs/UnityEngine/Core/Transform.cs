@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine: Transform (hierarchy, local/world TRS) and RectTransform.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -73,18 +72,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) { return Find(n); }
-		public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
-		public int GetSiblingIndex() { return _parent == null ? Host.RootIndex(this) : _parent.children.IndexOf(this); }
-		public void SetSiblingIndex(int index)
-		{
-			if (_parent == null) return;
-			var l = _parent.children;
-			l.Remove(this);
-			l.Insert(Math.Max(0, Math.Min(index, l.Count)), this);
-		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 		public Quaternion localRotation { get { return lr; } set { lr = value; } }
@@ -119,24 +106,13 @@ namespace UnityEngine
 			var v = lr * Mul(ls, p) + lp;
 			return _parent == null ? v : _parent.TransformPoint(v);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			var v = _parent == null ? p : _parent.InverseTransformPoint(p);
 			return Div(Quaternion.Inverse(lr) * (v - lp), ls);
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
-		public Vector3 TransformVector(Vector3 v) { return rotation * Mul(lossyScale, v); }
-		public Vector3 InverseTransformVector(Vector3 v) { return Div(Quaternion.Inverse(rotation) * v, lossyScale); }
 
-		public void Translate(Vector3 t) { Translate(t, Space.Self); }
-		public void Translate(Vector3 t, Space relativeTo) { position = position + (relativeTo == Space.Self ? TransformDirection(t) : t); }
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Translate(Vector3 t, Transform relativeTo) { position = position + (relativeTo == null ? t : relativeTo.TransformDirection(t)); }
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
@@ -145,19 +121,7 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self) lr = lr * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			var q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -229,19 +193,6 @@ namespace UnityEngine
 				sx += dx; sy += dy;
 				anchoredPosition = new Vector2(a.x + dx * px, a.y + dy * py);
 			}
-		}
-		public void GetLocalCorners(Vector3[] corners)
-		{
-			var r = rect;
-			corners[0] = new Vector3(r.x, r.y, 0);
-			corners[1] = new Vector3(r.x, r.y + r.height, 0);
-			corners[2] = new Vector3(r.x + r.width, r.y + r.height, 0);
-			corners[3] = new Vector3(r.x + r.width, r.y, 0);
-		}
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			GetLocalCorners(corners);
-			for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
 		}
 	}
 }

@@ -84,22 +84,15 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return As<T>(Invoke(methodName, args)); }
-		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Invoke(methodName, args)); }
 
 		public T Get<T>(string fieldName) { object v; return fields.TryGetValue(fieldName, out v) ? As<T>(v) : default(T); }
-		public void Set<T>(string fieldName, T value) { fields[fieldName] = value; }
 		public T GetStatic<T>(string fieldName)
 		{
 			if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity") return As<T>(new AndroidJavaObject("android.app.Activity"));
 			object v;
 			return statics.TryGetValue(className + "." + fieldName, out v) ? As<T>(v) : default(T);
 		}
-		public void SetStatic<T>(string fieldName, T value) { statics[className + "." + fieldName] = value; }
-		public IntPtr GetRawObject() { return IntPtr.Zero; }
-		public IntPtr GetRawClass() { return IntPtr.Zero; }
 		public void Dispose() { }
 	}
 

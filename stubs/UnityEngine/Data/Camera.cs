@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
@@ -16,11 +14,7 @@ namespace UnityEngine
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float depth;
 		public int cullingMask = -1;
-		public int eventMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public RenderTexture targetTexture;
-		public bool hdr;
 		float m_Aspect = -1f;
 		Matrix4x4? m_Projection, m_WorldToCamera;
 
@@ -34,7 +28,6 @@ namespace UnityEngine
 				return r.ToArray();
 			}
 		}
-		public static int allCamerasCount { get { return allCameras.Length; } }
 		// The first enabled camera tagged "MainCamera", else the first enabled camera.
 		public static Camera main
 		{
@@ -53,7 +46,6 @@ namespace UnityEngine
 			get { return m_Aspect > 0f ? m_Aspect : pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; }
 			set { m_Aspect = value; }
 		}
-		public void ResetAspect() { m_Aspect = -1f; }
 
 		float TargetWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
 		float TargetHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
@@ -75,7 +67,6 @@ namespace UnityEngine
 			}
 			set { m_Projection = value; }
 		}
-		public void ResetProjectionMatrix() { m_Projection = null; }
 
 		// Camera space looks down -z (OpenGL convention), as in Unity.
 		public Matrix4x4 worldToCameraMatrix
@@ -87,47 +78,5 @@ namespace UnityEngine
 			}
 			set { m_WorldToCamera = value; }
 		}
-		public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
-
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			var eye = worldToCameraMatrix.MultiplyPoint3x4(position);
-			var clip = projectionMatrix * new Vector4(eye.x, eye.y, eye.z, 1f);
-			float w = clip.w == 0f ? 1e-6f : clip.w;
-			return new Vector3((clip.x / w + 1f) * 0.5f, (clip.y / w + 1f) * 0.5f, -eye.z);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
-
-		// z is the distance in front of the camera.
-		public Vector3 ViewportToWorldPoint(Vector3 position)
-		{
-			var near = projectionMatrix.inverse.MultiplyPoint(new Vector3(position.x * 2f - 1f, position.y * 2f - 1f, -1f));
-			Vector3 eye;
-			if (orthographic) eye = new Vector3(near.x, near.y, -position.z);
-			else eye = near * (position.z / -near.z);
-			return cameraToWorldMatrix.MultiplyPoint3x4(eye);
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
-
-		public Vector3 ViewportToScreenPoint(Vector3 p)
-		{
-			var r = pixelRect;
-			return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z);
-		}
-		public Vector3 ScreenToViewportPoint(Vector3 p)
-		{
-			var r = pixelRect;
-			return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z);
-		}
-
-		public Ray ViewportPointToRay(Vector3 p)
-		{
-			var a = ViewportToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
-			var b = ViewportToWorldPoint(new Vector3(p.x, p.y, farClipPlane));
-			return new Ray(a, b - a);
-		}
-		public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(ScreenToViewportPoint(p)); }
-
-		public void Render() { }
 	}
 }

@@ -7,8 +7,6 @@ namespace UnityEngine
 	[Serializable]
 	public struct BoneWeight
 	{
-		public int boneIndex0, boneIndex1, boneIndex2, boneIndex3;
-		public float weight0, weight1, weight2, weight3;
 	}
 
 	public struct CombineInstance
@@ -16,8 +14,6 @@ namespace UnityEngine
 		public Mesh mesh;
 		public int subMeshIndex;
 		public Matrix4x4 transform;
-		public Vector4 lightmapScaleOffset;
-		public Vector4 realtimeLightmapScaleOffset;
 	}
 
 	// Array properties hand out the mesh's own arrays (no copies); assign to change them.
@@ -51,11 +47,6 @@ namespace UnityEngine
 		public BoneWeight[] boneWeights { get { return m_BoneWeights; } set { m_BoneWeights = value ?? new BoneWeight[0]; } }
 		public Matrix4x4[] bindposes { get { return m_Bindposes; } set { m_Bindposes = value ?? new Matrix4x4[0]; } }
 
-		public int subMeshCount
-		{
-			get { return m_SubMeshes.Count; }
-			set { while (m_SubMeshes.Count < value) m_SubMeshes.Add(new int[0]); if (value >= 0 && value < m_SubMeshes.Count) m_SubMeshes.RemoveRange(value, m_SubMeshes.Count - value); }
-		}
 		public int[] triangles
 		{
 			get
@@ -67,13 +58,6 @@ namespace UnityEngine
 			}
 			set { m_SubMeshes = new List<int[]> { value ?? new int[0] }; RecalculateBounds(); }
 		}
-		public int[] GetTriangles(int submesh) { return m_SubMeshes[submesh]; }
-		public void SetTriangles(int[] triangles, int submesh)
-		{
-			if (submesh >= m_SubMeshes.Count) subMeshCount = submesh + 1;
-			m_SubMeshes[submesh] = triangles ?? new int[0];
-			RecalculateBounds();
-		}
 
 		public void Clear() { Clear(true); }
 		public void Clear(bool keepVertexLayout)
@@ -84,7 +68,6 @@ namespace UnityEngine
 			m_SubMeshes = new List<int[]> { new int[0] };
 			bounds = new Bounds();
 		}
-		public void MarkDynamic() { }
 		public void UploadMeshData(bool markNoLongerReadable) { if (markNoLongerReadable) isReadable = false; }
 
 		public void RecalculateBounds()
@@ -112,16 +95,6 @@ namespace UnityEngine
 			m_Normals = n;
 		}
 
-		internal void CopyFrom(Mesh m)
-		{
-			m_Vertices = (Vector3[])m.m_Vertices.Clone(); m_Normals = (Vector3[])m.m_Normals.Clone(); m_Tangents = (Vector4[])m.m_Tangents.Clone();
-			m_UV = (Vector2[])m.m_UV.Clone(); m_UV2 = (Vector2[])m.m_UV2.Clone();
-			m_Colors = (Color[])m.m_Colors.Clone(); m_BoneWeights = (BoneWeight[])m.m_BoneWeights.Clone(); m_Bindposes = (Matrix4x4[])m.m_Bindposes.Clone();
-			m_SubMeshes = new List<int[]>();
-			foreach (var s in m.m_SubMeshes) m_SubMeshes.Add((int[])s.Clone());
-			bounds = m.bounds;
-		}
-
 		internal static Bounds TransformBounds(Bounds b, Matrix4x4 m)
 		{
 			var c = m.MultiplyPoint3x4(b.center);
@@ -134,7 +107,6 @@ namespace UnityEngine
 		}
 
 		public void CombineMeshes(CombineInstance[] combine) { CombineMeshes(combine, true, true); }
-		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes) { CombineMeshes(combine, mergeSubMeshes, true); }
 		// Appends every instance's vertices (moved by its matrix when useMatrices) and its chosen submesh's triangles.
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
 		{

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public sealed class Shader : Object
 	{
-		static readonly List<string> ids = new List<string>();
 		internal static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
 
 		static Shader() { Host.Resetting += () => globals.Clear(); }
@@ -14,21 +13,8 @@ namespace UnityEngine
 		public bool isSupported { get { return true; } }
 
 		public static Shader Find(string name) { var s = new Shader(); s.name = name; return s; }
-		public static int PropertyToID(string name)
-		{
-			int i = ids.IndexOf(name);
-			if (i < 0) { ids.Add(name); i = ids.Count - 1; }
-			return i + 1;
-		}
-		internal static string NameOf(int id) { return id > 0 && id <= ids.Count ? ids[id - 1] : "#" + id; }
 
 		public static void SetGlobalFloat(string name, float value) { globals[name] = value; }
-		public static void SetGlobalColor(string name, Color value) { globals[name] = value; }
-		public static void SetGlobalVector(string name, Vector4 value) { globals[name] = value; }
-		public static void SetGlobalMatrix(string name, Matrix4x4 value) { globals[name] = value; }
-		public static void SetGlobalTexture(string name, Texture value) { globals[name] = value; }
-		public static float GetGlobalFloat(string name) { object v; return globals.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public static Color GetGlobalColor(string name) { object v; return globals.TryGetValue(name, out v) && v is Color ? (Color)v : default(Color); }
 	}
 
 	public class Material : Object
@@ -65,34 +51,25 @@ namespace UnityEngine
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-		public string[] shaderKeywords { get { return new List<string>(keywords).ToArray(); } set { keywords = new HashSet<string>(value ?? new string[0]); } }
 
 		public bool HasProperty(string name)
 		{
 			return name == "_Color" || name == "_MainTex" || colors.ContainsKey(name) || floats.ContainsKey(name) || vectors.ContainsKey(name)
 				|| matrices.ContainsKey(name) || textures.ContainsKey(name) || offsets.ContainsKey(name) || scales.ContainsKey(name);
 		}
-		public bool HasProperty(int id) { return HasProperty(Shader.NameOf(id)); }
 
 		public void SetColor(string name, Color value) { colors[name] = value; }
 		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : name == "_Color" ? Color.white : default(Color); }
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public void SetFloat(int id, float value) { SetFloat(Shader.NameOf(id), value); }
 		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
 		public void SetInt(string name, int value) { floats[name] = value; }
-		public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-		public Vector4 GetVector(string name) { Vector4 v; return vectors.TryGetValue(name, out v) ? v : default(Vector4); }
 		public void SetMatrix(string name, Matrix4x4 value) { matrices[name] = value; }
-		public Matrix4x4 GetMatrix(string name) { Matrix4x4 m; return matrices.TryGetValue(name, out m) ? m : Matrix4x4.identity; }
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
 		public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
 		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
 		public Vector2 GetTextureOffset(string name) { Vector2 v; return offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
 		public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
 		public Vector2 GetTextureScale(string name) { Vector2 v; return scales.TryGetValue(name, out v) ? v : Vector2.one; }
-		public void EnableKeyword(string keyword) { keywords.Add(keyword); }
-		public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-		public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
 	}
 
 	public class Renderer : Component
@@ -100,12 +77,6 @@ namespace UnityEngine
 		[SerializeField] Material[] m_Materials = new Material[0];
 		bool instanced;
 		public bool enabled = true;
-		public int lightmapIndex = -1;
-		public Vector4 lightmapScaleOffset = new Vector4(1, 1, 0, 0);
-		public bool receiveShadows = true;
-		public bool castShadows = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 
 		public Material sharedMaterial
 		{
@@ -116,7 +87,6 @@ namespace UnityEngine
 
 		// As in Unity, reading material(s) gives this renderer its own copies of the shared materials.
 		public Material material { get { Instance(); return sharedMaterial; } set { sharedMaterial = value; instanced = true; } }
-		public Material[] materials { get { Instance(); return (Material[])m_Materials.Clone(); } set { sharedMaterials = value; instanced = true; } }
 		void Instance()
 		{
 			if (instanced) return;
@@ -139,17 +109,6 @@ namespace UnityEngine
 				return Mesh.TransformBounds(mesh.bounds, transform.localToWorldMatrix);
 			}
 		}
-		public bool isVisible
-		{
-			get
-			{
-				if (!enabled || gameObject == null || !gameObject.activeInHierarchy) return false;
-				var b = bounds;
-				foreach (var cam in Camera.allCameras)
-					if (GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(cam), b)) return true;
-				return false;
-			}
-		}
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -157,61 +116,32 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh;
-		public Transform[] bones = new Transform[0];
 		protected override Mesh BoundsMesh { get { return sharedMesh; } }
 	}
 
 	public class MeshFilter : Component
 	{
 		[SerializeField] Mesh m_Mesh;
-		bool owned;
-		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; owned = false; } }
-		// As in Unity, reading mesh gives this filter its own copy of the shared mesh.
-		public Mesh mesh
-		{
-			get
-			{
-				if (!owned)
-				{
-					var m = new Mesh();
-					if (m_Mesh != null) { m.CopyFrom(m_Mesh); m.name = m_Mesh.name + " Instance"; }
-					m_Mesh = m; owned = true;
-				}
-				return m_Mesh;
-			}
-			set { m_Mesh = value; owned = true; }
-		}
+		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
 	}
 
-	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-	public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
+	public enum TextAnchor { UpperLeft = 0, MiddleCenter = 4 }
 
 	public class TextMesh : Component
 	{
 		public string text = "Hello World";
 		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
-		public float characterSize = 1f;
-		public float lineSpacing = 1f;
-		public bool richText = true;
 		public TextAnchor anchor = TextAnchor.UpperLeft;
-		public TextAlignment alignment = TextAlignment.Left;
 		public Color color = Color.white;
 	}
-	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
 
-	public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
-	public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
+	public enum LightType { Point = 2 }
 
 	public class Light : Behaviour
 	{
 		public LightType type = LightType.Point;
 		public Color color = Color.white;
-		public float intensity = 1f;
-		public float range = 10f;
-		public float spotAngle = 30f;
-		public LightShadows shadows;
 		public int cullingMask = -1;
 	}
 
@@ -222,7 +152,6 @@ namespace UnityEngine
 		public Flare flare;
 		public Color color = Color.white;
 		public float brightness = 1f;
-		public float fadeSpeed = 3f;
 	}
 
 	public static class Gizmos
@@ -230,20 +159,14 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawRay(Vector3 from, Vector3 direction) { }
-		public static void DrawRay(Ray r) { }
 		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
 		public static void DrawCube(Vector3 center, Vector3 size) { }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawIcon(Vector3 center, string name) { }
 	}
 
 	public static class Graphics
 	{
 		public static void Blit(Texture source, RenderTexture dest) { }
-		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
 		public static void BlitMultiTap(Texture source, RenderTexture dest, Material mat, params Vector2[] offsets) { }
 	}
 }

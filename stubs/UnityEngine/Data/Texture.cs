@@ -6,18 +6,14 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
+	public enum TextureFormat { RGBA32 = 4 }
+	public enum RenderTextureFormat { Default = 7 }
 
 	public class Texture : Object
 	{
 		protected int m_Width = 2, m_Height = 2;
 		public virtual int width { get { return m_Width; } set { m_Width = value; } }
 		public virtual int height { get { return m_Height; } set { m_Height = value; } }
-		public FilterMode filterMode = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode;
 	}
 
 	public class Texture2D : Texture
@@ -34,49 +30,6 @@ namespace UnityEngine
 			this.format = format;
 			pixels = new Color[m_Width * m_Height];
 		}
-
-		int Index(int x, int y)
-		{
-			if (wrapMode == TextureWrapMode.Repeat) { x = ((x % m_Width) + m_Width) % m_Width; y = ((y % m_Height) + m_Height) % m_Height; }
-			else { x = Mathf.Clamp(x, 0, m_Width - 1); y = Mathf.Clamp(y, 0, m_Height - 1); }
-			return y * m_Width + x;
-		}
-		public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
-		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) pixels[y * m_Width + x] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-		{
-			var r = new Color[blockWidth * blockHeight];
-			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) r[j * blockWidth + i] = GetPixel(x + i, y + j);
-			return r;
-		}
-		public void SetPixels(Color[] colors) { SetPixels(0, 0, m_Width, m_Height, colors); }
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-		{
-			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-		}
-		public Color32[] GetPixels32()
-		{
-			var r = new Color32[pixels.Length];
-			for (int i = 0; i < r.Length; i++) r[i] = pixels[i];
-			return r;
-		}
-		public void SetPixels32(Color32[] colors) { for (int i = 0; i < pixels.Length && i < colors.Length; i++) pixels[i] = colors[i]; }
-		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-		public bool Resize(int width, int height)
-		{
-			m_Width = Math.Max(1, width); m_Height = Math.Max(1, height);
-			pixels = new Color[m_Width * m_Height];
-			return true;
-		}
-		// The stand-in screen shows nothing: read pixels are opaque black.
-		public void ReadPixels(Rect source, int destX, int destY)
-		{
-			for (int j = 0; j < (int)source.height; j++) for (int i = 0; i < (int)source.width; i++) SetPixel(destX + i, destY + j, Color.black);
-		}
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { ReadPixels(source, destX, destY); }
 
 		// PNG, 8-bit RGBA, rows stored top first as the format wants.
 		public byte[] EncodeToPNG()
@@ -198,7 +151,6 @@ namespace UnityEngine
 		public static RenderTexture active;
 		public int depth;
 		public RenderTextureFormat format;
-		bool created;
 
 		public RenderTexture() : this(256, 256, 24) { }
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
@@ -206,9 +158,7 @@ namespace UnityEngine
 
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default) { return new RenderTexture(width, height, depthBuffer, format); }
 		public static void ReleaseTemporary(RenderTexture temp) { if ((object)temp != null) temp.Release(); }
-		public bool Create() { created = true; return true; }
-		public void Release() { created = false; }
-		public bool IsCreated() { return created; }
+		public void Release() { }
 	}
 
 	public class Sprite : Object
@@ -216,21 +166,10 @@ namespace UnityEngine
 		public Texture2D texture;
 		public Rect rect;
 		public Vector2 pivot;
-		public float pixelsPerUnit = 100f;
 
 		// A blank placeholder: 2x2 texture, pivot in the middle.
 		public Sprite() : this(new Texture2D(2, 2), new Rect(0, 0, 2, 2)) { pivot = new Vector2(1, 1); }
 		Sprite(Texture2D texture, Rect rect) { this.texture = texture; this.rect = rect; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-		{
-			var s = new Sprite(texture, rect);
-			s.texture = texture; s.rect = rect; s.pixelsPerUnit = pixelsPerUnit;
-			s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-			s.name = texture != null ? texture.name : "";
-			return s;
-		}
-		public Rect textureRect { get { return rect; } }
 	}
 
 	public class Font : Object
@@ -238,6 +177,5 @@ namespace UnityEngine
 		public Material material;
 		public int fontSize = 16;
 		public Font() { }
-		public Font(string name) { this.name = name; }
 	}
 }

@@ -32,13 +32,8 @@ namespace UnityEngine.EventSystems
 		GameObject selected;
 
 		public GameObject currentSelectedGameObject { get { return selected; } }
-		public GameObject firstSelectedGameObject;
 
 		public bool IsPointerOverGameObject() { return pointerOverGameObject; }
-		public bool IsPointerOverGameObject(int pointerId) { return pointerOverGameObject; }
-
-		public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
-		public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) { this.selected = selected; }
 
 		void OnEnable() { systems.Remove(this); systems.Add(this); }
 		void OnDisable() { systems.Remove(this); }
@@ -46,38 +41,19 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData
 	{
-		public bool used;
-		public void Use() { used = true; }
-		readonly EventSystem system;
-		public BaseEventData(EventSystem eventSystem) { system = eventSystem; }
-		public GameObject selectedObject
-		{
-			get { return system == null ? null : system.currentSelectedGameObject; }
-			set { if (system != null) system.SetSelectedGameObject(value, this); }
-		}
+		public BaseEventData(EventSystem eventSystem) { }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+		public enum InputButton { Left = 0 }
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-		public GameObject pointerEnter;
-		public GameObject pointerPress;
-		public GameObject pointerDrag;
 		public int pointerId;
 		public Vector2 position;
 		public Vector2 delta;
-		public Vector2 pressPosition;
-		public float clickTime;
-		public int clickCount;
-		public Vector2 scrollDelta;
-		public bool dragging;
 		public InputButton button;
-
-		public bool IsPointerMoving() { return delta.x != 0f || delta.y != 0f; }
-		public bool IsScrolling() { return scrollDelta.x != 0f || scrollDelta.y != 0f; }
 	}
 
 	public interface IEventSystemHandler { }
@@ -89,6 +65,5 @@ namespace UnityEngine.EventSystems
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-	public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
 	public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine.UI
 		[SerializeField] Graphic m_TargetGraphic;
 
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-		public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
 		public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
 
 		// Not interactable when switched off, or when a CanvasGroup above says so.
@@ -28,11 +27,6 @@ namespace UnityEngine.UI
 				}
 			}
 			return true;
-		}
-
-		public virtual void Select()
-		{
-			if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
 		}
 	}
 
@@ -67,13 +61,8 @@ namespace UnityEngine.UI
 		[SerializeField] bool m_WholeNumbers;
 		[SerializeField] protected float m_Value;
 		[SerializeField] Direction m_Direction;
-		public RectTransform fillRect;
-		public RectTransform handleRect;
 		public SliderEvent onValueChanged = new SliderEvent();
 
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
-		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
-		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
 		public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
 		public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value, true); } }
 		public float normalizedValue
@@ -81,8 +70,6 @@ namespace UnityEngine.UI
 			get { return m_MinValue == m_MaxValue ? 0f : Mathf.Clamp01((value - m_MinValue) / (m_MaxValue - m_MinValue)); }
 			set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * Mathf.Clamp01(value); }
 		}
-
-		public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
 
 		protected virtual void Set(float input, bool sendCallback)
 		{
@@ -116,7 +103,6 @@ namespace UnityEngine.UI
 		public ToggleEvent onValueChanged = new ToggleEvent();
 
 		public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
-		public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
 
 		void Set(bool value, bool sendCallback)
 		{
@@ -148,19 +134,12 @@ namespace UnityEngine.UI
 		[SerializeField] bool m_Horizontal = true;
 		[SerializeField] bool m_Vertical = true;
 		[SerializeField] MovementType m_MovementType = MovementType.Elastic;
-		[SerializeField] bool m_Inertia = true;
 		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-		Vector2 m_Velocity;
 		Vector2 m_Normalized = new Vector2(0f, 1f);
 
 		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-		public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
 		public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
 		public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-		public MovementType movementType { get { return m_MovementType; } set { m_MovementType = value; } }
-		public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
-		public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-		public void StopMovement() { m_Velocity = Vector2.zero; }
 
 		RectTransform viewRect { get { return m_Viewport != null ? m_Viewport : transform as RectTransform; } }
 
@@ -206,7 +185,7 @@ namespace UnityEngine.UI
 			if (after.x != before.x || after.y != before.y) onValueChanged.Invoke(normalizedPosition);
 		}
 
-		public virtual void OnBeginDrag(PointerEventData eventData) { m_Velocity = Vector2.zero; }
+		public virtual void OnBeginDrag(PointerEventData eventData) { }
 
 		public virtual void OnDrag(PointerEventData eventData)
 		{
@@ -219,27 +198,18 @@ namespace UnityEngine.UI
 			m_Content.anchoredPosition = new Vector2(p.x + d.x, p.y + d.y);
 			if (m_MovementType == MovementType.Clamped)
 				normalizedPosition = new Vector2(Mathf.Clamp01(horizontalNormalizedPosition), Mathf.Clamp01(verticalNormalizedPosition));
-			float dt = Time.unscaledDeltaTime;
-			if (dt > 0f) m_Velocity = new Vector2(d.x / dt, d.y / dt);
 			onValueChanged.Invoke(normalizedPosition);
 		}
 
-		public virtual void OnEndDrag(PointerEventData eventData) { if (!m_Inertia) m_Velocity = Vector2.zero; }
+		public virtual void OnEndDrag(PointerEventData eventData) { }
 	}
 
 	public class Mask : UIBehaviour
 	{
-		[SerializeField] bool m_ShowMaskGraphic = true;
-		public bool showMaskGraphic { get { return m_ShowMaskGraphic; } set { m_ShowMaskGraphic = value; } }
-		public Graphic graphic { get { return GetComponent<Graphic>(); } }
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public virtual bool MaskEnabled() { return IsActive() && graphic != null; }
 	}
 
 	public class GraphicRaycaster : UIBehaviour
 	{
-		public enum BlockingObjects { None, TwoD, ThreeD, All }
-		public bool ignoreReversedGraphics = true;
-		public BlockingObjects blockingObjects = BlockingObjects.None;
 	}
 }

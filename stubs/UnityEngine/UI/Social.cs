@@ -68,7 +68,7 @@ namespace UnityEngine
 	public static class Social
 	{
 		public class ScoreReport { public long score; public string board; }
-		public class ProgressReport { public string achievementID; public double progress; }
+		public class ProgressReport { }
 
 		static ILocalUser user = new LocalUser();
 		public static readonly List<ScoreReport> ReportedScores = new List<ScoreReport>();
@@ -99,12 +99,6 @@ namespace UnityEngine
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
 			ReportedScores.Add(new ScoreReport { score = score, board = board });
-			if (callback != null) callback(user.authenticated);
-		}
-
-		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
-		{
-			ReportedProgress.Add(new ProgressReport { achievementID = achievementID, progress = progress });
 			if (callback != null) callback(user.authenticated);
 		}
 

@@ -23,8 +23,6 @@ namespace UnityEngine.Events
 		[SerializeField] public List<PersistentCall> calls = new List<PersistentCall>();
 
 		public int GetPersistentEventCount() { return calls == null ? 0 : calls.Count; }
-		public string GetPersistentMethodName(int index) { return calls[index].method; }
-		public UnityEngine.Object GetPersistentTarget(int index) { return calls[index].target; }
 
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -90,8 +88,6 @@ namespace UnityEngine.Events
 		List<UnityAction> L { get { return listeners ?? (listeners = new List<UnityAction>()); } }
 
 		public void AddListener(UnityAction call) { L.Add(call); }
-		public void RemoveListener(UnityAction call) { L.Remove(call); }
-		public void RemoveAllListeners() { L.Clear(); }
 
 		public void Invoke()
 		{
@@ -106,10 +102,6 @@ namespace UnityEngine.Events
 		[NonSerialized] List<UnityAction<T0>> listeners;
 		List<UnityAction<T0>> L { get { return listeners ?? (listeners = new List<UnityAction<T0>>()); } }
 
-		public void AddListener(UnityAction<T0> call) { L.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { L.Remove(call); }
-		public void RemoveAllListeners() { L.Clear(); }
-
 		public void Invoke(T0 arg0)
 		{
 			InvokePersistent(new object[] { arg0 });
@@ -122,10 +114,6 @@ namespace UnityEngine.Events
 	{
 		[NonSerialized] List<UnityAction<T0, T1>> listeners;
 		List<UnityAction<T0, T1>> L { get { return listeners ?? (listeners = new List<UnityAction<T0, T1>>()); } }
-
-		public void AddListener(UnityAction<T0, T1> call) { L.Add(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { L.Remove(call); }
-		public void RemoveAllListeners() { L.Clear(); }
 
 		public void Invoke(T0 arg0, T1 arg1)
 		{
