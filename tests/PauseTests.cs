@@ -4,14 +4,6 @@ using Xunit;
 
 public class PauseTests : TestBase
 {
-    static void Escape()
-    {
-        Input.SetKey(KeyCode.Escape, true);
-        Host.Step(0.02f);
-        Input.SetKey(KeyCode.Escape, false);
-        Host.Step(0.02f);
-    }
-
     [Fact]
     public void EscapePausesTheRaceAndTimeAndResumeGoesOn()
     {

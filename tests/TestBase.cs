@@ -26,6 +26,17 @@ public abstract class TestBase : IDisposable
             Host.Step(frame);
     }
 
+    /// <summary>
+    /// Presses and releases Escape, a frame each.
+    /// </summary>
+    protected static void Escape()
+    {
+        Input.SetKey(KeyCode.Escape, true);
+        Host.Step(0.02f);
+        Input.SetKey(KeyCode.Escape, false);
+        Host.Step(0.02f);
+    }
+
     public virtual void Dispose()
     {
         Host.Reset();
