@@ -106,9 +106,6 @@ public static class GameHost
 		var lobby = map.GetComponent<LobbyMap>();
 		foreach (var button in new[] { lobby.raceEasyButton, lobby.raceDifficultButton })
 			button.AddComponent<StartRaceButton>().scene = Constants.Scenes.CITY_DAY;
-		var store = lobby.GoStoreButton.AddComponent<LoadLevelOnClick>();
-		store.levelName = Constants.Scenes.CAR_SHOP;
-		store.useLoadingScreen = true;
 	}
 
 	static void CreateCarShop(Transform canvas)
@@ -136,20 +133,41 @@ public static class GameHost
 		panel.PriceIcon = Img("PriceIcon", panel.transform);
 		panel.BuyButton = ButtonTo("BuyButton", panel.transform, panel, "BuyItem");
 		panel.InstallButton = ButtonTo("InstallButton", panel.transform, panel, "BuyItem");
+
+		// The cars tab: its button shows the car list in a scroll view, which the launcher centres on a requested car.
+		var cars = ShopList(BuyableItemType.Car, canvas);
+		var scroll = cars.gameObject.AddComponent<ScrollRect>();
+		scroll.content = (RectTransform)cars.LayoutHolder;
+		var centering = cars.gameObject.AddComponent<CenteringScroll>();
+		centering.mScrollRect = scroll;
+		centering._MaskTransform = (RectTransform)cars.transform;
+		centering._LayoutTransform = scroll.content;
+		cars.gameObject.SetActive(true);
+		var launcher = new GameObject("CarShopEventLauncher").AddComponent<CarShopEventLauncher>();
+		launcher.buyableItemsManager = cars;
+		launcher.centeringScroll = centering;
+		launcher.carsButton = ButtonTo("CarsButton", canvas, cars, "ShowLayout").GetComponent<Button>();
 	}
 
 	/// <summary>The shop's list of one item type (the car shop scene holds one per tab); shows it at once.</summary>
 	public static UI_BuyableItemsManager ShowShopList(BuyableItemType type)
 	{
-		var go = Ui("Items_" + type, InstancePool.Get<MainCanvasManager>().transform);
+		var list = ShopList(type, InstancePool.Get<MainCanvasManager>().transform);
+		list.gameObject.SetActive(true);
+		list.ShowLayout();
+		return list;
+	}
+
+	// A list of one item type, left inactive for its scene's further wiring.
+	static UI_BuyableItemsManager ShopList(BuyableItemType type, Transform parent)
+	{
+		var go = Ui("Items_" + type, parent);
 		go.SetActive(false);
 		var list = go.AddComponent<UI_BuyableItemsManager>();
 		list.mType = type;
 		list.itemPrefab = Resources.Load<GameObject>(type == BuyableItemType.Car ? "UI/CarItem" : "UI/BuyableItem");
 		list.LayoutHolder = Ui("Layout", go.transform).transform;
 		list.panel = InstancePool.Get<BuyItemPanel>();
-		go.SetActive(true);
-		list.ShowLayout();
 		return list;
 	}
 

@@ -46,12 +46,7 @@ public static class Program
 		Console.WriteLine("Lobby: mission " + data.index + " (" + pick.pickState + "): " + lobby.currentPick.Description.text
 			+ ", " + data.distanceKm + " km in " + data.timeLeftSec + " s, prize " + (int)data.Prize);
 
-		var button = new[] { lobby.raceEasyButton, lobby.raceDifficultButton }.FirstOrDefault(b => b.activeSelf);
-		if (button == null)
-		{
-			// The lobby shows no start button for the mission it opened on (LobbyMap.SetCurrentPick returns early).
-			button = pick.pickState == MissionPick.State.DIFFICULT ? lobby.raceDifficultButton : lobby.raceEasyButton;
-		}
+		var button = new[] { lobby.raceEasyButton, lobby.raceDifficultButton }.First(b => b.activeSelf);
 		int goldBefore = DataModel.PlayerInfo.Gold;
 		Console.WriteLine("Press " + button.name + " (gold before the race: " + goldBefore + ")");
 		GameHost.Press(button.GetComponent<StartRaceButton>());
@@ -151,14 +146,36 @@ public static class Program
 	static void Shop(string itemId)
 	{
 		var store = InstancePool.Get<LobbyMap>().GoStoreButton;
-		GameHost.Press(store.GetComponent<LoadLevelOnClick>());
+		bool toGarage = store.activeSelf;
+		if (toGarage)
+		{
+			Console.WriteLine("Press " + store.name + " (the mission needs power " + InstancePool.Get<LobbyMap>().currentPick.missionData.powerNeeded + ")");
+			GameHost.Press(store);
+		}
+		else
+		{
+			Console.WriteLine("The lobby shows no store button (the mission is easy for the car): load the car shop");
+			Loading.LoadScene(Constants.Scenes.CAR_SHOP);
+		}
 		GameHost.RunUntil(() => Application.loadedLevelName == Constants.Scenes.CAR_SHOP, 10f);
-		GameHost.Run(0.5f);
+		GameHost.Run(1.5f);
 		var observer = GameHost.Find<CurrentCarObserver>();
 		Console.WriteLine("Scene: " + Application.loadedLevelName + ", car " + observer.carName.text + " T" + observer.carTier.text
-			+ " rank " + observer.carRank.text + ", gold " + (int)DataModel.PlayerInfo.Gold);
+			+ " rank " + observer.carRank.text + ", gold " + (int)DataModel.PlayerInfo.Gold
+			+ (toGarage ? ", shop opened on " + InstancePool.Get<BuyItemPanel>().Title.text : ""));
+		if (toGarage)
+		{
+			InstancePool.Get<BuyItemPanel>().Revert();
+			Console.WriteLine("Revert the preview: car " + observer.carName.text);
+		}
 
-		var type = itemId == null ? BuyableItemType.Color : (BuyableItemType)Enum.Parse(typeof(BuyableItemType), AssetsLoader.GetItemDirectory(itemId));
+		var directory = itemId == null ? BuyableItemType.Color.ToString() : AssetsLoader.GetItemDirectory(itemId);
+		if (directory == null)
+		{
+			Console.WriteLine("The catalogue has no item " + itemId);
+			return;
+		}
+		var type = (BuyableItemType)Enum.Parse(typeof(BuyableItemType), directory);
 		var list = GameHost.ShowShopList(type);
 		Console.WriteLine("Shop " + type + ": " + string.Join(", ", list.mButtons.Select(b => b.itemView.Id + " " + b.itemView.BuyableItem.price.gold)));
 		var button = list.mButtons.FirstOrDefault(b => itemId == null || b.itemView.Id == itemId);

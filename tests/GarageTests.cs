@@ -8,7 +8,7 @@ public class GarageTests : TestBase
     static void GoToShop()
     {
         Play.Boot(Application.persistentDataPath);
-        GameHost.Press(InstancePool.Get<LobbyMap>().GoStoreButton.GetComponent<LoadLevelOnClick>());
+        Loading.LoadScene(Constants.Scenes.CAR_SHOP);
         Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == Constants.Scenes.CAR_SHOP, 10f));
         GameHost.Run(0.5f);
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -6,13 +7,32 @@ public class MissionTests : TestBase
 {
     public override void Dispose()
     {
-        // The car shop's own launcher clears this once it has shown the car; the host's shop holds none.
+        // The car shop's launcher clears this once it has shown the car; a test that stops earlier leaves it set.
         CarShopEventLauncher.show = false;
         base.Dispose();
     }
 
+    // The store button of a mission, then the car shop until its launcher has shown the car: the shop panel's title.
+    static string StoreOpensOn(int mission)
+    {
+        if (InstancePool.Get<LobbyMap>() == null)
+        {
+            Loading.LoadScene(Constants.Scenes.LOBBY);
+            Assert.True(GameHost.RunUntil(() => InstancePool.Get<LobbyMap>() != null, 10f));
+        }
+        var lobby = InstancePool.Get<LobbyMap>();
+        lobby.picks[mission].OnPointerClick(null);
+        Assert.True(lobby.GoStoreButton.activeSelf);
+        GameHost.Press(lobby.GoStoreButton);
+        Assert.Equal(mission, (int)WellalorAnalytics.Events.Last(e => e.Key == "Go to garage on mission").Value["Mission"]);
+        Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == Constants.Scenes.CAR_SHOP, 10f));
+        GameHost.Run(1.5f);
+        Assert.False(CarShopEventLauncher.show);
+        return InstancePool.Get<BuyItemPanel>().Title.text;
+    }
+
     [Fact]
-    public void LobbyMapShowsDoneCurrentAndLockedMissionsAndSendsToTheGarage()
+    public void LobbyMapShowsDoneCurrentAndLockedMissionsAndEachStoreButtonOpensTheShopOnAStrongEnoughCar()
     {
         ObscuredPrefs.SetInt("currentMission", 2);
         ObscuredPrefs.SetFloat("MapRecord0", 65f);
@@ -36,11 +56,21 @@ public class MissionTests : TestBase
         Assert.False(lobby.raceEasyButton.activeSelf);
 
         lobby.picks[2].OnPointerClick(null);
-        var desc = lobby.GetComponentInChildren<MissionDescUI>();
-        Assert.Equal("1500", desc.reward.text);
-        desc.GoToGarage();
-        Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == Constants.Scenes.CAR_SHOP, 10f));
+        Assert.Equal("1500", lobby.GetComponentInChildren<MissionDescUI>().reward.text);
+        Assert.Equal("Comet", StoreOpensOn(2));
         Assert.Equal(145, CarShopEventLauncher.power);
+        Assert.Equal("Comet", GameHost.Find<CurrentCarObserver>().carName.text);
+        Assert.Equal("Bolt", StoreOpensOn(1));
+
+        Loading.LoadScene(Constants.Scenes.CAR_SHOP);
+        Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == Constants.Scenes.CAR_SHOP, 10f));
+        GameHost.Run(1.5f);
+        Assert.Equal("Ascari", GameHost.Find<CurrentCarObserver>().carName.text);
+        Assert.Equal("", InstancePool.Get<BuyItemPanel>().Title.text);
+
+        ObscuredPrefs.SetInt("currentMission", 4);
+        Assert.Equal("Comet", StoreOpensOn(3));
+        Assert.Equal("Comet", StoreOpensOn(4));
     }
 
     [Fact]

@@ -28,6 +28,35 @@ public class PauseTests : TestBase
         Assert.True(race.Distance > distance);
     }
 
+    static void ExitFromPause(string lands)
+    {
+        Escape();
+        GameHost.Run(0.1f);
+        var window = Windows.GetLastWindow();
+        Assert.Equal(WindowType.PauseGame, window.type);
+        var race = DataModel.RaceManager.CurrentRace;
+        GameHost.Press(window.GetComponentInChildren<ExitRaceButton>());
+        Assert.Equal(RaceState.Aborted, race.Status);
+        Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == lands, 2f));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(Windows.GetLastWindow());
+    }
+
+    [Fact]
+    public void ExitRaceLeavesAMissionRaceForTheLobbyAndAFreeRaceForTheCarShop()
+    {
+        Play.Boot(dataPath);
+        Play.StartRace();
+        ExitFromPause(Constants.Scenes.LOBBY);
+
+        Loading.LoadScene(Constants.Scenes.CAR_SHOP);
+        Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == Constants.Scenes.CAR_SHOP, 10f));
+        var free = new GameObject("FreeRide").AddComponent<StartRaceButton>();
+        free.scene = Constants.Scenes.CITY_DAY;
+        Play.StartRace(free);
+        ExitFromPause(Constants.Scenes.CAR_SHOP);
+    }
+
     [Fact]
     public void FocusLossPausesOnlyARunningRaceAndASceneLoadClearsPause()
     {

@@ -1,3 +1,4 @@
+using System.Linq;
 using ObreDor;
 using UnityEngine;
 using Xunit;
@@ -11,13 +12,19 @@ public static class Play
         GameHost.Run(0.2f);
     }
 
-    /// <summary>The lobby's start button, the booster window's start button, then frames until the start lights let the car go.</summary>
+    /// <summary>The mission's pick, then the one start button that the lobby shows for it.</summary>
     public static Race StartRace(int mission = 0)
     {
         var lobby = InstancePool.Get<LobbyMap>();
         lobby.picks[mission].OnPointerClick(null);
-        var start = lobby.picks[mission].pickState == MissionPick.State.DIFFICULT ? lobby.raceDifficultButton : lobby.raceEasyButton;
-        GameHost.Press(start.GetComponent<StartRaceButton>());
+        var start = new[] { lobby.raceEasyButton, lobby.raceDifficultButton }.Single(b => b.activeSelf);
+        return StartRace(start.GetComponent<StartRaceButton>());
+    }
+
+    /// <summary>A start button, the booster window's start button, then frames until the start lights let the car go.</summary>
+    public static Race StartRace(StartRaceButton start)
+    {
+        GameHost.Press(start);
         var booster = Windows.GetLastWindow();
         Assert.Equal(WindowType.Booster, booster.type);
         GameHost.Press(booster.GetComponentInChildren<SimpleStartRaceButton>());
@@ -52,6 +59,7 @@ public class RaceTests : TestBase
     {
         Play.Boot(dataPath);
         int gold = DataModel.PlayerInfo.Gold;
+        Assert.True(InstancePool.Get<LobbyMap>().raceEasyButton.activeSelf);
         var race = Play.StartRace();
         Assert.Equal(5f, race.raceDistance);
         Assert.Same(race, DataModel.RaceManager.CurrentRace);
@@ -69,6 +77,14 @@ public class RaceTests : TestBase
         Assert.Equal(((int)race.Gold).ToString(), finish.finalCashValue.text);
         Assert.Equal(1, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("currentMission", 0));
         Assert.InRange(StartRaceButton.missionData.Record, elapsed - 0.2f, elapsed);
+
+        GameHost.Press(finish.GetComponentInChildren<LoadLevelOnClick>());
+        Assert.True(GameHost.RunUntil(() => InstancePool.Get<LobbyMap>() != null, 10f));
+        var lobby = InstancePool.Get<LobbyMap>();
+        Assert.Same(lobby.picks[1], lobby.currentPick);
+        Assert.True(lobby.raceDifficultButton.activeSelf);
+        Assert.True(lobby.GoStoreButton.activeSelf);
+        Assert.False(lobby.raceEasyButton.activeSelf);
     }
 
     [Fact]
