@@ -125,11 +125,47 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
 
     void PinchUp()
     {
-       
+        // Zooming in while already in changes nothing.
+        if (state == camState.IN)
+            return;
+        state = camState.IN;
+        Zoom(zoomInFov, zoomInDistance);
+
+        // The shown elements are hidden; their states are kept so that PinchDown shows them again.
+        showableStates.Clear();
+        foreach (var element in GuiElements)
+        {
+            showableStates.Add(element.showed);
+            if (element.showed)
+                element.Hide();
+        }
+        careTakeScreenshotButton();
     }
 
 	void PinchDown()
     {
-       
+        if (state == camState.OUT)
+            return;
+        state = camState.OUT;
+        Zoom(zoomOutFov, zoomOutDistance);
+
+        for (int i = 0; i < showableStates.Count; i++)
+            if (showableStates[i])
+                GuiElements[i].Show();
+        careTakeScreenshotButton();
+    }
+
+    /// <summary>
+    /// Tweens the camera's field of view and its garage orbit's distance over timeToSwitch. A
+    /// switch midway replaces the running tweens.
+    /// </summary>
+    void Zoom(float fov, float distance)
+    {
+        if (zoomTweener != null)
+            zoomTweener.Kill();
+        if (pinchTweener != null)
+            pinchTweener.Kill();
+        zoomTweener = HOTween.To(cam, timeToSwitch, new TweenParms().Prop("fieldOfView", fov));
+        pinchTweener = HOTween.To(cam.GetComponent<cameraOrbitGarage>(), timeToSwitch, new TweenParms().Prop("distance", distance));
     }
 }

@@ -63,6 +63,57 @@ public class SettingsTests : TestBase
         Assert.False(music.toggle.isOn);
     }
 
+    static Showable Panel(bool showed)
+    {
+        var panel = new GameObject().AddComponent<Showable>();
+        panel.showGO = new GameObject();
+        panel.hideGO = new GameObject();
+        panel.showed = showed;
+        return panel;
+    }
+
+    [Fact]
+    public void CameraStateButtonZoomsTheGarageCameraInAndOutAndHidesTheShownPanelsMeanwhile()
+    {
+        var cam = new GameObject("GarageCamera");
+        cam.tag = "MainCamera";
+        var camera = cam.AddComponent<Camera>();
+        cam.transform.position = new Vector3(0, 0, -23);
+        var orbit = cam.AddComponent<cameraOrbitGarage>();
+        orbit.target = new GameObject("GarageCar").transform;
+        orbit.podiumCircle = new GameObject("Podium");
+        var switcher = new GameObject("Switcher").AddComponent<GUI_CameraStateSwitcher>();
+        var shown = Panel(true);
+        var hidden = Panel(false);
+        switcher.GuiElements = new[] { shown, hidden };
+        switcher.LogoTexture = Panel(false);
+        var button = new GameObject("CamState").AddComponent<CamStateButton>();
+        button.switcher = switcher;
+        Frames(0.1f);
+
+        GameHost.Press(button);
+        Frames(1.5f);
+        Assert.Equal(GUI_CameraStateSwitcher.camState.IN, switcher.state);
+        Assert.Equal(switcher.zoomInFov, camera.fieldOfView);
+        Assert.Equal(15f, orbit.distance);
+        Assert.False(shown.showed);
+        Assert.True(switcher.LogoTexture.showed);
+
+        Input.SetKey(KeyCode.F, true);
+        Host.Step(0.02f);
+        Input.SetKey(KeyCode.F, false);
+        Assert.True(switcher.LogoTexture.showed);
+
+        GameHost.Press(button);
+        Frames(1.5f);
+        Assert.Equal(GUI_CameraStateSwitcher.camState.OUT, switcher.state);
+        Assert.Equal(24f, camera.fieldOfView);
+        Assert.Equal(23f, orbit.distance);
+        Assert.True(shown.showed);
+        Assert.False(hidden.showed);
+        Assert.False(switcher.LogoTexture.showed);
+    }
+
     [Fact]
     public void PrefsButtonsStoreBoolsAsIntsAndFirstTimeEventsReportOnce()
     {
