@@ -1,3 +1,4 @@
+using System.Linq;
 using ObreDor;
 using TMPro;
 using UnityEngine;
@@ -38,7 +39,7 @@ public class PurchaseTests : TestBase
     }
 
     [Fact]
-    public void GoldPackShowsItsStorePriceAndGrantsNothingUnlessPaid()
+    public void GoldPackShowsItsStorePriceGrantsNothingUnpaidAndWhenPaidIsBoughtAndRestored()
     {
         Play.Boot(dataPath);
         var pack = Pack("gold_pack_1", 1000, 5);
@@ -53,14 +54,21 @@ public class PurchaseTests : TestBase
         Assert.Equal(0, (int)DataModel.PlayerInfo.Premium);
         Assert.Null(Windows.GetLastWindow());
 
+        Assert.False(DataModel.PlayerInfo.PaidOnce);
+
         Billing.MarkPaidForTest("com.obredor.gold_pack_1");
         GameHost.Press(pack);
         Assert.Equal(1500, (int)DataModel.PlayerInfo.Gold);
         Assert.Equal(5, (int)DataModel.PlayerInfo.Premium);
+        Assert.True(DataModel.PlayerInfo.PaidOnce);
+
+        GameHost.Press(new GameObject("Restore").AddComponent<RestorePurchasesOnClick>());
+        Assert.Equal(Localization.Get("PurchasesSuccessKey"), Windows.GetLastWindow().GetComponent<OneButtonWindow>().text.text);
+        Assert.Equal("com.obredor.gold_pack_1", WellalorAnalytics.Events.Last(e => e.Key == "payment restored").Value["id"]);
     }
 
     [Fact]
-    public void TrackUnlocksOnlyWhenPaidAndRestoreFindsOnlyPaidProducts()
+    public void TrackUnlocksOnlyWhenBoughtPaidAndRestoreFindsOnlyBoughtProducts()
     {
         Play.Boot(dataPath);
         var track = Track("unlock_track");
@@ -79,11 +87,14 @@ public class PurchaseTests : TestBase
 
         Billing.MarkPaidForTest("com.obredor.unlock_track");
         GameHost.Press(restore);
+        Assert.Equal(Localization.Get("NoPurchaseKey"), Windows.GetLastWindow().GetComponent<OneButtonWindow>().text.text);
+        Assert.True(track.lockGO.activeSelf);
+
+        GameHost.Press(track);
         Assert.False(track.lockGO.activeSelf);
         Assert.True(track.unlockGO.activeSelf);
         Assert.True(track.button.enabled);
-        Assert.Equal(Localization.Get("PurchasesSuccessKey"), Windows.GetLastWindow().GetComponent<OneButtonWindow>().text.text);
-        Assert.False(DataModel.PlayerInfo.PaidOnce);
+        Assert.True(DataModel.PlayerInfo.PaidOnce);
 
         var later = Track("unlock_track");
         GameHost.Run(0.1f);

@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,6 +30,16 @@ public class TrafficTests : TestBase
         Assert.True(race.NearMissMoney >= 5);
         Assert.StartsWith(Localization.Get("ComboKey").ToUpper() + " x", combo.label.text);
         Assert.Equal(1f, combo.canvas.alpha);
+
+        // A same-way car's body follows its target along the lane, its anchor on the target.
+        var car = traffic.carList.First(m => m != null && m.isAlive && !m.isreversed && m.target != null);
+        float offset = car.getOffset();
+        var from = car.transform.position;
+        GameHost.Run(0.5f);
+        float moved = car.getOffset() - offset;
+        Assert.InRange(moved, car.m_speed * 0.5f - 0.5f, car.m_speed * 0.5f + 0.5f);
+        Assert.Equal(moved, car.transform.position.z - from.z, 2);
+        Assert.Equal(0f, (car.transform.TransformPoint(car.GetComponent<HingeJoint>().anchor) - car.target.position).magnitude, 3);
     }
 
     [Fact]

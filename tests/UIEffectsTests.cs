@@ -153,7 +153,12 @@ public class UIEffectsTests : TestBase
     {
         var b = new GameObject().AddComponent<TMPro.Examples.Benchmark03>();
         b.NumberOfNPC = 5;
+        var legacy = new GameObject().AddComponent<TMPro.Examples.Benchmark03>();
+        legacy.SpawnType = 1;
+        legacy.NumberOfNPC = 3;
+        legacy.TheFont = Resources.Load<Font>("Fonts/Legacy");
         Host.Step(0.02f);
         Assert.Equal(5, Object.FindObjectsOfType<TextMeshPro>().Length);
+        Assert.Equal(3, Object.FindObjectsOfType<TextMesh>().Length);
     }
 }

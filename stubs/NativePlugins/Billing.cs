@@ -1,4 +1,5 @@
-// Stand-in for VoxelBusters NativePlugins billing: lists the products of Resources/Settings/BillingProducts.json and answers unpaid.
+// Stand-in for VoxelBusters NativePlugins billing: lists the products of Resources/Settings/BillingProducts.json and answers unpaid;
+// only a product that a test marked paid is bought, and it is owned and restored from then on.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,6 +41,7 @@ namespace VoxelBusters.NativePlugins
         public static event RestorePurchasesCompletion DidFinishRestoringPurchasesEvent;
 
         static readonly List<string> paidForTest = new List<string>();
+        static readonly List<string> bought = new List<string>();
         BillingProduct[] products = new BillingProduct[0];
 
         static Billing()
@@ -47,13 +49,14 @@ namespace VoxelBusters.NativePlugins
             UnityEngine.Host.Resetting += () =>
             {
                 paidForTest.Clear();
+                bought.Clear();
                 DidFinishRequestForBillingProductsEvent = null;
                 DidFinishProductPurchaseEvent = null;
                 DidFinishRestoringPurchasesEvent = null;
             };
         }
 
-        // Tests only: the store then reports this product as bought.
+        // Tests only: the store then takes the payment when this product is bought.
         public static void MarkPaidForTest(string productId)
         {
             if (!paidForTest.Contains(productId))
@@ -100,12 +103,14 @@ namespace VoxelBusters.NativePlugins
 
         public bool IsProductPurchased(BillingProduct product)
         {
-            return product != null && paidForTest.Contains(product.ProductIdentifier);
+            return product != null && bought.Contains(product.ProductIdentifier);
         }
 
         public void BuyProduct(BillingProduct product)
         {
-            bool paid = IsProductPurchased(product);
+            bool paid = product != null && paidForTest.Contains(product.ProductIdentifier);
+            if (paid && !bought.Contains(product.ProductIdentifier))
+                bought.Add(product.ProductIdentifier);
             var transaction = new BillingTransaction
             {
                 ProductIdentifier = product != null ? product.ProductIdentifier : null,
@@ -120,7 +125,7 @@ namespace VoxelBusters.NativePlugins
 
         public void RestorePurchases()
         {
-            var restored = paidForTest.ConvertAll(id => new BillingTransaction
+            var restored = bought.ConvertAll(id => new BillingTransaction
             {
                 ProductIdentifier = id,
                 TransactionDate = DateTime.UtcNow,

@@ -46,6 +46,7 @@ namespace UnityEngine
 				Time.deltaTime = Time.fixedDeltaTime;
 				Time.fixedTime += Time.fixedDeltaTime;
 				Each("FixedUpdate");
+				Joint.FollowAll();
 			}
 			Time.deltaTime = dt;
 			Each("Update");

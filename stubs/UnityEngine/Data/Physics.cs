@@ -1,4 +1,5 @@
-// Stand-in for Unity's engine: Rigidbody, colliders, joints, Collision, Physics. Plain data holders: nothing is simulated.
+// Stand-in for Unity's engine: Rigidbody, colliders, joints, Collision, Physics. Plain data holders: nothing is simulated but
+// joints, whose bodies follow their connected bodies.
 using System;
 
 namespace UnityEngine
@@ -75,6 +76,31 @@ namespace UnityEngine
 		public Rigidbody connectedBody;
 		public Vector3 anchor;
 		public Vector3 axis = Vector3.right;
+
+		// The physics step for each joint on an active object with a connected body.
+		internal static void FollowAll()
+		{
+			foreach (var go in Host.objects)
+				if (go.activeInHierarchy)
+					foreach (var c in go.components)
+					{
+						var joint = c as Joint;
+						if (joint != null && joint.connectedBody != null)
+							joint.Follow();
+					}
+		}
+
+		// The body yaws about the joint's axis to the connected body's heading, then moves so that its anchor lies
+		// on the connected body: it turns about the anchor.
+		void Follow()
+		{
+			var up = transform.TransformDirection(axis).normalized;
+			var from = transform.forward - Vector3.Dot(transform.forward, up) * up;
+			var to = connectedBody.transform.forward - Vector3.Dot(connectedBody.transform.forward, up) * up;
+			float angle = (float)Math.Atan2(Vector3.Dot(Vector3.Cross(from, to), up), Vector3.Dot(from, to)) * Mathf.Rad2Deg;
+			transform.rotation = Quaternion.AngleAxis(angle, up) * transform.rotation;
+			transform.position += connectedBody.position - transform.TransformPoint(anchor);
+		}
 	}
 
 	public class HingeJoint : Joint

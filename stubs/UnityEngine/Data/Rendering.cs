@@ -127,6 +127,7 @@ namespace UnityEngine
 
 	public enum TextAnchor { UpperLeft = 0, MiddleCenter = 4 }
 
+	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component
 	{
 		public string text = "Hello World";
