@@ -13,7 +13,6 @@ namespace UnityEngine
 		static string _persistentDataPath;
 
 		public static string loadedLevelName { get; private set; } = "";
-		public static int loadedLevel { get; private set; }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = -1;
@@ -46,19 +45,17 @@ namespace UnityEngine
 			int index = levelNames.IndexOf(name);
 			if (index < 0) { levelNames.Add(name); index = levelNames.Count - 1; }
 			loadedLevelName = name;
-			loadedLevel = index;
 			if (!additive)
 				foreach (var go in Host.objects.ToArray())
 					if (!go.destroyed && go._transform._parent == null && !go.dontDestroy) Host.DestroyNow(go);
 			Time.timeSinceLevelLoad = 0;
-			SceneManager.Raise(new Scene(name, index), additive ? LoadSceneMode.Additive : LoadSceneMode.Single);
+			SceneManager.Raise(new Scene(name), additive ? LoadSceneMode.Additive : LoadSceneMode.Single);
 			Host.SendAll("OnLevelWasLoaded", index, true);
 		}
 
 		internal static void ResetState()
 		{
 			loadedLevelName = "";
-			loadedLevel = 0;
 			LastOpenedUrl = null;
 			targetFrameRate = -1;
 		}
@@ -71,11 +68,9 @@ namespace UnityEngine
 		public bool allowSceneActivation = true;
 		public int priority;
 		public event Action<AsyncOperation> completed;
-		public bool isDone { get { return done; } }
-		public float progress { get; private set; }
 		public override bool keepWaiting { get { return !done; } }
 
-		internal static AsyncOperation Completed() { return new AsyncOperation { done = true, progress = 1f }; }
+		internal static AsyncOperation Completed() { return new AsyncOperation { done = true }; }
 		internal static AsyncOperation Later(Action action)
 		{
 			var op = new AsyncOperation { action = action };
@@ -84,12 +79,11 @@ namespace UnityEngine
 		}
 		internal void Advance()
 		{
-			if (!allowSceneActivation) { progress = 0.9f; return; }
+			if (!allowSceneActivation) return;
 			Host.pendingLoads.Remove(this);
 			try { action?.Invoke(); }
 			catch (Exception ex) { Host.LogException(ex); }
 			done = true;
-			progress = 1f;
 			completed?.Invoke(this);
 		}
 	}
@@ -102,8 +96,7 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		readonly string _name;
-		readonly int _index;
-		internal Scene(string name, int index) { _name = name; _index = index; }
+		internal Scene(string name) { _name = name; }
 		public string name { get { return _name; } }
 	}
 

@@ -35,7 +35,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public int layer { get { return _layer; } set { _layer = value; } }
 		public bool activeSelf { get { return _active; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public bool activeInHierarchy
 		{
 			get
@@ -92,12 +91,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (var c in components)
-				if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-			return null;
-		}
 		public T[] GetComponents<T>()
 		{
 			var r = new List<T>();
@@ -109,13 +102,6 @@ namespace UnityEngine
 			results.Clear();
 			foreach (var c in components)
 				if (c is T t && !c.destroyed) results.Add(t);
-		}
-		public Component[] GetComponents(Type type)
-		{
-			var r = new List<Component>();
-			foreach (var c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed) r.Add(c);
-			return r.ToArray();
 		}
 
 		internal void Collect<T>(List<T> r, Type type, bool includeInactive, bool children, bool first)
@@ -147,10 +133,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInChildren<T>() { return One<T>(typeof(T), false, true); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return One<T>(typeof(T), includeInactive, true); }
-		public Component GetComponentInChildren(Type type) { return One<Component>(type, false, true); }
-		public T GetComponentInParent<T>() { return One<T>(typeof(T), false, false); }
-		public Component GetComponentInParent(Type type) { return One<Component>(type, false, false); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -158,41 +140,11 @@ namespace UnityEngine
 			Collect(r, typeof(T), includeInactive, true, false);
 			return r.ToArray();
 		}
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-		{
-			result.Clear();
-			Collect(result, typeof(T), includeInactive, true, false);
-		}
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			var r = new List<Component>();
-			Collect(r, type, includeInactive, true, false);
-			return r.ToArray();
-		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var r = new List<T>();
-			Collect(r, typeof(T), includeInactive, false, false);
-			return r.ToArray();
-		}
 
 		public void SendMessage(string methodName) { Host.Send(this, methodName, null, false); }
-		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, value, true); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Host.Send(this, methodName, null, false); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Host.Send(this, methodName, value, true); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (var t = _transform; t != null; t = t._parent) Host.Send(t.gameObject, methodName, value, value != null);
-		}
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Host.Send(this, methodName, parameter, parameter != null);
-			foreach (var ch in _transform.children.ToArray()) ch.gameObject.BroadcastMessage(methodName, parameter, options);
-		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 	}
 }

@@ -358,11 +358,6 @@ namespace UnityEngine
 			get { if (until < 0) until = Time.realtimeSinceStartup + seconds; return Time.realtimeSinceStartup < until; }
 		}
 	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
 
 	public static class Time
 	{

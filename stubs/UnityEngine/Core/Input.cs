@@ -8,9 +8,6 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static Touch[] _touches = new Touch[0];
 
-		public static bool multiTouchEnabled = true;
-		public static Vector3 mousePosition { get; private set; }
-		public static Vector3 acceleration { get; private set; }
 		public static int touchCount { get { return _touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
 
@@ -32,9 +29,6 @@ namespace UnityEngine
 		{
 			held.Clear(); EndFrame();
 			_touches = new Touch[0];
-			mousePosition = new Vector3(0, 0, 0);
-			acceleration = new Vector3(0, 0, 0);
-			multiTouchEnabled = true;
 		}
 	}
 

@@ -96,7 +96,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 	public sealed class SleepTimeout
 	{
@@ -110,7 +110,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
 	public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
-	public class SpaceAttribute : PropertyAttribute { public readonly float height; public SpaceAttribute() { height = 8; } }
+	public class SpaceAttribute : PropertyAttribute { }
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]

@@ -59,7 +59,6 @@ namespace UnityEngine
 		int m_Mask;
 		static Dictionary<string, int> layers;
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
 		public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
 
 		static Dictionary<string, int> Layers

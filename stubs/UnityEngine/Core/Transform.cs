@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World = 0, Self = 1 }
+	public enum Space { Self = 1 }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -91,7 +91,6 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return _parent == null ? ls : Mul(_parent.lossyScale, ls); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Matrix4x4 localToWorldMatrix
 		{
 			get
@@ -170,28 +169,6 @@ namespace UnityEngine
 				var r = ParentRect;
 				float w = sx + (aMx - amx) * r.width, h = sy + (aMy - amy) * r.height;
 				return new Rect(-px * w, -py * h, w, h);
-			}
-		}
-		public Vector2 offsetMin
-		{
-			get { var a = anchoredPosition; return new Vector2(a.x - sx * px, a.y - sy * py); }
-			set
-			{
-				var o = offsetMin; float dx = value.x - o.x, dy = value.y - o.y;
-				var a = anchoredPosition;
-				sx -= dx; sy -= dy;
-				anchoredPosition = new Vector2(a.x + dx * (1 - px), a.y + dy * (1 - py));
-			}
-		}
-		public Vector2 offsetMax
-		{
-			get { var a = anchoredPosition; return new Vector2(a.x + sx * (1 - px), a.y + sy * (1 - py)); }
-			set
-			{
-				var o = offsetMax; float dx = value.x - o.x, dy = value.y - o.y;
-				var a = anchoredPosition;
-				sx += dx; sy += dy;
-				anchoredPosition = new Vector2(a.x + dx * px, a.y + dy * py);
 			}
 		}
 	}

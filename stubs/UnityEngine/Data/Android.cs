@@ -12,8 +12,6 @@ namespace UnityEngine
 		public static int VersionCode = 1;
 		// Other apps installed on the device (the game's own package always counts as installed).
 		public static readonly List<string> InstalledPackages = new List<string>();
-		// Intents passed to startActivity, newest last.
-		public static readonly List<AndroidJavaObject> StartedActivities = new List<AndroidJavaObject>();
 
 		public static bool IsInstalled(string packageName) { return packageName == PackageName || InstalledPackages.Contains(packageName); }
 	}
@@ -27,7 +25,6 @@ namespace UnityEngine
 	{
 		internal readonly string className;
 		internal readonly Dictionary<string, object> fields = new Dictionary<string, object>();
-		static readonly Dictionary<string, object> statics = new Dictionary<string, object>();
 
 		public AndroidJavaObject(string className, params object[] args)
 		{
@@ -64,9 +61,6 @@ namespace UnityEngine
 					return new AndroidJavaObject("android.content.pm.PackageManager");
 				case "android.app.Activity.getApplicationContext":
 					return Make("android.content.Context");
-				case "android.app.Activity.startActivity":
-					if (args != null && args.Length > 0) AndroidDevice.StartedActivities.Add(args[0] as AndroidJavaObject);
-					return null;
 				case "android.content.pm.PackageManager.getPackageInfo":
 					if (arg0 == null || !AndroidDevice.IsInstalled(arg0))
 						throw new AndroidJavaException("android.content.pm.PackageManager$NameNotFoundException: " + arg0);
@@ -90,8 +84,7 @@ namespace UnityEngine
 		public T GetStatic<T>(string fieldName)
 		{
 			if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity") return As<T>(new AndroidJavaObject("android.app.Activity"));
-			object v;
-			return statics.TryGetValue(className + "." + fieldName, out v) ? As<T>(v) : default(T);
+			return default(T);
 		}
 		public void Dispose() { }
 	}

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public float depth;
 		public int cullingMask = -1;
 		public RenderTexture targetTexture;
 		float m_Aspect = -1f;

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + Text(message)); }
-		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
 		public static void Break() { }
 	}
 
@@ -46,18 +45,14 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public enum KeyCode
 	{
-		Pause = 19, Escape = 27,
-		A = 97, D = 100, F = 102, G = 103, I = 105, M = 109,
-		N = 110, S = 115, T = 116, Y = 121,
-		DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		F1 = 282, F2 = 283, F3 = 284, F5 = 286,
-		Menu = 319
+		Escape = 27,
+		A = 97, D = 100, F = 102, G = 103, S = 115,
+		DownArrow = 274, RightArrow = 275, LeftArrow = 276
 	}
 
 	public enum RuntimePlatform

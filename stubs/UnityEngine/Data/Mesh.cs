@@ -28,7 +28,6 @@ namespace UnityEngine
 		Matrix4x4[] m_Bindposes = new Matrix4x4[0];
 		List<int[]> m_SubMeshes = new List<int[]> { new int[0] };
 		public Bounds bounds;
-		public bool isReadable = true;
 
 		public Mesh() { }
 
@@ -38,7 +37,6 @@ namespace UnityEngine
 		public Vector4[] tangents { get { return m_Tangents; } set { m_Tangents = value ?? new Vector4[0]; } }
 		public Vector2[] uv { get { return m_UV; } set { m_UV = value ?? new Vector2[0]; } }
 		public Vector2[] uv2 { get { return m_UV2; } set { m_UV2 = value ?? new Vector2[0]; } }
-		public Color[] colors { get { return m_Colors; } set { m_Colors = value ?? new Color[0]; } }
 		public Color32[] colors32
 		{
 			get { var r = new Color32[m_Colors.Length]; for (int i = 0; i < r.Length; i++) r[i] = m_Colors[i]; return r; }
@@ -68,7 +66,7 @@ namespace UnityEngine
 			m_SubMeshes = new List<int[]> { new int[0] };
 			bounds = new Bounds();
 		}
-		public void UploadMeshData(bool markNoLongerReadable) { if (markNoLongerReadable) isReadable = false; }
+		public void UploadMeshData(bool markNoLongerReadable) { }
 
 		public void RecalculateBounds()
 		{

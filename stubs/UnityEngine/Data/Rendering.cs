@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: Shader, Material (properties kept in dictionaries), Renderer, MeshRenderer, SkinnedMeshRenderer, MeshFilter, TextMesh, Light, LensFlare, Gizmos, Graphics.
+// Stand-in for Unity's engine: Shader, Material (properties kept in dictionaries), Renderer, MeshRenderer, MeshFilter, TextMesh, Light, LensFlare, Gizmos, Graphics.
 using System;
 using System.Collections.Generic;
 
@@ -48,7 +48,6 @@ namespace UnityEngine
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
@@ -62,10 +61,8 @@ namespace UnityEngine
 		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : name == "_Color" ? Color.white : default(Color); }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
-		public void SetInt(string name, int value) { floats[name] = value; }
 		public void SetMatrix(string name, Matrix4x4 value) { matrices[name] = value; }
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
-		public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
 		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
 		public Vector2 GetTextureOffset(string name) { Vector2 v; return offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
 		public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
@@ -113,12 +110,6 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class SkinnedMeshRenderer : Renderer
-	{
-		public Mesh sharedMesh;
-		protected override Mesh BoundsMesh { get { return sharedMesh; } }
-	}
-
 	public class MeshFilter : Component
 	{
 		[SerializeField] Mesh m_Mesh;
@@ -136,20 +127,12 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public enum LightType { Point = 2 }
-
 	public class Light : Behaviour
 	{
-		public LightType type = LightType.Point;
-		public Color color = Color.white;
-		public int cullingMask = -1;
 	}
-
-	public class Flare : Object { }
 
 	public class LensFlare : Behaviour
 	{
-		public Flare flare;
 		public Color color = Color.white;
 		public float brightness = 1f;
 	}

@@ -148,12 +148,9 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public static RenderTexture active;
 		public int depth;
 		public RenderTextureFormat format;
 
-		public RenderTexture() : this(256, 256, 24) { }
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { m_Width = width; m_Height = height; this.depth = depth; this.format = format; }
 
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default) { return new RenderTexture(width, height, depthBuffer, format); }
@@ -163,19 +160,10 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
-		public Rect rect;
-		public Vector2 pivot;
-
-		// A blank placeholder: 2x2 texture, pivot in the middle.
-		public Sprite() : this(new Texture2D(2, 2), new Rect(0, 0, 2, 2)) { pivot = new Vector2(1, 1); }
-		Sprite(Texture2D texture, Rect rect) { this.texture = texture; this.rect = rect; }
 	}
 
 	public class Font : Object
 	{
 		public Material material;
-		public int fontSize = 16;
-		public Font() { }
 	}
 }

@@ -56,14 +56,12 @@ namespace UnityEngine
 		string m_Error;
 		Texture2D m_Texture;
 		public string url { get; private set; }
-		public Dictionary<string, string> responseHeaders { get; private set; }
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
-			responseHeaders = new Dictionary<string, string>();
 			task = Run(url, postData, headers);
 		}
 
@@ -85,11 +83,6 @@ namespace UnityEngine
 				using (var resp = await http.SendAsync(req).ConfigureAwait(false))
 				{
 					m_Bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					var rh = new Dictionary<string, string>();
-					rh["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-					foreach (var h in resp.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					foreach (var h in resp.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					responseHeaders = rh;
 					if (!resp.IsSuccessStatusCode) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 				}
 			}
@@ -101,7 +94,6 @@ namespace UnityEngine
 
 		public bool isDone { get { return task.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? m_Error : null; } }
 		public string text { get { return isDone ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
 		// A PNG body loads; anything else leaves a blank 8x8 texture.

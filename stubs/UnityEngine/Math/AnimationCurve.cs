@@ -14,7 +14,7 @@ namespace UnityEngine
 		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
 	}
 
-	public enum WrapMode { Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
+	public enum WrapMode { Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	// In resource files: {"keys": [{"time": 0, "value": 0, "inTangent": 0, "outTangent": 1}, ...]}.
 	[Serializable]
@@ -28,7 +28,6 @@ namespace UnityEngine
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Sort(); }
 
 		public int length { get { return keys == null ? 0 : keys.Length; } }
-		public Keyframe this[int index] { get { return keys[index]; } }
 
 		void Sort() { Array.Sort(keys, (a, b) => a.time.CompareTo(b.time)); }
 

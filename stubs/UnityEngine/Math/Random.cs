@@ -41,7 +41,5 @@ namespace UnityEngine
 			if (max > min) return min + (int)(Next() % (uint)((long)max - min));
 			return min - (int)(Next() % (uint)((long)min - max));
 		}
-
-		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 	}
 }
