@@ -19,10 +19,8 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		[SerializeField] protected Color m_Color = Color.white;
-		[SerializeField] protected Material m_Material;
 
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-		public virtual Material material { get { return m_Material; } set { m_Material = value; } }
 		public virtual Texture mainTexture { get { return null; } }
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 
@@ -89,20 +87,13 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple }
-
 		[SerializeField] Sprite m_Sprite;
-		[System.NonSerialized] Sprite m_OverrideSprite;
-		[SerializeField] Type m_Type = Type.Simple;
 		[SerializeField] float m_FillAmount = 1f;
 		[SerializeField] bool m_FillClockwise = true;
 
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-		public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; } set { m_OverrideSprite = value; } }
-		public Type type { get { return m_Type; } set { m_Type = value; } }
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 		public bool fillClockwise { get { return m_FillClockwise; } set { m_FillClockwise = value; } }
-		public override Texture mainTexture { get { var s = overrideSprite; return s == null ? null : s.texture; } }
 	}
 
 	public class RawImage : MaskableGraphic
@@ -116,10 +107,7 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		[SerializeField] protected string m_Text = string.Empty;
-		[SerializeField] int m_FontSize = 14;
 
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
-		public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
-		public override Texture mainTexture { get { return null; } }
 	}
 }

@@ -6,24 +6,19 @@ using UnityEngine.SocialPlatforms.Impl;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public enum UserState { Online, OnlineAndAway, OnlineAndBusy, Offline, Playing }
+	public enum UserState { Online, Offline }
 
 	public interface IUserProfile
 	{
 		string userName { get; }
 		string id { get; }
-		bool isFriend { get; }
 		UserState state { get; }
-		Texture2D image { get; }
 	}
 
 	public interface ILocalUser : IUserProfile
 	{
 		void Authenticate(Action<bool> callback);
-		void LoadFriends(Action<bool> callback);
-		IUserProfile[] friends { get; }
 		bool authenticated { get; }
-		bool underage { get; }
 	}
 }
 
@@ -31,34 +26,25 @@ namespace UnityEngine.SocialPlatforms.Impl
 {
 	public class UserProfile : IUserProfile
 	{
-		public UserProfile(string name, string id, bool friend, UserState state)
+		public UserProfile(string name, string id, UserState state)
 		{
-			userName = name; this.id = id; isFriend = friend; this.state = state;
+			userName = name; this.id = id; this.state = state;
 		}
 		public string userName { get; set; }
 		public string id { get; set; }
-		public bool isFriend { get; set; }
 		public UserState state { get; set; }
-		public Texture2D image { get; set; }
 		public override string ToString() { return id + " - " + userName; }
 	}
 
 	public class LocalUser : UserProfile, ILocalUser
 	{
-		public LocalUser() : base("Player", "local-player", false, UserState.Online) { friends = new IUserProfile[0]; }
+		public LocalUser() : base("Player", "local-player", UserState.Online) { }
 		public bool authenticated { get; set; }
-		public bool underage { get; set; }
-		public IUserProfile[] friends { get; set; }
 
 		public void Authenticate(Action<bool> callback)
 		{
 			authenticated = true;
 			if (callback != null) callback(true);
-		}
-
-		public void LoadFriends(Action<bool> callback)
-		{
-			if (callback != null) callback(authenticated);
 		}
 	}
 }
@@ -68,11 +54,9 @@ namespace UnityEngine
 	public static class Social
 	{
 		public class ScoreReport { public long score; public string board; }
-		public class ProgressReport { }
 
 		static ILocalUser user = new LocalUser();
 		public static readonly List<ScoreReport> ReportedScores = new List<ScoreReport>();
-		public static readonly List<ProgressReport> ReportedProgress = new List<ProgressReport>();
 		public static int AchievementsUIShown;
 		public static int LeaderboardUIShown;
 
@@ -81,7 +65,7 @@ namespace UnityEngine
 			Host.Resetting += () =>
 			{
 				user = new LocalUser();
-				ReportedScores.Clear(); ReportedProgress.Clear();
+				ReportedScores.Clear();
 				AchievementsUIShown = 0; LeaderboardUIShown = 0;
 			};
 		}
@@ -92,7 +76,7 @@ namespace UnityEngine
 		{
 			var list = new List<IUserProfile>();
 			foreach (var id in userIDs ?? new string[0])
-				list.Add(new UserProfile(id, id, false, UserState.Offline));
+				list.Add(new UserProfile(id, id, UserState.Offline));
 			if (callback != null) callback(list.ToArray());
 		}
 

@@ -7,7 +7,6 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	[Serializable]
 	public class PersistentCall
@@ -106,19 +105,6 @@ namespace UnityEngine.Events
 		{
 			InvokePersistent(new object[] { arg0 });
 			foreach (var l in L.ToArray()) l(arg0);
-		}
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1> : UnityEventBase
-	{
-		[NonSerialized] List<UnityAction<T0, T1>> listeners;
-		List<UnityAction<T0, T1>> L { get { return listeners ?? (listeners = new List<UnityAction<T0, T1>>()); } }
-
-		public void Invoke(T0 arg0, T1 arg1)
-		{
-			InvokePersistent(new object[] { arg0, arg1 });
-			foreach (var l in L.ToArray()) l(arg0, arg1);
 		}
 	}
 }
