@@ -12,13 +12,8 @@ namespace GoogleMobileAds.Api
     {
         public static readonly AdSize Banner = new AdSize(320, 50);
 
-        public int Width { get; private set; }
-        public int Height { get; private set; }
-
         public AdSize(int width, int height)
         {
-            Width = width;
-            Height = height;
         }
     }
 
@@ -35,7 +30,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     public class BannerView
@@ -43,9 +37,6 @@ namespace GoogleMobileAds.Api
         // Banners loaded and on screen now (stand-in only, for a run to read).
         public static readonly List<BannerView> Visible = new List<BannerView>();
 
-        public string AdUnitId { get; private set; }
-        public AdSize Size { get; private set; }
-        public AdPosition Position { get; private set; }
         bool loaded, destroyed;
 
         static BannerView()
@@ -55,9 +46,6 @@ namespace GoogleMobileAds.Api
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
-            AdUnitId = adUnitId;
-            Size = adSize;
-            Position = position;
         }
 
         public void LoadAd(AdRequest request)
@@ -88,20 +76,12 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        // Interstitials shown since the last Host.Reset (stand-in only).
-        public static int ShowCount;
-
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
 
         readonly string adUnitId;
         bool loaded, destroyed;
-
-        static InterstitialAd()
-        {
-            Host.Resetting += () => ShowCount = 0;
-        }
 
         public InterstitialAd(string adUnitId)
         {
@@ -117,7 +97,7 @@ namespace GoogleMobileAds.Api
                 if (string.IsNullOrEmpty(adUnitId))
                 {
                     if (OnAdFailedToLoad != null)
-                        OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No ad unit id" });
+                        OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
                     return;
                 }
                 loaded = true;
@@ -131,7 +111,6 @@ namespace GoogleMobileAds.Api
             if (!loaded || destroyed)
                 return;
             loaded = false;
-            ShowCount++;
             if (OnAdClosed != null)
                 OnAdClosed(this, EventArgs.Empty);
         }

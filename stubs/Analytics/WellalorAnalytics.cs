@@ -1,4 +1,4 @@
-// Stand-in for the game's analytics (Wellalor, Laika): events are kept in Events and printed, nothing is sent.
+// Stand-in for the game's analytics (Wellalor, Laika): events are printed (Wellalor's also kept in Events), nothing is sent.
 using System.Collections;
 using System.Collections.Generic;
 using StandIns;
@@ -25,15 +25,8 @@ public static class WellalorAnalytics
 
 public static class LaikaAnalytics
 {
-    public static readonly List<KeyValuePair<string, Hashtable>> Events = new List<KeyValuePair<string, Hashtable>>();
-
-    static LaikaAnalytics()
-    {
-        UnityEngine.Host.Resetting += Events.Clear;
-    }
-
     public static void Report(string id, Hashtable options)
     {
-        EventLog.Add(Events, "LaikaAnalytics", id, options);
+        EventLog.Print("LaikaAnalytics", id, options);
     }
 }

@@ -19,7 +19,7 @@ namespace DG.Tweening
         internal object target;
         internal float duration, delay, elapsed;
         internal Ease ease = Ease.OutQuad;
-        internal bool isIndependentUpdate, started, killed, complete;
+        internal bool isIndependentUpdate, started, killed;
         internal TweenCallback onComplete, onStart;
 
         internal static void Add(Tween t)
@@ -76,7 +76,6 @@ namespace DG.Tweening
         void Finish()
         {
             if (killed || !Begin()) return;
-            complete = true;
             Safe(() => Apply(1f, true));
             if (killed) return;
             killed = true;

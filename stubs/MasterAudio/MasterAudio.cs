@@ -1,4 +1,4 @@
-// Stand-in for Master Audio (DarkTonic): sounds played are kept by name; volumes and bus fades are plain values.
+// Stand-in for Master Audio (DarkTonic): sounds and bus fades do nothing; volumes are plain values.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,24 +6,19 @@ public static class MasterAudio
 {
     public static float MasterVolumeLevel = 1f;
     public static float PlaylistMasterVolume = 1f;
-    // Stand-in only: every sound played, in order, and the last volume each bus was faded to.
-    public static readonly List<string> PlayedSounds = new List<string>();
-    public static readonly Dictionary<string, float> BusVolumes = new Dictionary<string, float>();
 
     static MasterAudio()
     {
-        Host.Resetting += () => { PlayedSounds.Clear(); BusVolumes.Clear(); MasterVolumeLevel = 1f; PlaylistMasterVolume = 1f; };
+        Host.Resetting += () => { MasterVolumeLevel = 1f; PlaylistMasterVolume = 1f; };
     }
 
     public static bool PlaySoundAndForget(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
     {
-        PlayedSounds.Add(sType);
         return true;
     }
 
     public static void FadeBusToVolume(string busName, float newVolume, float fadeTime)
     {
-        BusVolumes[busName] = newVolume;
     }
 }
 

@@ -1,7 +1,6 @@
 // Stand-in for VoxelBusters NativePlugins billing: lists the products of Resources/Settings/BillingProducts.json and answers unpaid.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -13,14 +12,12 @@ namespace VoxelBusters.NativePlugins
 
     public enum eBillingTransactionState { PURCHASED, FAILED, RESTORED }
 
-    public enum eBillingTransactionVerificationState { NOT_CHECKED, SUCCESS, FAILED }
+    public enum eBillingTransactionVerificationState { SUCCESS = 1, FAILED = 2 }
 
     public class BillingProduct
     {
         public string ProductIdentifier { get; set; }
-        public string Name { get; set; }
         public float Price { get; set; }
-        public string LocalizedPrice { get; set; }
         public string CurrencyCode { get; set; }
     }
 
@@ -71,16 +68,13 @@ namespace VoxelBusters.NativePlugins
                 {
                     foreach (var p in doc.RootElement.GetProperty("products").EnumerateArray())
                     {
-                        JsonElement name;
                         float price = p.GetProperty("price").GetSingle();
                         string currency = p.GetProperty("currency").GetString();
                         list.Add(new BillingProduct
                         {
                             ProductIdentifier = p.GetProperty("id").GetString(),
-                            Name = p.TryGetProperty("name", out name) ? name.GetString() : string.Empty,
                             Price = price,
-                            CurrencyCode = currency,
-                            LocalizedPrice = price.ToString("0.00", CultureInfo.InvariantCulture) + " " + currency
+                            CurrencyCode = currency
                         });
                     }
                 }

@@ -1,4 +1,4 @@
-// Stand-in for the OneSignal push SDK: Init is kept, the ids answer on the next frame; nothing is registered anywhere.
+// Stand-in for the OneSignal push SDK: Init does nothing, the ids answer on the next frame; nothing is registered anywhere.
 using StandIns;
 
 public static class OneSignal
@@ -8,22 +8,12 @@ public static class OneSignal
     public const string UserId = "stand-in-onesignal-user";
     public const string PushToken = "stand-in-push-token";
 
-    public static string AppId, GoogleProjectNumber;
-
-    static OneSignal()
-    {
-        UnityEngine.Host.Resetting += () => AppId = GoogleProjectNumber = null;
-    }
-
     public static void Init(string appId)
     {
-        AppId = appId;
     }
 
     public static void Init(string appId, string googleProjectNumber)
     {
-        AppId = appId;
-        GoogleProjectNumber = googleProjectNumber;
     }
 
     public static void GetIdsAvailable(IdsAvailableCallback callback)

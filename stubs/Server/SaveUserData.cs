@@ -1,6 +1,5 @@
-// Stand-in for the game's user-data server: what would be sent is kept in SaveUserData.Sent; nothing leaves the process.
+// Stand-in for the game's user-data server: what would be sent is printed; nothing leaves the process.
 using System;
-using System.Collections.Generic;
 
 public class UnityUserData
 {
@@ -16,16 +15,8 @@ public class UnityUserData
 
 public static class SaveUserData
 {
-    public static readonly List<UnityUserData> Sent = new List<UnityUserData>();
-
-    static SaveUserData()
-    {
-        UnityEngine.Host.Resetting += Sent.Clear;
-    }
-
     public static void SendToServer(UnityUserData data)
     {
-        Sent.Add(data);
         Console.WriteLine("[SaveUserData] uid=" + data.uid + " pushToken=" + data.pushToken);
     }
 }
