@@ -2,7 +2,6 @@
 // only a product that a test marked paid is bought, and it is owned and restored from then on.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -14,24 +13,20 @@ namespace VoxelBusters.NativePlugins
 
     public enum eBillingTransactionState { PURCHASED, FAILED, RESTORED }
 
-    public enum eBillingTransactionVerificationState { NOT_CHECKED, SUCCESS, FAILED }
+    public enum eBillingTransactionVerificationState { SUCCESS = 1, FAILED = 2 }
 
     public class BillingProduct
     {
         public string ProductIdentifier { get; set; }
-        public string Name { get; set; }
         public float Price { get; set; }
-        public string LocalizedPrice { get; set; }
         public string CurrencyCode { get; set; }
     }
 
     public class BillingTransaction
     {
         public string ProductIdentifier { get; set; }
-        public DateTime TransactionDate { get; set; }
         public eBillingTransactionState TransactionState { get; set; }
         public eBillingTransactionVerificationState VerificationState { get; set; }
-        public string Error { get; set; }
     }
 
     public class Billing
@@ -74,16 +69,13 @@ namespace VoxelBusters.NativePlugins
                 {
                     foreach (var p in doc.RootElement.GetProperty("products").EnumerateArray())
                     {
-                        JsonElement name;
                         float price = p.GetProperty("price").GetSingle();
                         string currency = p.GetProperty("currency").GetString();
                         list.Add(new BillingProduct
                         {
                             ProductIdentifier = p.GetProperty("id").GetString(),
-                            Name = p.TryGetProperty("name", out name) ? name.GetString() : string.Empty,
                             Price = price,
-                            CurrencyCode = currency,
-                            LocalizedPrice = price.ToString("0.00", CultureInfo.InvariantCulture) + " " + currency
+                            CurrencyCode = currency
                         });
                     }
                 }
@@ -114,10 +106,8 @@ namespace VoxelBusters.NativePlugins
             var transaction = new BillingTransaction
             {
                 ProductIdentifier = product != null ? product.ProductIdentifier : null,
-                TransactionDate = DateTime.UtcNow,
                 TransactionState = paid ? eBillingTransactionState.PURCHASED : eBillingTransactionState.FAILED,
-                VerificationState = paid ? eBillingTransactionVerificationState.SUCCESS : eBillingTransactionVerificationState.FAILED,
-                Error = paid ? null : (product == null ? "Unknown product" : "Payment was not made")
+                VerificationState = paid ? eBillingTransactionVerificationState.SUCCESS : eBillingTransactionVerificationState.FAILED
             };
             if (DidFinishProductPurchaseEvent != null)
                 DidFinishProductPurchaseEvent(transaction);
@@ -128,7 +118,6 @@ namespace VoxelBusters.NativePlugins
             var restored = bought.ConvertAll(id => new BillingTransaction
             {
                 ProductIdentifier = id,
-                TransactionDate = DateTime.UtcNow,
                 TransactionState = eBillingTransactionState.RESTORED,
                 VerificationState = eBillingTransactionVerificationState.SUCCESS
             });
