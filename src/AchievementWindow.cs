@@ -28,7 +28,8 @@ public class AchievementWindow : MonoBehaviourExt
 
         achievementShowable.Show();
 
-        // Hides 3 seconds after each show.
+        // Hides 3 seconds after the latest show; an earlier show's timer is stopped.
+        StopAllCoroutines();
         WaitAndCall(3f, () => achievementShowable.Hide());
     }
 

@@ -102,6 +102,7 @@ public class AnimateCameraTo : MonoBehaviour
 			moveTweener.Kill(false);
 		if(rotateTweener != null)
 			rotateTweener.Kill(false);
+		if(!freezed) storeLastCamParams();
 		freezed = true;
 
 		// Unscaled time, so this 0.7 s step still finishes while Time.timeScale is slowed or zero.

@@ -151,9 +151,13 @@ public class BlurEffect : MonoBehaviour
 		if(shouldCapture)
 		{
 			shouldCapture = false;
-			// Kept until deBlur releases it, including on destroy.
+			// Kept until deBlur or the next capture releases it, including on destroy.
+			if (accumulatedTexture != null)
+				RenderTexture.ReleaseTemporary(accumulatedTexture);
 			accumulatedTexture = BlurOnce(source);
 		}
+		// The camera's own image still reaches the screen; the blur is shown through dst.
+		Graphics.Blit(source, destination);
 
 		dst.texture = accumulatedTexture;
 		dst.enabled = true;

@@ -83,7 +83,7 @@ public class CameraPlainNavigation : MonoBehaviour, IDragHandler, IBeginDragHand
 			// With smoothing 10, dpi 320 and a 0.016 s frame, the factor is 0.9995 per frame.
 			velocityX *= 1f - Time.deltaTime * smoothing / Screen.dpi;
 			velocityY *= 1f - Time.deltaTime * smoothing / Screen.dpi;
-			if (velocityX.magnitude < 0f && velocityY.magnitude < 0f) {
+			if (velocityX.magnitude < Vector3.kEpsilon && velocityY.magnitude < Vector3.kEpsilon) {
 				smooth = false;
 			}
 			SetNewPos(velocityX, velocityY);

@@ -92,4 +92,11 @@ public class ComboVisual : MonoBehaviour
     }
   }
 
+  void OnDestroy()
+  {
+    // Detaches from the shared ComboManager when the race did not end before this object goes.
+    ComboManager.getInstance().OnNMComboAppear -= OnCombo;
+    ComboManager.getInstance().OnNMComboBreak -= OnBreak;
+  }
+
 }

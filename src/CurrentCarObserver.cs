@@ -15,7 +15,7 @@ public class CurrentCarObserver : MonoBehaviour
 
     public Color[] tiersColorTable;
 
-    void Start()
+    void OnEnable()
     {
         GarageCarController.Instance.CarViewChangedEvent += OnCarViewChanged;
         // With OnStart set, the controller re-raises its event so this view fills in without

@@ -110,7 +110,7 @@ public class GamePlayManager : MonoBehaviour
 	}
 
 	void OnDisable() {
-		if (currentRace.RaceTimer != null)
+		if (currentRace != null && currentRace.RaceTimer != null)
 			currentRace.RaceTimer.timeOut -= OnTimeOut;
 	}
 
@@ -437,10 +437,11 @@ public class GamePlayManager : MonoBehaviour
 	/// <summary>
 	/// sloMoActive marks a time-scale tween in progress, in either direction. It is set on both
 	/// branches so Update drives Time.timeScale during the tween, and completeTween clears it.
-	/// Slowing jumps to 0.6, then eases to 0 over 1.7 s.
+	/// Slowing jumps to 0.6, then eases to 0 over 1.7 s; a slow-down in progress is not restarted,
+	/// while a restore always eases back to 1, even after the slow-down has completed.
 	/// </summary>
 	void ActivateSloMo(bool val) {
-		if (val == sloMoActive)
+		if (val && sloMoActive)
 			return;
 
 		sloMoActive = true;

@@ -62,11 +62,19 @@ public class GarageItemsObserver : MonoBehaviour
         }
 
         // Money changes trigger a re-check only while in the car shop scene.
-        DataModel.PlayerInfo.MoneyChanged += (obj) =>
-        {
-            if(Constants.Scenes.IsInCarShop())
-            CheckUpdates();
-        };
+        DataModel.PlayerInfo.MoneyChanged += OnMoneyChanged;
+    }
+
+    private void OnMoneyChanged(int obj)
+    {
+        if(Constants.Scenes.IsInCarShop())
+        CheckUpdates();
+    }
+
+    private void OnDestroy()
+    {
+        if (DataModel.IsInitialized && DataModel.PlayerInfo != null)
+            DataModel.PlayerInfo.MoneyChanged -= OnMoneyChanged;
     }
 
     public bool CheckUpdates()
@@ -117,6 +125,9 @@ public class GarageItemsObserver : MonoBehaviour
         if (!itemsDictionary.ContainsKey(id))
             return;
         GarageItem garageItem = itemsDictionary[id];
+        // Builds the per-type results first, as IsNewItemsFound does.
+        if (checkedResult == null)
+            CheckUpdates();
         garageItem.MarkAsWatched();
         // Removing the item here keeps IsNewItemsFound in step without a full re-check.
         checkedResult[garageItem.itemType].Remove(id);

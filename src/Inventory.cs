@@ -161,9 +161,13 @@ public class Inventory : SaveableMonobehaviour
         {
             boughtCars.Add(item as CarBuyableItem);
         }
+        else if (item.itemType == BuyableItemType.Upgrade)
+        {
+            AddUpgrade(item.id);
+        }
         else
         {
-            // Every non-car item is recorded against the current car only.
+            // Every other item is recorded against the current car only.
             CurrentCar.boughtItemsId.Add(item.id);
         }
 

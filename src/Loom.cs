@@ -62,10 +62,9 @@ public class Loom : MonoBehaviour
 																	 byte[] encodedTex = tex.EncodeToPNG();
 																	 if (string.IsNullOrEmpty(www.error) && encodedTex != null && encodedTex.Length > 0)
 																	 {
-																		 // The file name comes from the texture's hash, not
-																		 // the url, so one url can leave several files over
-																		 // time.
-																		 String pathSave = System.IO.Path.Combine(Application.persistentDataPath, Math.Abs(tex.GetHashCode()) + ".png");
+																		 // The file name comes from the url's MD5, so each url
+																		 // keeps one file that no other url shares.
+																		 String pathSave = System.IO.Path.Combine(Application.persistentDataPath, BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(url))).Replace("-", "") + ".png");
 																		 System.IO.File.WriteAllBytes(pathSave, encodedTex);
 																		 PlayerPrefs.SetString(url, pathSave);
 																	 }

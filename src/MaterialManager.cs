@@ -189,7 +189,8 @@ public class MaterialManager : MonoBehaviour
         AddTweener(mat, "reflectionPower", "_Reflection_pow", ref reflectionPower);
         AddTweener(mat, "metallPower", "_Metall_pow", ref metallPower);
         // Only this tween gets Change as its OnUpdate, which writes every field onto the body
-        // material together. It is added last, after the other tweens.
+        // material together. It is added last, after the other tweens, and runs even when the
+        // colour itself already matches.
         AddTweener(mat, "color", "_Color", ref color, true);
     }
 
@@ -201,8 +202,8 @@ public class MaterialManager : MonoBehaviour
         }
 
         Color propFrom = mat.GetColor(matName);
-        // A property that already matches the target gets no tween.
-        if (prop == propFrom)
+        // A property that already matches the target gets no tween, unless it carries Change.
+        if (prop == propFrom && !complete)
             return;
         // HOTween finds the field by its name string, so varName must match a field on this class
         // exactly.

@@ -29,8 +29,8 @@ public class MissionDescUI : MonoBehaviour
         distance.text = Localization.Format("XKm", pick.missionData.distanceKm);
         time.text = ((float)pick.missionData.timeLeftSec).FormatMinuteTime();
         reward.text = pick.missionData.Prize.ToString();
-        // Kept as a truncated int so GoToGarage uses the power of the last mission shown.
-        neededPower = (int)pick.missionData.powerNeeded;
+        // Rounded up to a whole power so GoToGarage asks for no less than the last mission shown needs.
+        neededPower = (int)Mathf.Ceil(pick.missionData.powerNeeded);
         powerNeeded.text = Localization.Format("PowerNeededDescription", neededPower);
     }
 

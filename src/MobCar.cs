@@ -321,7 +321,7 @@ public class MobCar : MonoBehaviour
 			return;
 		}
 		Iterate ();
-		if (PlayerControl.instance != null)
+		if (target != null && PlayerControl.instance != null)
 		{
 			float d = PlayerControl.instance.carDistance;
 			// Keeps cars from 150 behind to 360 ahead of the player's carDistance. With the player
@@ -402,7 +402,7 @@ public class MobCar : MonoBehaviour
 		{
 			return;
 		}
-		isVisible = IsVisibleFrom(renderer, Camera.current);
+		isVisible = IsVisibleFrom(renderer, Camera.main);
 		if (!isVisible)
 		{
 			endReaches();

@@ -9,10 +9,10 @@ public class MoneyObserver : MonoBehaviour
     public TextMeshProUGUI premiumLabel;
     public bool useTweening;
 
-    private void Start()
+    private void OnEnable()
     {
         var info = DataModel.PlayerInfo;
-        // Handlers are added in Start and removed in OnDisable.
+        // Handlers are added in OnEnable and removed in OnDisable.
         info.MoneyChanged += CashMoneyChanged;
         info.PremiumChanged += PremiumMoneyChanged;
 

@@ -16,11 +16,11 @@ public class PauseButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Losing focus runs the same toggle as the button.
+    /// Losing focus runs the same toggle as the button, unless the game is already paused.
     /// </summary>
     void OnApplicationFocus(bool val)
     {
-        if (!val)
+        if (!val && !PauseManager.isPaused())
         {
             Do();
         }

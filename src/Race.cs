@@ -352,7 +352,7 @@ public class Race
         return ReviveStatus.Success;
     }
 
-    private bool CanBeChanged(object oldObj, object newObj)
+    private bool CanBeChanged(float oldObj, float newObj)
     {
         return (Status == RaceState.Playing || Status == RaceState.Killed) && oldObj != newObj;
     }

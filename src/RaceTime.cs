@@ -23,6 +23,9 @@ public class RaceTime
 
     public void StartTimer()
     {    
+		if ( tw != null )
+			tw.Kill();
+
         tw = DOTween.To(() => secondsLeft, x => secondsLeft = x, 0, time)
                    .SetEase(Ease.Linear)
                    .OnComplete(OnComplete);
@@ -36,7 +39,7 @@ public class RaceTime
 	}
 	
     /// <summary>
-    /// Kills any running tween first, so only one tween writes secondsLeft.
+    /// Kills any running tween first, as StartTimer() does, so only one tween writes secondsLeft.
     /// </summary>
     public void StartTimer(float _time)
     { 

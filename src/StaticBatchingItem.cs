@@ -90,7 +90,7 @@ public class StaticBatchingItem
         }
 
         batchItems.Clear();
-        batchItems = null;
+        batchItems = new Dictionary<Material, BatchItem>();
 
         return list;
     }
@@ -101,18 +101,18 @@ public class StaticBatchingItem
     {
         if (go == null) return (T)(object)null;
 
-        var comp = (object)go.GetComponent<T>();
+        var comp = go.GetComponent<T>();
 
         if (comp == null)
         {
             var t = go.transform.parent;
             while (t != null && comp == null)
             {
-                comp = (object)t.gameObject.GetComponent<T>();
+                comp = t.gameObject.GetComponent<T>();
                 t = t.parent;
             }
         }
-        return (T)comp;
+        return comp;
     }
 
 

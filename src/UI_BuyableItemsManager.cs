@@ -47,9 +47,15 @@ public class UI_BuyableItemsManager : Showable {
 			// Car lists redraw when the installed car changes; the other types redraw on
 			// purchases.
 			if(mType == BuyableItemType.Car)
+			{
+				inventory.CarChangedEvent -= reDraw;
 				inventory.CarChangedEvent += reDraw;
+			}
 			else
+			{
+				inventory.BoughtEvent -= reDraw;
 				inventory.BoughtEvent += reDraw;
+			}
 		}
 
 		List<BuyableItemView> items = manager.GetItems(mType);

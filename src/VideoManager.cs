@@ -44,7 +44,7 @@ public class VideoManager : MonoBehaviour
     {
 
         // The order of these Add calls is the priority order used by the Show methods.
-        videoAds.Add(new UnityAdsVideoAds(unityAdsKey, unityAdsRewardedZone, unityAdsRewardedZone));
+        videoAds.Add(new UnityAdsVideoAds(unityAdsKey, unityAdsVideoZone, unityAdsRewardedZone));
         
         videoAds.Add(new AppodealVideoAds());
 

@@ -194,7 +194,7 @@ public class cameraOrbitGarage : MonoBehaviour
     [ContextMenu("jump")]
     public void Jump()
     {
-        StartCoroutine("JumpRight");
+        StartCoroutine(JumpRight(0f));
     }
 
     protected IEnumerator JumpLeft(float strength)

@@ -136,11 +136,11 @@ using UnityEngine;
 			}
 
 			// Example: angle_cone PI/4 (0.5), lightSpot PI/2 (1), maxBrightness 2, alpha 0.8 gives
-			// (0.8-0.5)*0.5 = 0.15, brightness 0.3.
+			// (0.8-0.5)/0.5 = 0.6, brightness 1.2.
 			alpha = Mathf.Clamp(alpha, (angle_cone/toDivideRad), (lightSpot/toDivideRad));
 
 			float alphaC = Mathf.Abs(lightSpot/toDivideRad - angle_cone/toDivideRad);
-			alpha = (alpha - (angle_cone/toDivideRad)) * alphaC;
+			alpha = (alpha - (angle_cone/toDivideRad)) / alphaC;
 			raw_alphaValue = alpha;
 
 			float alphaValue = raw_alphaValue*maxBrightness;

@@ -20,6 +20,13 @@ public class guiEffectsManager : MonoBehaviour
         DataModel.RaceManager.CurrentRace.NearMissMoneyChangedEvent += ShowCash;
 	}
 
+    void OnDestroy()
+    {
+        // Leaves the race, which can outlive this manager, when it is still the current one.
+        if (DataModel.IsInitialized && DataModel.RaceManager.CurrentRace != null)
+            DataModel.RaceManager.CurrentRace.NearMissMoneyChangedEvent -= ShowCash;
+    }
+
     public static guiEffectsManager getInstance()
     {
         return instance;

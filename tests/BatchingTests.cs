@@ -66,6 +66,12 @@ public class BatchingTests : TestBase
         Assert.Equal(new[] { 60000, 30000 }, meshes.Select(m => m.vertexCount));
         Host.Step(0.02f);
         Assert.Equal(4, root.GetComponentsInChildren<MeshRenderer>().Length);
+
+        // The same item batches another root too.
+        var more = new GameObject();
+        Piece(more.transform, mat, 100, Vector3.zero);
+        item.Batch(more, more.transform);
+        Assert.Equal(300, Batched(more).Single().sharedMesh.vertexCount);
     }
 
     [Fact]

@@ -35,6 +35,26 @@ public class CameraTests : TestBase
     }
 
     [Fact]
+    public void PanGlidesOnAfterReleaseAndComesToRest()
+    {
+        var cam = new GameObject("Camera").transform;
+        var nav = new GameObject("Navigation").AddComponent<CameraPlainNavigation>();
+        nav.mCamera = cam;
+        Host.Step(1f / 30f);
+        var drag = new UnityEngine.EventSystems.PointerEventData(null) { delta = new Vector2(100, 0) };
+        nav.OnDrag(drag);
+        nav.OnEndDrag(drag);
+        float released = cam.position.x;
+        Frames(1f);
+        Assert.True(cam.position.x < released);
+
+        Frames(300f, 0.5f);
+        float rest = cam.position.x;
+        Frames(5f, 0.5f);
+        Assert.Equal(rest, cam.position.x);
+    }
+
+    [Fact]
     public void IntroFlightVisitsEachCameraThenFliesBackToTheSavedView()
     {
         var from = new GameObject("Main").AddComponent<Camera>();

@@ -45,8 +45,13 @@ public class GarageTests : TestBase
     public void ACarTooDearOpensNotEnoughMoneyAndWithGoldItIsBought()
     {
         GoToShop();
+        // The car view, hidden and shown again, still follows the car shown.
+        var observer = GameHost.Find<CurrentCarObserver>();
+        observer.gameObject.SetActive(false);
+        observer.gameObject.SetActive(true);
         var list = GameHost.ShowShopList(BuyableItemType.Car);
         GameHost.Press(Item(list, "CarBolt"));
+        Assert.Equal("Bolt", observer.carName.text);
         var panel = InstancePool.Get<BuyItemPanel>();
         Assert.Equal("3000", panel.PriceLabel.text);
 
@@ -61,6 +66,32 @@ public class GarageTests : TestBase
         Assert.True(DataModel.Inventory.IsCarInInventory("CarBolt"));
         Assert.Equal(2000, (int)DataModel.PlayerInfo.Gold);
         Assert.True(panel.InstallButton.activeSelf);
+    }
+
+    [Fact]
+    public void AffordableUnseenItemsAreMarkedNewUntilWatched()
+    {
+        GoToShop();
+        var items = new GameObject("GarageItems").AddComponent<GarageItemsObserver>();
+        GameHost.Run(0.1f);
+        items.Watch("ColorRed");
+        Assert.False(items.IsNotWatched("ColorRed"));
+        Assert.False(items.IsNewItemsFound(BuyableItemType.Color));
+        Assert.True(items.IsNewItemsFound(BuyableItemType.Vynil));
+    }
+
+    [Fact]
+    public void AnAnimatedColourChangeCarriesEveryPropertyEvenWhenTheColourMatches()
+    {
+        Play.Boot(dataPath);
+        var car = new GameObject("Car").AddComponent<CarResources>();
+        car.bodyMaterial = new Material();
+        car.bodyMaterial.SetFloat("_SpecPower", 1f);
+        var target = new Material();
+        target.SetFloat("_SpecPower", 5f);
+        MaterialManager.ChangeColorAnimating(car, target, false);
+        GameHost.Run(1f);
+        Assert.Equal(5f, car.bodyMaterial.GetFloat("_SpecPower"));
     }
 
     [Fact]
@@ -90,6 +121,13 @@ public class GarageTests : TestBase
         Assert.Equal(PurchaseResult.AlreadyInInventory, inventory.Purchase(red));
         Assert.Same(red, bought);
         Assert.Equal(4700, (int)info.Gold);
+
+        var upgrade = new DiskBuyableItem { id = "UpgradeNitro", itemType = BuyableItemType.Upgrade };
+        upgrade.price.gold = 100;
+        Assert.Equal(PurchaseResult.Success, inventory.Purchase(upgrade));
+        Assert.True(inventory.IsUpgradeInInventory("UpgradeNitro"));
+        Assert.Equal(PurchaseResult.AlreadyInInventory, inventory.Purchase(upgrade));
+        Assert.Equal(4600, (int)info.Gold);
 
         info.Gold = 300;
         Assert.Equal(PurchaseResult.Success, new Price { gold = 300 }.Buy());

@@ -84,7 +84,8 @@ public class LibraryTests : TestBase
         MathX.GenerateTriangles(3, 2, out var tris);
         Assert.Equal(new[] { 0, 1, 2, 1, 3, 2, 4, 5, 6, 5, 7, 6 }, tris);
         var v = new Vector3(1, 0, 0).RotateAround(new Vector3(5, 0, 5), 90);
-        Assert.Equal(-1, v.z, 4);
+        Assert.Equal(0, v.x, 4);
+        Assert.Equal(9, v.z, 4);
     }
 
     [Fact]

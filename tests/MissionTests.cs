@@ -74,6 +74,19 @@ public class MissionTests : TestBase
     }
 
     [Fact]
+    public void AFractionalPowerNeedAsksTheShopForTheNextWholePower()
+    {
+        ObscuredPrefs.SetInt("currentMission", 2);
+        Play.Boot(dataPath);
+        // Bolt's rank 139 is short of 139.5.
+        var lobby = InstancePool.Get<LobbyMap>();
+        lobby.picks[2].missionData.powerNeeded = 139.5f;
+        lobby.picks[0].OnPointerClick(null);
+        Assert.Equal("Comet", StoreOpensOn(2));
+        Assert.Equal(140, CarShopEventLauncher.power);
+    }
+
+    [Fact]
     public void ReplayingADoneMissionPaysTheRepeatPrizeAndKeepsProgressAndTheBetterRecord()
     {
         ObscuredPrefs.SetInt("currentMission", 2);

@@ -16,6 +16,10 @@ public class PauseTests : TestBase
         Assert.Equal(0f, Time.timeScale);
         var window = Windows.GetLastWindow();
         Assert.Equal(WindowType.PauseGame, window.type);
+        // Losing focus while paused keeps the race paused.
+        Application.SendFocus(false);
+        Assert.Equal(RaceState.Paused, race.Status);
+        Assert.True(PauseManager.isPaused());
         float distance = race.Distance;
         GameHost.Run(1f);
         Assert.Equal(distance, (float)race.Distance);

@@ -69,9 +69,13 @@ public class ReviveTests : TestBase
         for (int i = 0; i < 3; i++)
         {
             Play.CrashUntilOver();
+            // The first revive comes once the slow-down has eased time to a stop; time runs again after it.
+            if (i == 0)
+                GameHost.Run(450f, 1f);
             GameHost.Press(ReviveManager.Instance.reviveFreeGO);
             Assert.Equal(RaceState.Playing, race.Status);
-            GameHost.Run(0.5f);
+            GameHost.Run(i == 0 ? 6f : 1f);
+            Assert.Equal(1f, Time.timeScale, 2);
         }
         Play.CrashUntilOver();
         Assert.True(race.IsFinished);

@@ -75,12 +75,22 @@ public class SaveTests : TestBase
     public void BalancesOverTheLimitsFlagACheaterAndLabelsFollowTheGold()
     {
         Play.Boot(dataPath);
-        var labels = new GameObject("Money").AddComponent<MoneyObserver>();
-        labels.cashLabel = labels.gameObject.AddComponent<TextMeshProUGUI>();
+        var money = new GameObject("Money");
+        money.SetActive(false);
+        var labels = money.AddComponent<MoneyObserver>();
+        labels.cashLabel = money.AddComponent<TextMeshProUGUI>();
         labels.premiumLabel = new GameObject().AddComponent<TextMeshProUGUI>();
         labels.useTweening = true;
+        money.SetActive(true);
         GameHost.Run(0.1f);
         Assert.Equal("500", labels.cashLabel.text);
+        // A hidden panel's labels catch up and follow the gold again once it is shown.
+        money.SetActive(false);
+        DataModel.PlayerInfo.Gold = 700;
+        money.SetActive(true);
+        DataModel.PlayerInfo.Gold = 800;
+        GameHost.Run(1.5f);
+        Assert.Equal("800", labels.cashLabel.text);
         var info = DataModel.PlayerInfo;
         int delta = 0;
         info.MoneyChanged += d => delta = d;

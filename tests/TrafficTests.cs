@@ -40,6 +40,13 @@ public class TrafficTests : TestBase
         Assert.InRange(moved, car.m_speed * 0.5f - 0.5f, car.m_speed * 0.5f + 0.5f);
         Assert.Equal(moved, car.transform.position.z - from.z, 2);
         Assert.Equal(0f, (car.transform.TransformPoint(car.GetComponent<HingeJoint>().anchor) - car.target.position).magnitude, 3);
+
+        // A wrecked car behind the camera is dropped.
+        Assert.True(GameHost.RunUntil(() => traffic.carList.Any(m => m.isAlive && m.getOffset() < PlayerControl.instance.carDistance - 30), 20f));
+        var wreck = traffic.carList.First(m => m.isAlive && m.getOffset() < PlayerControl.instance.carDistance - 30);
+        wreck.isAlive = false;
+        GameHost.Run(0.1f);
+        Assert.DoesNotContain(wreck, traffic.carList);
     }
 
     [Fact]
@@ -65,5 +72,11 @@ public class TrafficTests : TestBase
         Assert.Equal(0, chain.breakNearMissCombo());
         Assert.Equal(1, chain.AddNearMissCombo());
         Assert.Equal(3, (int)race.maxCombo);
+
+        // A combo display that is gone no longer follows the chain.
+        Object.Destroy(combo.gameObject);
+        Host.Step(0.02f);
+        chain.AddNearMissCombo();
+        Assert.EndsWith(" x1!", combo.label.text);
     }
 }

@@ -124,13 +124,12 @@ public class UIEffectsTests : TestBase
         var go = new GameObject();
         go.SetActive(false);
         var counter = go.AddComponent<TypewriterAppear>();
-        var label = go.AddComponent<TextMeshProUGUI>();
         counter.playOnStart = false;
         counter.duration = 0.5f;
         go.SetActive(true);
-        counter.Play("", "", 250);
+        counter.Play("+", " km", 250);
         Frames(0.6f);
-        Assert.Equal("250", label.text);
+        Assert.Equal("+250 km", go.GetComponent<TextMeshProUGUI>().text);
     }
 
     [Fact]

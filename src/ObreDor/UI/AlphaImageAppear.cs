@@ -36,7 +36,7 @@ namespace ObreDor.UI
 			DOTween.To (()=> img.color, x => img.color = x, color2, duration)
 				.SetDelay (delay)
 				.SetEase (easing)
-				.SetUpdate(true).OnComplete (OnClomplete);
+				.SetUpdate(realTime).OnComplete (OnClomplete);
 		}
     }
 }

@@ -29,6 +29,7 @@ namespace ObreDor.UI
 		public override void Play()
 		{
 			img.sprite = animationSprites[0];
+			index = 0;
 			// Update copies the tweened index to the sprite only between OnStart and OnComplete,
 			// so frame 0 shows during the delay.
 			DOTween.To(() => index, x => index = x, animationSprites.Length - 1, duration)

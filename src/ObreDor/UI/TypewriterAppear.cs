@@ -6,7 +6,7 @@ using TMPro;
 
 namespace ObreDor.UI
 {
-	[RequireComponent(typeof(Text))]
+	[RequireComponent(typeof(TextMeshProUGUI))]
 	public class TypewriterAppear : BaseUIEffect
 	{
 		TextMeshProUGUI mText;
@@ -23,10 +23,10 @@ namespace ObreDor.UI
 		public void Play(string prefix, string postfix, int toValue)
 		{
 			mText.text = string.Empty;
-			// Counts the text from 0 up to toValue; it stays empty until the delay ends. realTime
-			// true ignores timeScale.
+			// Counts the number between prefix and postfix from 0 up to toValue; it stays empty
+			// until the delay ends. realTime true ignores timeScale.
 			DOTween.To(() => {return 0;}, delegate (int x) {
-				mText.text = x.ToString();
+				mText.text = prefix + x + postfix;
 
 			}, toValue, duration).SetDelay(delay).SetUpdate(realTime);
 

@@ -69,5 +69,6 @@ namespace UnityEngine
 			var co = StartCoroutine(routine);
 			return co;
 		}
+		public void StopAllCoroutines() { Host.StopRoutines(this); }
 	}
 }

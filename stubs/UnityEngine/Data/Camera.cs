@@ -37,8 +37,6 @@ namespace UnityEngine
 				return all.Length > 0 ? all[0] : null;
 			}
 		}
-		// The stand-in renders every frame through the main camera, so that is the current one.
-		public static Camera current { get { return main; } }
 
 		public float aspect
 		{
