@@ -1,4 +1,4 @@
-// Enums the game names and the first commit does not hold. Saved values are the ints, so keep the order.
+// Saved values are the ints, so keep the order.
 
 /// <summary>
 /// Also the Resources folder names and item id prefixes; the int is the car's slot index.
