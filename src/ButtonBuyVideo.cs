@@ -12,7 +12,7 @@ public class ButtonBuyVideo : MonoBehaviour
                                        if (result != ShowResult.Finished)
                                            return;
 
-                                       DataModel.PlayerInfo.Gold += 1500;
+                                       DataModel.PlayerInfo.Gold += Constants.Default.ADD_GOLD;
                                    });
     }
 }

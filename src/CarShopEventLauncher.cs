@@ -32,8 +32,8 @@ public class CarShopEventLauncher : MonoBehaviour
     private IEnumerator SwitchToCar()
     {
         // Integer division: power 156 gives 34 / 17 + 1 = 3.
-        var power = CarShopEventLauncher.power - 122;
-        var index = power / 17 + 1;
+        var power = CarShopEventLauncher.power - Constants.Default.RANK_START;
+        var index = power / Constants.Default.RANK_STEP + 1;
 		UI_BuyableItemsManager.index = index;
 		
         carsButton.onClick.Invoke();

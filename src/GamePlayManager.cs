@@ -199,10 +199,10 @@ public class GamePlayManager : MonoBehaviour
 	/// frame. A delta of 1.1 or more counts as overspeed.
 	/// </summary>
 	public void SetDistance(float delta) {
-		currentRace.AddDistance (delta * Time.deltaTime * 0.1f);
+		currentRace.AddDistance (delta * Time.deltaTime * Constants.Default.DISTANCE_MULTIPLIER);
 
-		if (delta >= 1.1f) {
-			currentRace.AddTimeOnSpeed(Time.deltaTime * 0.1f);
+		if (delta >= Constants.Default.SPEED_OVER_N) {
+			currentRace.AddTimeOnSpeed(Time.deltaTime * Constants.Default.TIME_OVER_N_MULTIPLIER);
 			// lastOverSpeed ensures the original label colour is saved only on entering overspeed,
 			// so red is never saved as the colour to restore.
 			if (!lastOverSpeed) {

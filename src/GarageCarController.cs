@@ -67,10 +67,10 @@ public class GarageCarController : MonoBehaviour
             {
                 // Maps shop power to a car index in steps of 17: power 122 to 138 gives index 1,
                 // and 139 to 155 gives index 2.
-                int powerRate = CarShopEventLauncher.power-122;
-                int index = powerRate / 17 + 1;
+                int powerRate = CarShopEventLauncher.power-Constants.Default.RANK_START;
+                int index = powerRate / Constants.Default.RANK_STEP + 1;
 
-                Debug.Log(index +" " + powerRate + 122);
+                Debug.Log(index +" " + powerRate + Constants.Default.RANK_START);
                 var carItems = GarageManager.Instance.GetItems(BuyableItemType.Car);
                 // Caps the index at the last car in the list.
                 index = Math.Min(index, carItems.Count - 1);

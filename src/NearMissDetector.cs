@@ -26,7 +26,7 @@ public class NearMissDetector : MonoBehaviour
 
 		// A near miss is awarded in two steps. First the mob becomes a candidate while the player
 		// is faster than 1.1, then the miss counts once intersection.z turns positive.
-		if (intersection.z < 0 && intersection.x < 1f)
+		if (intersection.z < 0 && intersection.x < Constants.Default.NEARMISS_DISTANCE)
 			onNearMissEnter();
 			
 		if (mob.nearMissCondidate && intersection.z>0) {
@@ -35,7 +35,7 @@ public class NearMissDetector : MonoBehaviour
 	}
 
 	void onNearMissEnter() {
-		if (PlayerControl.instance.control.currentSpeed > 1.1f)
+		if (PlayerControl.instance.control.currentSpeed > Constants.Default.SPEED_OVER_N)
 			mob.nearMissCondidate = true;
 	}
 

@@ -56,7 +56,7 @@ public class Race
         StartingHealth = health;
         Health = health;
         // Three revives per race.
-        reviveCount = 3;
+        reviveCount = Constants.Default.REVIVE_COUNT;
         status = RaceState.Playing;
         maxCombo = 0;
 
@@ -75,10 +75,10 @@ public class Race
         GameAnalyticsEvents.ReportMaxCombo(comboLevel);
         // Combo 1 pays 5; higher combos pay 5 + 2 × level, e.g. combo 3 pays 11. maxCombo only
         // tracks combos above 1.
-        ObscuredInt reward = 5;
+        ObscuredInt reward = Constants.Default.NEAR_MISS_MONEY;
         if (comboLevel > 1)
         {
-            reward += comboLevel * 2;
+            reward += comboLevel * Constants.Default.COMBO_MULTIPLIER_MONEY;
             if (maxCombo < comboLevel)
             {
                 maxCombo = comboLevel;
@@ -118,13 +118,13 @@ public class Race
 
         timeOnSpeed += delta;
         // 25 points per unit of time on speed.
-        AddPoints(delta*25f);
+        AddPoints(delta*Constants.Default.TIME_OVER_N_SCORE_MULTIPLIER);
     }
 
     public ObscuredInt DistanceMoney
     {
         // 20 per unit of distance, truncated: 3.27 gives 65.
-        get { return (int)(Distance * 20); }
+        get { return (int)(Distance * Constants.Default.DISTANCE_MULTIPLIER_MONEY); }
     }
 
     public ObscuredFloat Distance
@@ -139,7 +139,7 @@ public class Race
             return;
         }
         distance += delta;
-        AddPoints(delta*15f);
+        AddPoints(delta*Constants.Default.DISTANCE_SCORE_MULTIPLIER);
         DistanceChangedEvent.CallCallback(this, delta);
     }
 
@@ -164,18 +164,18 @@ public class Race
             GameAnalyticsEvents.ReportOncomingLane(change);
         }
 
-        AddPoints(delta * 15f);
+        AddPoints(delta * Constants.Default.TIME_ON_LANE_SCORE_MULTIPLIER);
     }
 
     public ObscuredInt TimeOnLaneMoney
     {
-        get { return (int)(TimeOnLane * 10); }
+        get { return (int)(TimeOnLane * Constants.Default.TIME_ON_LANE_MULTIPLIER_MONEY); }
     }
 
     public ObscuredInt MaxComboMoney
     {
         // 45 per level of the highest combo.
-        get { return (int)maxCombo * 45; }
+        get { return (int)maxCombo * Constants.Default.MAXCOMBO_MONEY; }
     }
 
     public float Fuel
@@ -222,7 +222,7 @@ public class Race
             // A decrease gives a negative delta, which lowers points too.
             var delta = value - coins;
             coins = value;
-            AddPoints(delta * 5);
+            AddPoints(delta * Constants.Default.NEAR_MISS_SCORE_MULTIPLIER);
             NearMissMoneyChangedEvent.CallCallback(this, delta);
         }
     }
@@ -313,7 +313,7 @@ public class Race
     public ObscuredInt ReviveCost
     {
         // Rises with each revive used: 500, then 1000, then 1500.
-        get { return 500 * (4 - reviveCount); }
+        get { return Constants.Default.REVIVE_COST * (4 - reviveCount); }
     }
 
     public ReviveStatus CanRevive(ReviveReason reason)

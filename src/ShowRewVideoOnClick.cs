@@ -10,7 +10,7 @@ public class ShowRewVideoOnClick : MonoBehaviour
     [Header("Game object to hide if can not show")]
     public GameObject go;
 
-    public int goldValue = 1500;
+    public int goldValue = Constants.Default.ADD_GOLD;
 
     /// <summary>
     /// Availability is checked only once, in Start. When no video can be shown, the window and the

@@ -29,7 +29,7 @@ public class PlayerInfo : SaveableClass
 
     [UnityEngine.SerializeField]	private string playerName = "Player";
 
-	[UnityEngine.SerializeField]	private ObscuredInt gold = 500;
+	[UnityEngine.SerializeField]	private ObscuredInt gold = Constants.Default.GOLD;
     [UnityEngine.SerializeField]	private ObscuredInt premium = 0;
 
     [UnityEngine.SerializeField]
@@ -93,7 +93,7 @@ public class PlayerInfo : SaveableClass
         set
         {
             var delta = value - gold;
-            if (gold < 10000000)
+            if (gold < Constants.Default.CHEATER_MAX_MONEY)
                 gold = value;
             else
             {
@@ -118,7 +118,7 @@ public class PlayerInfo : SaveableClass
         set
         {
             var delta = value - premium;
-            if (premium < 10000)
+            if (premium < Constants.Default.CHEATER_MAX_PREMIUM)
             {
                 premium = value;
             }
