@@ -9,10 +9,10 @@ public class BoundsTest : MonoBehaviour
   /// </summary>
   public void OnDrawGizmos()
     {
-        ME.MEMath.Bounds.HitInfo _h;
-        if (this.col1.Intersects(this.col2, out _h))
+        ME.MEMath.Bounds.HitInfo hitInfo;
+        if (this.col1.Intersects(this.col2, out hitInfo))
         {
-            Gizmos.DrawSphere(_h.collisionPoint, 1f);
+            Gizmos.DrawSphere(hitInfo.collisionPoint, 1f);
         }
     }
 }

@@ -65,9 +65,9 @@ public class ButtonSystemShare : MonoBehaviour
 
     void FinishedSharing(eShareResult _result)
     {
-        string showedVideoMsg = "Share finished";
+        string eventId = "Share finished";
         var hashParams = new Hashtable() { { "result", _result.ToString() } };
-        LaikaAnalytics.Report(showedVideoMsg, hashParams);
+        LaikaAnalytics.Report(eventId, hashParams);
     }
 
 }

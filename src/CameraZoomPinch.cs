@@ -52,8 +52,8 @@ public class CameraZoomPinch : MonoBehaviour {
 			// Find the difference in the distances between each frame.
 			float deltaMagnitudeDiff = prevTouchDeltaMag - touchDeltaMag;
 
-			var newPos = mCamera.transform.forward * deltaMagnitudeDiff * speed * Time.deltaTime;
-			var newAlpha = mCamera.position - newPos;
+			var zoomOffset = mCamera.transform.forward * deltaMagnitudeDiff * speed * Time.deltaTime;
+			var newPosition = mCamera.position - zoomOffset;
 			// Zoom out.
 			if (deltaMagnitudeDiff > 0) {
 				switchToZoomIn = false;
@@ -66,8 +66,8 @@ public class CameraZoomPinch : MonoBehaviour {
 
 			// A live pinch stays within 1.5 × zoomDistance of the anchor, e.g. 75 units for 50. A
 			// frame that would go past it is dropped, not clamped.
-			if ((newAlpha - initialCameraPosition).magnitude < (zoomDistance + zoomDistance / 2)) {
-				mCamera.position = newAlpha;
+			if ((newPosition - initialCameraPosition).magnitude < (zoomDistance + zoomDistance / 2)) {
+				mCamera.position = newPosition;
 			}
 		// The moment when we switch to zoom in.
 		} else if (switchToZoomIn) {

@@ -64,13 +64,12 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
 		showableStates = new List<bool>();
 		cam = Camera.main;
 
-		// This is the aspect ratio, not a field of view. 1024x768 (1.33) gives 28, 16:10 (1.6)
-		// gives 26, and 16:9 (1.78) gives 23.
-		var curFov = (float)Screen.width / (float)Screen.height;
+		// 1024x768 (1.33) gives 28, 16:10 (1.6) gives 26, and 16:9 (1.78) gives 23.
+		var aspectRatio = (float)Screen.width / (float)Screen.height;
 
-		if (curFov > 1.3f && curFov < 1.45f)
+		if (aspectRatio > 1.3f && aspectRatio < 1.45f)
 			zoomInFov = 28;
-		else if (curFov >= 1.45f && curFov < 1.7f)
+		else if (aspectRatio >= 1.45f && aspectRatio < 1.7f)
 			zoomInFov = 26;
 		else
 			zoomInFov = 23;

@@ -78,9 +78,9 @@ public class GamePlayManager : MonoBehaviour
 
 		// The playlist is only advanced when the current clip name, compared in lower case, does
 		// not contain "gameplay".
-		string gameplay = PlaylistController.Instances[0].CurrentPlaylistClip.name.ToLower();
+		string clipName = PlaylistController.Instances[0].CurrentPlaylistClip.name.ToLower();
 
-		if (!gameplay.Contains("gameplay")) {
+		if (!clipName.Contains("gameplay")) {
 			PlaylistController.Instances[0].PlayNextSong();
 		}
 

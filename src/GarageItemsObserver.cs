@@ -65,7 +65,7 @@ public class GarageItemsObserver : MonoBehaviour
         DataModel.PlayerInfo.MoneyChanged += OnMoneyChanged;
     }
 
-    private void OnMoneyChanged(int obj)
+    private void OnMoneyChanged(int delta)
     {
         if(Constants.Scenes.IsInCarShop())
         CheckUpdates();

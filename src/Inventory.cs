@@ -177,7 +177,7 @@ public class Inventory : SaveableMonobehaviour
     /// <summary>
     /// Skips anything already owned; accepts any item type, not just cars.
     /// </summary>
-    public void AddCarWithCheck(BuyableItem item)
+    public void AddWithCheck(BuyableItem item)
     {
         if (IsInInventory(item))
             return;

@@ -15,10 +15,10 @@ public class LBVfxSpawnPool : MonoBehaviour
     {
         // Set in Start, so it is not yet available to other scripts' Awake.
         instance = this;
-        int num = 0;
+        int totalCount = 0;
         foreach (LBVfxSpawnPool.Item current in this.items)
         {
-            num += current.maxCount;
+            totalCount += current.maxCount;
         }
         this.pools = new List<ParticleSystem>[this.items.Length];
         for (int i = 0; i < this.pools.Length; i++)

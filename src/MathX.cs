@@ -114,14 +114,14 @@ public static class MathX
     {
       for(int w=0; w<(width-1); w++)
       {
-        int _=(h*(width*4))+(w*4);
+        int firstVertex=(h*(width*4))+(w*4);
 
-        triangles[++c] = _;
-        triangles[++c] = _+1;
-        triangles[++c] = _+2;
-        triangles[++c] = _+1;
-        triangles[++c] = _+3;
-        triangles[++c] = _+2;
+        triangles[++c] = firstVertex;
+        triangles[++c] = firstVertex+1;
+        triangles[++c] = firstVertex+2;
+        triangles[++c] = firstVertex+1;
+        triangles[++c] = firstVertex+3;
+        triangles[++c] = firstVertex+2;
       }
     }
   }

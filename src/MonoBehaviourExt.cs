@@ -104,10 +104,10 @@ public class MonoBehaviourExt : MonoBehaviour
 	public IEnumerator WaitForSecondsFixed(float time)
 	{
 		fixedTimeInited = false;
-		float startTime = 0;
-		while(startTime < time)
+		float elapsed = 0;
+		while(elapsed < time)
 			{
-				startTime += fixedTime;
+				elapsed += fixedTime;
 				yield return false;
 			}
 	}

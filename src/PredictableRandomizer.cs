@@ -58,9 +58,9 @@ public class PredictableRandomizer : InstanceBehaviour
             ints = randomIntegers[key] as System.Collections.Generic.List<int>;
 
             int counter = 0;
-            foreach (int intz in ints)
+            foreach (int previous in ints)
             {
-                if (val == intz)
+                if (val == previous)
                 {
                     counter++;                    
                 }

@@ -352,9 +352,9 @@ public class Race
         return ReviveStatus.Success;
     }
 
-    private bool CanBeChanged(float oldObj, float newObj)
+    private bool CanBeChanged(float oldValue, float newValue)
     {
-        return (Status == RaceState.Playing || Status == RaceState.Killed) && oldObj != newObj;
+        return (Status == RaceState.Playing || Status == RaceState.Killed) && oldValue != newValue;
     }
 
     /// <summary>

@@ -31,10 +31,10 @@ public class RaceManager : SaveableClass
 	/// One BestStats entry per RaceMap value, so list indices line up with enum values.
 	/// </summary>
 	public RaceManager() {
-		var num = Enum.GetNames(typeof(RaceMap)).Length;
+		var mapCount = Enum.GetNames(typeof(RaceMap)).Length;
 		bestStats = new List<BestStats>();
 
-		for (var i = 0; i < num; i++)
+		for (var i = 0; i < mapCount; i++)
 		{
 			bestStats.Add(new BestStats());
 		}

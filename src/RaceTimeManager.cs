@@ -47,9 +47,9 @@ public class RaceTimeManager : MonoBehaviour
 			ui.text = secondsLeft.FormatMinuteTime();
 
             // Remaining distance, e.g. raceDistance 5 minus Distance 3.2 shows 1.8.
-            var pst = DataModel.RaceManager.CurrentRace.raceDistance - DataModel.RaceManager.CurrentRace.Distance;
+            var distanceLeft = DataModel.RaceManager.CurrentRace.raceDistance - DataModel.RaceManager.CurrentRace.Distance;
 
-           distance.text = pst.FormatFloat();
+           distance.text = distanceLeft.FormatFloat();
 		}
         else
         {

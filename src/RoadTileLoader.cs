@@ -58,9 +58,9 @@ public class RoadTileLoader : InstanceBehaviour
 		Vector3 afterTilePos = nextTile.transform.position + nextTile.transform.forward * 40;
 		Vector3 playerPos = PlayerControl.instance.transform.position;
 		
-		float distance = (beforeTilePos - playerPos).sqrMagnitude;
-		float distance2 = (afterTilePos - playerPos).sqrMagnitude;
-		if(distance > distance2)
+		float beforeDistance = (beforeTilePos - playerPos).sqrMagnitude;
+		float afterDistance = (afterTilePos - playerPos).sqrMagnitude;
+		if(beforeDistance > afterDistance)
 		{
 			PoolManager.Pools["Levels"].Despawn(currentTile.transform);
 			currentTile = nextTile;

@@ -213,11 +213,9 @@ public static class SystemExtensions
 	{
 		int minutes = (int)(value / 60);
         int seconds = (int)value % 60;
-        int milliseconds = (int)((value - (int)value) * 100);
+        int hundredths = (int)((value - (int)value) * 100);
 
-        string time = minutes.ToString("00") + ":" + seconds.ToString("00") + ":" + milliseconds.ToString("00");
-
-        return time;
+        return minutes.ToString("00") + ":" + seconds.ToString("00") + ":" + hundredths.ToString("00");
 	}
 
 	public static string FormatMinuteTime(this float value)

@@ -126,8 +126,8 @@ public class TrafficGenerator : InstanceBehaviour
 
 		// Each spawn picks the gap for the next one: rolls above 90 give a tight 20 to 40, the
 		// rest 70 to 90.
-		int random2 = GameSystem.RandomRange(0, 100);
-		if(random2 > 90){
+		int roll = GameSystem.RandomRange(0, 100);
+		if(roll > 90){
 			spawnOffset = GameSystem.RandomRange(20, 40);
 		} else {
 			spawnOffset = GameSystem.RandomRange(70, 90);

@@ -23,17 +23,17 @@ namespace ObreDor.UI
 		public override void Play ()
 		{
 
-			Color color1 = initialColor;
-			color1.a = from;
+			Color startColor = initialColor;
+			startColor.a = from;
 
-			Color color2 = initialColor;
-			color2.a = to;
+			Color endColor = initialColor;
+			endColor.a = to;
 
-			img.color = color1;
+			img.color = startColor;
 
 
 
-			DOTween.To (()=> img.color, x => img.color = x, color2, duration)
+			DOTween.To (()=> img.color, x => img.color = x, endColor, duration)
 				.SetDelay (delay)
 				.SetEase (easing)
 				.SetUpdate(realTime).OnComplete (OnClomplete);

@@ -20,15 +20,15 @@ namespace ObreDor.UI
 
 		public override void Play ()
 		{
-			Color color1 = initialColor;
-			color1.a = from;
+			Color startColor = initialColor;
+			startColor.a = from;
 
-			Color color2 = initialColor;
-			color2.a = to;
+			Color endColor = initialColor;
+			endColor.a = to;
 
-			label.color = color1;
+			label.color = startColor;
 
-			DOTween.To (()=> label.color, x => label.color = x, color2, duration)
+			DOTween.To (()=> label.color, x => label.color = x, endColor, duration)
 				.SetDelay (delay)
 				.SetEase (easing)
 				.SetUpdate (realTime).OnComplete (OnClomplete);
