@@ -41,8 +41,7 @@ public class AssetsLoader
 	/// Resources.Load returns null when no asset of that type exists at the path.
 	/// </summary>
 	public static T LoadResource<T>(string fileName) where T : UnityEngine.Object {
-		var resource = Resources.Load<T>(fileName);
-		return resource;
+		return Resources.Load<T>(fileName);
 	}
 	
 	

@@ -49,8 +49,7 @@ public class BannerAds : MonoBehaviour
 
     void ShowStaticBanner()
     {
-        var _platformConfiguration = Configurator.Instance.PlatformConfiguration;
-        staticBanner = new GoogleMobileAds.Api.BannerView(_platformConfiguration.admobBannerID,
+        staticBanner = new GoogleMobileAds.Api.BannerView(Configurator.Instance.PlatformConfiguration.admobBannerID,
             GoogleMobileAds.Api.AdSize.Banner,
             GoogleMobileAds.Api.AdPosition.Bottom);
         var request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
@@ -67,8 +66,7 @@ public class BannerAds : MonoBehaviour
         // Repeated calls reuse the existing view instead of stacking a second banner.
         if (currentBanner != null)
             return;
-        var _platformConfiguration = Configurator.Instance.PlatformConfiguration;
-        currentBanner = new GoogleMobileAds.Api.BannerView(_platformConfiguration.admobBannerID,
+        currentBanner = new GoogleMobileAds.Api.BannerView(Configurator.Instance.PlatformConfiguration.admobBannerID,
                GoogleMobileAds.Api.AdSize.Banner,
                GoogleMobileAds.Api.AdPosition.Bottom);
         var request = new GoogleMobileAds.Api.AdRequest.Builder().Build();

@@ -15,9 +15,7 @@ public class BundleUtilities
         get
         {
             // Reads the package name from the Unity activity.
-            AndroidJavaObject mCurrentActivity = CurrentActivity;
-            String mPackageName = mCurrentActivity.Call<String>("getPackageName");
-            return mPackageName;
+            return CurrentActivity.Call<String>("getPackageName");
         }
     }
     static string WPBundleID {get{ return string.Empty;}}
@@ -64,7 +62,6 @@ public class BundleUtilities
             mCurrentActivity = CurrentActivity;
         
         AndroidJavaObject mPackageManager = mCurrentActivity.Call<AndroidJavaObject>("getPackageManager");
-        AndroidJavaObject mPackageInfo =  mPackageManager.Call<AndroidJavaObject>("getPackageInfo", packageName, options);
-        return mPackageInfo;
+        return mPackageManager.Call<AndroidJavaObject>("getPackageInfo", packageName, options);
     }
 }

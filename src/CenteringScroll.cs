@@ -53,7 +53,7 @@ public class CenteringScroll : MonoBehaviour {
 		if (!mScrollRect.horizontal) diff.x = 0f;
 		if (!mScrollRect.vertical) diff.y = 0f;
 
-		var pos = (Vector3)mContent.anchoredPosition3D + diff;
+		var pos = mContent.anchoredPosition3D + diff;
 
 		// Items within half a mask width of the left edge pin the content at its start, so no gap
 		// opens before the first item.
@@ -93,8 +93,7 @@ public class CenteringScroll : MonoBehaviour {
 		// This shifts from the pivot to the rect centre. For example, pivot (0,1) and size 200×100
 		// give (100,-50). localPosition is in parent space, hence the parent transform.
 		var localPosition = target.localPosition + pivotOffset;
-		var worldPosition = target.parent.TransformPoint(localPosition);
-		return worldPosition;
+		return target.parent.TransformPoint(localPosition);
 	}
 	
 	private Vector3 GetWorldPointInWidget(RectTransform target, Vector3 worldPoint)

@@ -9,7 +9,6 @@ public class CheckGarageUpdates : MonoBehaviour
     {
         // Also rebuilds the per-type results that IsNewItemsFound reads, so the icon and later
         // queries agree.
-        bool check = GarageItemsObserver.Instance.CheckUpdates();
-        icon.SetActive(check);
+        icon.SetActive(GarageItemsObserver.Instance.CheckUpdates());
     }
 }

@@ -49,8 +49,7 @@ public class FinishWindowManager : MonoBehaviour
             DataModel.PlayerInfo.Gold += prize;
             v.missionMoney.text = prize.ToString();
         
-            var race = DataModel.RaceManager.CurrentRace;
-            StartRaceButton.missionData.Record = race.RaceTimer.ElapsedTime;
+            StartRaceButton.missionData.Record = DataModel.RaceManager.CurrentRace.RaceTimer.ElapsedTime;
         }
         else
         {
@@ -124,6 +123,6 @@ public class FinishWindowManager : MonoBehaviour
         // 300 in one second.
         DataModel.PlayerInfo.Gold += gold;
         var g = (int)gold;
-        DOTween.To(() => (int)g, x => finalCashValue.text = x.ToString(), g * 2, 1f).SetUpdate(true);
+        DOTween.To(() => g, x => finalCashValue.text = x.ToString(), g * 2, 1f).SetUpdate(true);
     }
 }

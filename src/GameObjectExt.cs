@@ -4,10 +4,9 @@ public static class GameObjectExt
 {
 	public static void SetLayers(this GameObject parent, int layer)
 	{
-		Transform parentTransform = parent.transform;
 		// includeInactive is true, so inactive descendants and the parent itself also get the
 		// layer.
-		foreach(Transform trans in parentTransform.GetComponentsInChildren<Transform>(true))
+		foreach(Transform trans in parent.transform.GetComponentsInChildren<Transform>(true))
 		{
 			trans.gameObject.SetLayer(layer);
 		}

@@ -54,8 +54,7 @@ public class GarageCarController : MonoBehaviour
         // instantiated.
         if (carsRoot == null)
         {
-            CarBuyableItemView car = GarageManager.Instance.GetCar(DataModel.Inventory.CurrentCar.id);
-            CurrentCar = car;
+            CurrentCar = GarageManager.Instance.GetCar(DataModel.Inventory.CurrentCar.id);
         }
         else
         {
@@ -108,8 +107,7 @@ public class GarageCarController : MonoBehaviour
         DestroyCurrentCar();
 
         //чтобы в оригинале не трогать заменил на другой
-        CarBuyableItemView car = MonoBehaviourExt.Instantiate(prefab);
-        CurrentCar = car;
+        CurrentCar = MonoBehaviourExt.Instantiate(prefab);
         CurrentCar.SetParent(carsRoot, MonoBehaviourExt.ParentType.NoRotation);
 
         CarResources = Instantiate(resourcesPrefab) as CarResources;

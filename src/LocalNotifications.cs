@@ -34,7 +34,7 @@ public class LocalNotifications
         };
 
         // Create new notification with "date" property.
-        CrossPlatformNotification _notification = new CrossPlatformNotification()
+        return new CrossPlatformNotification()
         {
             AlertBody = text,
             FireDate = System.DateTime.Now.AddSeconds(delaySeconds),
@@ -43,8 +43,6 @@ public class LocalNotifications
             iOSProperties = _iosProperties,
             AndroidProperties = _androidProperties
         };
-
-        return _notification;
     }
 
     public static void CreateLocalNotification(string text, long delaySeconds, eNotificationRepeatInterval repeatInterval = eNotificationRepeatInterval.NONE)

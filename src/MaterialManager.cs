@@ -175,8 +175,7 @@ public class MaterialManager : MonoBehaviour
     {
         KillTweeners();
         carResources = car;
-        Material newMat = carResources.bodyMaterial;
-        UpdateValues(newMat);
+        UpdateValues(carResources.bodyMaterial);
 
         AddTweener(mat, "candyColor", "_CandyColor", ref candyColor, false);
         AddTweener(mat, "specPower", "_SpecPower", ref specPower);
@@ -223,8 +222,7 @@ public class MaterialManager : MonoBehaviour
         float propFrom = mat.GetFloat(matName);
         if (propFrom == prop)
             return;
-        Tweener tweener = HOTween.To(this, duration, new TweenParms().Prop(varName, propFrom).Ease(easeType));
-        tweeners.Add(tweener);
+        tweeners.Add(HOTween.To(this, duration, new TweenParms().Prop(varName, propFrom).Ease(easeType)));
     }
 
     void ChangeVynilInstance(CarResources car, Texture2D texture)

@@ -25,7 +25,7 @@ public class MissionData
     {
         get
         {
-            return ObscuredPrefs.GetFloat("MapRecord" + index, (float) (9999));
+            return ObscuredPrefs.GetFloat("MapRecord" + index, 9999);
         }
         set
         {

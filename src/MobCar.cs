@@ -350,8 +350,7 @@ public class MobCar : MonoBehaviour
 			time += Time.deltaTime;
 			// True means the spline end was reached. The car is despawned and the target is not
 			// moved.
-			bool res = m_iter.Iterate(m_speed * Time.deltaTime);
-			if (res)
+			if (m_iter.Iterate(m_speed * Time.deltaTime))
 			{
 				endReaches();
 				return;

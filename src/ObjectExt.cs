@@ -7,7 +7,6 @@ public static class ObjectExt
     /// </summary>
     public static T Instantiate<T>(T source)
     {
-        object target = source;
-        return (T)target;
+        return (T)(object)source;
     }
 }

@@ -65,8 +65,7 @@ public class RaceManager : SaveableClass
 
 	public Race PrepareRace()
 	{
-		Race raceq = new Race(DataModel.Inventory.CurrentCar);
-		return raceq;
+		return new Race(DataModel.Inventory.CurrentCar);
 	}
 
 	/// <summary>
@@ -170,8 +169,7 @@ public class RaceManager : SaveableClass
 
     public static string MapForResult(int map)
     {
-        var m = (RaceMap) map;
-        return MapForResult(m);
+        return MapForResult((RaceMap) map);
     }
 
     public static string MapForResult(RaceMap map)

@@ -30,8 +30,7 @@ public class RoadTileLoader : InstanceBehaviour
 		currentTile.transform.localPosition = Vector3.zero;
 		Transform nextPoint = currentTile.endPoint.transform;
 		// The second tile is also prefabs[0]. Random choice starts only with later tiles.
-		Transform nextPrefab = prefabs[0];
-		nextTile = PoolManager.Pools["Levels"].Spawn(nextPrefab).GetComponent<RoadTile>();
+		nextTile = PoolManager.Pools["Levels"].Spawn(prefabs[0]).GetComponent<RoadTile>();
 		nextTile.transform.position = nextPoint.position;
 		nextTile.transform.rotation = nextPoint.rotation;
 		// Current is appended before next so spline points follow road order.

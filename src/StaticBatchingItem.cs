@@ -99,7 +99,7 @@ public class StaticBatchingItem
 
     public static T FindInParents<T>(GameObject go) where T : Component
     {
-        if (go == null) return (T)(object)null;
+        if (go == null) return null;
 
         var comp = go.GetComponent<T>();
 

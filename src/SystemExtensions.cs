@@ -131,8 +131,7 @@ public static class SystemExtensions
 
     public static string RegExpReplace(this string text, string pattern, string replace)
     {
-        Regex regEx1 = new Regex(pattern);
-        return regEx1.Replace(text, replace);
+        return new Regex(pattern).Replace(text, replace);
     }
 	
 	/// <summary>
@@ -161,8 +160,7 @@ public static class SystemExtensions
 	
 	public static string FormatInteger(this ObscuredInt val)
 	{
-		int value = (int)val;
-		int v = Mathf.Clamp(value, 0, int.MaxValue);
+		int v = Mathf.Clamp((int)val, 0, int.MaxValue);
 		if (v == 0)
 			return v+"";
 		else
@@ -183,27 +181,23 @@ public static class SystemExtensions
     /// </summary>
     public static string FormatHourTime(this TimeSpan timeSpan)
     {
-        string time = string.Format
+        return string.Format
         (
            "{0}:{1}:{2}",
            timeSpan.Hours.ToString("D2"),
            timeSpan.Minutes.ToString("D2"),
            timeSpan.Seconds.ToString("D2")
         );
-
-        return time;
     }
 
     public static string FormatMinuteTime(this TimeSpan timeSpan)
     {
-        string time = string.Format
+        return string.Format
         (
            "{0}:{1}",
            timeSpan.Minutes.ToString("D2"),
            timeSpan.Seconds.ToString("D2")
         );
-
-        return time;
     }
 
 	/// <summary>
@@ -223,9 +217,7 @@ public static class SystemExtensions
 		int minutes = (int) (value / 60);
 		int seconds = (int) value % 60;
 
-		string time = minutes.ToString("00") + ":" + seconds.ToString("00");
-
-		return time;
+		return minutes.ToString("00") + ":" + seconds.ToString("00");
 	}
 	
 	/// <summary>

@@ -42,11 +42,9 @@ public class TimeTrialSettings : MonoBehaviour {
 			{
 				RaceColor col = (RaceColor) i;
 
-				RaceData rd = new RaceData {color = col, difficulty = diff};
-				timeTrials.Add(rd);
+				timeTrials.Add(new RaceData {color = col, difficulty = diff});
 
-				RaceData rd2 = new RaceData {color = col, difficulty = diff};
-				distances.Add(rd2);
+				distances.Add(new RaceData {color = col, difficulty = diff});
 			}
 		}
 	}

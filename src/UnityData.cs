@@ -200,8 +200,7 @@ public class PlayerInfo : SaveableClass
 
             pushToken = value;
             version = bundleVersion;
-            var send = new UnityUserData(UID, pushToken);
-            SaveUserData.SendToServer(send);
+            SaveUserData.SendToServer(new UnityUserData(UID, pushToken));
             MarkAsChanged();
         }
     }

@@ -18,7 +18,7 @@ public class Unpause : MonoBehaviour
 
         if (pause)
         {
-            var win = Windows.Show(WindowType.PauseGame);
+            Windows.Show(WindowType.PauseGame);
         }
         else
         {

@@ -328,8 +328,7 @@ public class CarBuyableItemView : BuyableItemView
     /// </summary>
     public void Apply(BuyableItem item)
     {
-        List<string> carSlots = car.Slots;
-        carSlots[(int)item.itemType] = item.id;
+        car.Slots[(int)item.itemType] = item.id;
     }
 
     /// <summary>
@@ -339,8 +338,7 @@ public class CarBuyableItemView : BuyableItemView
     /// </summary>
     public void Revert(BuyableItemType itemType, string itemId = "")
     {
-        List<string> carSlots = car.Slots;
-        string slotId = carSlots[(int)itemType];
+        string slotId = car.Slots[(int)itemType];
         if (slotId == itemId)
         {
             return;
@@ -423,8 +421,7 @@ public class ColorBuyableItemView : BuyableItemView
 
     public override void Preview(CarResources car, bool force = false)
     {
-        Material material = buyableItem.MaterialForScene();
-        MaterialManager.ChangeColorAnimating(car, material, force);
+        MaterialManager.ChangeColorAnimating(car, buyableItem.MaterialForScene(), force);
     }
 }
 
@@ -502,8 +499,7 @@ public class DataModel : SaveableMonobehaviour
 
     private void SavePartial()
     {
-        IEnumerable<ISaveable> saveables = SerializationExt.GetAllFields<ISaveable>(this);
-        foreach (ISaveable saveable in saveables)
+        foreach (ISaveable saveable in SerializationExt.GetAllFields<ISaveable>(this))
         {
             if (saveable != null)
             {
@@ -517,8 +513,7 @@ public class DataModel : SaveableMonobehaviour
 
     private void LoadPartial()
     {
-        IEnumerable<ISaveable> saveables = SerializationExt.GetAllFields<ISaveable>(this);
-        foreach (ISaveable saveable in saveables)
+        foreach (ISaveable saveable in SerializationExt.GetAllFields<ISaveable>(this))
         {
             if (saveable != null)
             {
@@ -699,8 +694,7 @@ public class VynilBuyableItemView : BuyableItemView
         // Textures are looked up by name under a Resources folder. Failure to load or a
         // non-texture asset gives null.
         string path = "Garage/Vynil/Textures/" + buyableItem.textureName;
-        Texture2D texture = Resources.Load(path) as Texture2D;
-        MaterialManager.ChangeVynil(car, texture);
+        MaterialManager.ChangeVynil(car, Resources.Load(path) as Texture2D);
     }
 }
 

@@ -100,9 +100,7 @@ public class guiEffectsManager : MonoBehaviour
                 lp.anim.Play();
                 lp.effect.Play();
 
-                var text = "+" + val;
-
-                lp.label.text = text;
+                lp.label.text = "+" + val;
                 break;
             }
         }

@@ -35,8 +35,7 @@ public class vectorSet : MonoBehaviour
     void Update(){
 		// Degrees per second = 100 × currentSpeed. Example: speed 2 gives 200°/s.
 		objUp.transform.Rotate(vector * velocity * control.currentSpeed * Time.deltaTime);
-		Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, objUp.transform.rotation, new Vector3(1f, 1f, 1f));
-		Matrix4x4 matrixInverse = matrix.inverse;
+		Matrix4x4 matrixInverse = Matrix4x4.TRS(Vector3.zero, objUp.transform.rotation, new Vector3(1f, 1f, 1f)).inverse;
 
 		foreach (Material mat in mats){
 			mat.SetMatrix("_Rotation", matrixInverse);

@@ -35,8 +35,7 @@ namespace ME {
             if (_curve.length > 0) {
                 time = _curve.keys[_curve.length - 1].time;
             }
-            float idx = _curve.Evaluate(time * elapsedTime / duration);
-            return start + idx * distance;
+            return start + _curve.Evaluate(time * elapsedTime / duration) * distance;
         }
     }
 }

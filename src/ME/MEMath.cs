@@ -233,8 +233,8 @@ namespace ME
 				
 			    if (amax < bmin || amin > bmax)
 			    {
-					float r1 = Mathf.Abs((float)(bmin - amax));
-					float r2 = Mathf.Abs((float)(amin - bmax));
+					float r1 = Mathf.Abs(bmin - amax);
+					float r2 = Mathf.Abs(amin - bmax);
 					
 			        return Mathf.Min(r1, r2); // НЕ касаются. расстояние между краями
 			    }
